@@ -1,4 +1,3 @@
-using BralaVio.FightCorpse.VO.Goods;
 
 namespace BrateLix.Local
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BralaVio.FightCorpse.VO;
 
 namespace BralaVio.FightCorpse.Common
 {

@@ -3,7 +3,6 @@ using ProtoBuf;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.Mail;
-using BralaVio.FightCorpse.VO.Equip;
 
 namespace BrateLix.Local.DB
 {

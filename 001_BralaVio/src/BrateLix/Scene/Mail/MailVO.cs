@@ -1,4 +1,3 @@
-using BrateLix.Game.VO;
 
 namespace BrateLix.Scene.Mail
 {

@@ -1,4 +1,3 @@
-using BralaVio.FightCorpse.VO;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

@@ -1,4 +1,3 @@
-using BralaVio.FightCorpse.VO;
 
 // 押注类型
 

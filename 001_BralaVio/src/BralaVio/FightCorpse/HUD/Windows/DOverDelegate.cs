@@ -1,9 +1,4 @@
-using BrateLix.HUD.Windows;
 using UnityEngine;
-using BrateLix.Scene.Characters;
-using BrateLix.Timer;
-using BralaVio.FightCorpse.Scene.Task;
-using BralaVio.FightCorpse.Scene.Factory;
 namespace BralaVio.FightCorpse.HUD.Windows
 {
 	/// <summary>
