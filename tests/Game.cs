@@ -9,16 +9,28 @@ using Xunit;
 
 public sealed class Game : IDisposable
 {
+    // One folder for the whole run: the game caches its data path at the first read
+    // (GtkEggs.Core.ApplicationPath), so each start empties it instead of taking a new one.
+    public static readonly string DataDir = Path.Combine(Path.GetTempPath(), "bralavio-test-" + Environment.ProcessId);
     public readonly Driver Driver = new Driver();
-    public readonly string DataDir = Path.Combine(Path.GetTempPath(), "bralavio-test-" + Guid.NewGuid().ToString("N"));
     public readonly string Started;
 
-    public Game() : this(new Dictionary<string, string>())
+    static Game()
+    {
+        AppDomain.CurrentDomain.ProcessExit += (sender, e) => Wipe();
+    }
+
+    public Game() : this(new Dictionary<string, string>(), false)
     {
     }
 
-    public Game(IDictionary<string, string> settings)
+    // keepSave: start again on the save the last game left (a second start of the same player).
+    public Game(IDictionary<string, string> settings, bool keepSave)
     {
+        if (!keepSave)
+        {
+            Wipe();
+        }
         Started = Driver.Start(DataDir, settings);
     }
 
@@ -33,6 +45,10 @@ public sealed class Game : IDisposable
         {
             Driver.Do("quit");
         }
+    }
+
+    static void Wipe()
+    {
         try
         {
             Directory.Delete(DataDir, true);

@@ -1,5 +1,4 @@
 using System;
-using Welrinex.GameBase.SDK;
 using UnityEngine;
 using BralaVio.FightCorpse.Pay;
 using BrateLix.LocalData;

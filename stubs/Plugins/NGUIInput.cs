@@ -59,7 +59,22 @@ public class UIToggle : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public string value = "";
+    // The label that shows the typed text; the code may read the text from it.
+    public UILabel label;
+    private string _value = "";
+
+    public string value
+    {
+        get { return _value; }
+        set
+        {
+            _value = value;
+            if (label != null)
+            {
+                label.text = value;
+            }
+        }
+    }
 }
 
 // UIProgressBar's value (0..1), flattened onto UISlider, the only bar type the project names.

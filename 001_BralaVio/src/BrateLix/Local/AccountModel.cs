@@ -1,8 +1,6 @@
 using BrateLix.Net.Command;
 using BrateLix.Local.db;
 using System.Net.Sockets;
-using GameBase.IO;
-using GameBase.DB;
 using BrateLix.Local.DB;
 using LitJson;
 using BralaVio.FightCorpse.Configs;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BrateLix.Net.Command.ClientCMD;
 using BrateLix.Net.Command;
 using BrateLix.Local.DB;
 using BralaVio.FightCorpse.VO.DialyCheck;

@@ -5,12 +5,10 @@ using LitJson;
 using BrateLix.Local.DB;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Equip;
-using BralaVio.FightCorpse.VO.Task;
 using BralaVio.FightCorpse.VO.Material;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.VO.Skill;
 using BrateLix.Net.Command;
-using BrateLix.Net.Command.ClientCMD;
 
 namespace BrateLix.Local
 {

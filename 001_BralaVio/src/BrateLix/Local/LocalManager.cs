@@ -7,7 +7,6 @@ using BrateLix.Local.db;
 using LitJson;
 using BrateLix.Local.DB;
 using System.Net.Sockets;
-using GameBase.IO;
 using BralaVio.FightCorpse.VO.Player;
 using BrateLix.Scene.Mail;
 

@@ -69,6 +69,7 @@ namespace BrateLix.Local
 					return ;
 				}
 				CostPlayerGold(gold);
+				M("player").save();
 				playerSkill["level"] = nextLevel;
 				M("skill").save();
 				

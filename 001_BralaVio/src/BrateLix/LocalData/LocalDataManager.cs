@@ -1,5 +1,4 @@
 using System.IO;
-using Welrinex.GameBase.SDK;
 using LitJson;
 using UnityEngine;
 using BrateLix.Core;

@@ -9,12 +9,9 @@ using BrateLix.Resources;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene.Characters;
-using BrateLix.Game;
 using BrateLix.Scene.Common;
 using BrateLix.Scene.VO.Player;
-using BrateLix.Scene.Characters.Models;
 using BrateLix.Scene.VO;
-using BrateLix.Scene.VO.ConfigsVO;
 using BrateLix.Scene.VO.map;
 
 namespace BrateLix.Scene
@@ -33,7 +30,6 @@ namespace BrateLix.Scene
 		/// </summary>
 		protected int _skill_monster_num;
 		protected int senceType = 1;
-		private SenceData senceData;
 
 		public bool Loaded = false;
 		private SenceItemCache senceCache;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using BrateLix.Local.DB;
 using BrateLix.LocalData;
-using BrateLix.Net.Debug;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.Skill;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using BrateLix.Net.Debug;
 using BrateLix.LocalData;
 
 namespace BralaVio.FightCorpse.Common

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BrateLix.Scene.VO.Friend;
 using BrateLix.Scene.VO.Player;
 using BrateLix.Net.Command;
-using BrateLix.Scene.Task.Vo;
 
 namespace BrateLix.Scene.Friend
 {
@@ -62,9 +61,9 @@ namespace BrateLix.Scene.Friend
             // Other commands are ignored.
             switch (cmd)
             {
-                case (int)ECmd.ECMD_15600:
-                case (int)ECmd.ECMD_15601:
-                case (int)ECmd.ECMD_15602:
+                case (int)CMD.CMD_15600:
+                case (int)CMD.CMD_15601:
+                case (int)CMD.CMD_15602:
                     OnServerCallBack((SCMD15600)data);
                     break;
             }
@@ -185,7 +184,7 @@ namespace BrateLix.Scene.Friend
             CCMD15600 cmd = new CCMD15600();
             cmd.type = type;
             // type takes a FriendDataType value.
-            SendDataToServer((ushort)ECmd.ECMD_15600, cmd);
+            SendDataToServer((ushort)CMD.CMD_15600, cmd);
         }
         
         /// <summary>
@@ -197,7 +196,7 @@ namespace BrateLix.Scene.Friend
             CCMD15602 cmd = new CCMD15602();
             cmd.uid = uid;
             // Only sends the request; the lists here are left unchanged.
-            SendDataToServer((ushort)ECmd.ECMD_15602, cmd);
+            SendDataToServer((ushort)CMD.CMD_15602, cmd);
         }
     }
 }

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using BrateLix.Net.Command;
 using BrateLix.LocalData;
-using BrateLix.Game.VO;
-using BrateLix.Game;
 
 namespace BrateLix.Scene.Mail
 {

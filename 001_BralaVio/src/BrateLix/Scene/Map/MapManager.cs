@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using ProtoBuf;
 using BrateLix.LocalData;
-using BrateLix.Game;
 using BrateLix.Scene.VO.map;
-using BrateLix.Scene.VO.ConfigsVO;
 using BralaVio.FightCorpse.VO.Player;
 
 namespace BrateLix.Scene.Map

@@ -1,20 +1,13 @@
 using System.Collections.Generic;
 using ProtoBuf;
 using BralaVio.FightCorpse.VO.LiBao;
-using BrateLix.Common;
 using BrateLix.LocalData;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Scene.Shop.Vo;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Scene.VO.backPack;
-using BrateLix.Scene.VO.Player.BackPack;
-using BrateLix.Scene.VO.task;
 using BrateLix;
 using BralaVio.FightCorpse.HUD.Windows;
-using BralaVio.FightCorpse.HUD.View;
-using BralaVio.FightCorpse.HUD.Windows.Main;
-using BrateLix.HUD;
 
 namespace BrateLix.Scene.Shop
 {

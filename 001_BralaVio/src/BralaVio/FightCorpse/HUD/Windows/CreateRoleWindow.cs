@@ -3,7 +3,6 @@ using BrateLix.HUD.Windows;
 using BralaVio.FightCorpse.VO.Role;
 using System.Collections.Generic;
 using System.IO;
-using Util;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Scene.VO;
 using BrateLix.Resources;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BrateLix.HUD.Windows;
 using BrateLix.Scene.VO.Friend;
 
 namespace BralaVio.FightCorpse.HUD.Windows{

@@ -1,11 +1,6 @@
 using UnityEngine;
-using BrateLix.HUD;
-using BrateLix.HUD.Windows;
-using BrateLix.Loader;
 using BrateLix.Scene;
 using BrateLix.Net;
-using BrateLix.Resources;
-using BrateLix.Scene.VO.sprite;
 using BrateLix.Scene.VO;
 using BrateLix.Net.Command;
 using BrateLix.Scene.VO.map;

@@ -1,0 +1,75 @@
+using ProtoBuf;
+using BrateLix.Scene.BackPack;
+using BrateLix.Scene.VO.BackPack;
+
+namespace BralaVio.FightCorpse.VO.Equip
+{
+    /// <summary>
+    /// An item as the equipment views show it: basicId is the catalogue id, id the player's goods
+    /// id. Only basicId is stored in a table (the role weapons of roleBasic.txt).
+    /// </summary>
+    [ProtoContract]
+    public class EquipVO
+    {
+        public int id;
+        [ProtoMember(1)]
+        public int basicId;
+        public int type;
+        public int subtype;
+        public string name = string.Empty;
+
+        public int num;
+        public int level;
+        public int star;
+        public int quality;
+        public int location;
+        public int stren_num;
+        public int exp;
+        public int attack;
+        public int hit;
+        public int crit;
+        public int crit_hurt;
+        public int bullet_num;
+        public int penetration;
+        public string randPro = string.Empty;
+
+        /// <summary>
+        /// The catalogue entry of basicId, null for an id the catalogue does not hold.
+        /// </summary>
+        public GoodsBasic basic
+        {
+            get { return GoodsListManage.Instance.getBasicGood(basicId); }
+        }
+
+        /// <summary>
+        /// Fills the fields from the player's goods of this id; an id not in the goods list leaves
+        /// them as they are.
+        /// </summary>
+        public void initProperties()
+        {
+            GoodsInfo goodsInfo = GoodsListManage.Instance.getGoodsInfo(id);
+            if (goodsInfo != null)
+            {
+                initProperties(goodsInfo);
+            }
+        }
+
+        public void initProperties(GoodsInfo goodsInfo)
+        {
+            num = goodsInfo.num;
+            level = goodsInfo.level;
+            star = goodsInfo.star;
+            quality = goodsInfo.quality;
+            location = goodsInfo.location;
+            stren_num = goodsInfo.stren_num;
+            exp = goodsInfo.exp;
+            attack = goodsInfo.attack;
+            hit = goodsInfo.hit;
+            crit = goodsInfo.crit;
+            crit_hurt = goodsInfo.crit_hurt;
+            bullet_num = goodsInfo.bullet_num;
+            penetration = goodsInfo.penetration;
+            randPro = goodsInfo.randPro;
+        }
+    }
+}

@@ -1,0 +1,88 @@
+using System.Collections.Generic;
+using BrateLix.Net.Command;
+using BrateLix.Scene.VO.BackPack;
+
+namespace BrateLix.Scene.BackPack
+{
+    /// <summary>
+    /// 背包管理: keeps the player's goods (GoodsListManage.GoodsList) as the server's replies change
+    /// them, and puts equipment on and off (15030).
+    /// </summary>
+    public class BagPackManager : BaseManager
+    {
+        private static BagPackManager _instance;
+
+        /// <summary>
+        /// 物品列表刷新 after every goods update.
+        /// </summary>
+        public DelegateEvent OnRefreshGoodsList;
+
+        /// <summary>
+        /// 穿脱装备返回
+        /// </summary>
+        public DelegateEvent OnEquipGoodsCallBack;
+
+        public static BagPackManager Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new BagPackManager();
+                }
+                return _instance;
+            }
+        }
+
+        public override void OnReceiveServerData(int cmd, BaseCommand data)
+        {
+            if (cmd == CMD.CMD_15030 && OnEquipGoodsCallBack != null)
+            {
+                OnEquipGoodsCallBack();
+            }
+        }
+
+        /// <summary>
+        /// Each goods replaces the one with its id; goods with none left are taken out.
+        /// </summary>
+        public void UpdateGoodsInfo(List<GoodsInfo> list)
+        {
+            Dictionary<int, GoodsInfo> goodsList = GoodsListManage.Instance.GoodsList;
+            foreach (GoodsInfo goodsInfo in list)
+            {
+                if (goodsInfo.num > 0)
+                {
+                    goodsList[goodsInfo.id] = goodsInfo;
+                }
+                else
+                {
+                    goodsList.Remove(goodsInfo.id);
+                }
+            }
+            if (OnRefreshGoodsList != null)
+            {
+                OnRefreshGoodsList();
+            }
+        }
+
+        //穿装备
+        public void EquipGoods(int id)
+        {
+            SendEquip(id, 1);
+        }
+
+        //脱装备
+        public void UnEquipGoods(int id)
+        {
+            SendEquip(id, 0);
+        }
+
+        private void SendEquip(int id, int equip)
+        {
+            CCMD15030 cmd = new CCMD15030();
+            cmd.gid = id;
+            cmd.equip = equip;
+            SendDataToServer(CMD.CMD_15030, cmd);
+        }
+    }
+}

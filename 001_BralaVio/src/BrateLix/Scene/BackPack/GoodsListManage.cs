@@ -1,0 +1,126 @@
+using System.Collections.Generic;
+using System.IO;
+using ProtoBuf;
+using BrateLix.LocalData;
+using BrateLix.Scene.VO.BackPack;
+using BrateLix.Scene.VO.TuJian;
+
+namespace BrateLix.Scene.BackPack
+{
+    /// <summary>
+    /// The item catalogue and the collection awards loaded by InitData, and the player's goods.
+    /// </summary>
+    public class GoodsListManage
+    {
+        private static GoodsListManage _instance;
+
+        public static GoodsListManage Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    _instance = new GoodsListManage();
+                }
+                return _instance;
+            }
+        }
+
+        // 物品配置表[goods_id：GoodsBasic]
+        private Dictionary<int, GoodsBasic> _basicDic = new Dictionary<int, GoodsBasic>();
+        // 图鉴奖励[goods_id_star：TuJianVO]
+        private Dictionary<string, TuJianVO> _tuJianDic = new Dictionary<string, TuJianVO>();
+        // 玩家的物品[id：GoodsInfo]
+        private Dictionary<int, GoodsInfo> _goodsList = new Dictionary<int, GoodsInfo>();
+        // 训练中的物品
+        private List<TrainGoodsVO> _trainGoodsList = new List<TrainGoodsVO>();
+
+        /// <summary>
+        /// Each table is replaced whole; a file that fails to load stops the ones after it.
+        /// </summary>
+        public void InitData()
+        {
+            using (Stream stream = LocalDataManager.Instance.LoadProtoBufFile("goodsBasic.txt"))
+            {
+                _basicDic = Serializer.Deserialize<Dictionary<int, GoodsBasic>>(stream);
+                stream.Close();
+                stream.Dispose();
+            }
+            using (Stream stream = LocalDataManager.Instance.LoadProtoBufFile("tujian.txt"))
+            {
+                _tuJianDic = Serializer.Deserialize<Dictionary<string, TuJianVO>>(stream);
+                stream.Close();
+                stream.Dispose();
+            }
+        }
+
+        public Dictionary<int, GoodsInfo> GoodsList
+        {
+            get { return _goodsList; }
+        }
+
+        /// <summary>
+        /// Null for an id the catalogue does not hold.
+        /// </summary>
+        public GoodsBasic getBasicGood(int goods_id)
+        {
+            if (_basicDic.ContainsKey(goods_id))
+            {
+                return _basicDic[goods_id];
+            }
+            return null;
+        }
+
+        public TuJianVO GetTuJianVO(string key)
+        {
+            if (_tuJianDic.ContainsKey(key))
+            {
+                return _tuJianDic[key];
+            }
+            return null;
+        }
+
+        public GoodsInfo getGoodsInfo(int id)
+        {
+            if (_goodsList.ContainsKey(id))
+            {
+                return _goodsList[id];
+            }
+            return null;
+        }
+
+        //玩家的武器(类型1)
+        public List<GoodsInfo> getWeaponGoodsArr()
+        {
+            List<GoodsInfo> list = new List<GoodsInfo>();
+            foreach (GoodsInfo goodsInfo in _goodsList.Values)
+            {
+                if (goodsInfo.type == 1)
+                {
+                    list.Add(goodsInfo);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The player's state of each collection award a reply lists.
+        /// </summary>
+        public void UpdateTuJian(List<TuJianVO> list)
+        {
+            foreach (TuJianVO vo in list)
+            {
+                TuJianVO tuJianVO = GetTuJianVO(vo.goods_id + "_" + vo.star);
+                if (tuJianVO != null)
+                {
+                    tuJianVO.status = vo.status;
+                }
+            }
+        }
+
+        public void updateTrainGoods(List<TrainGoodsVO> list)
+        {
+            _trainGoodsList = list;
+        }
+    }
+}

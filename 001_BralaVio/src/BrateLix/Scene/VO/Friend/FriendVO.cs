@@ -1,0 +1,19 @@
+using System;
+
+namespace BrateLix.Scene.VO.Friend
+{
+    /// <summary>
+    /// A friend, a recommended player or an application. flight_time is the local time from which
+    /// the friend can join a fight again.
+    /// </summary>
+    public class FriendVO
+    {
+        public int player_id;
+        public string nickname = string.Empty;
+        public int sex;
+        public int level;
+        public int arena_score;
+        public DateTime flight_time;
+        public int state;
+    }
+}
