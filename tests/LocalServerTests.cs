@@ -1,0 +1,570 @@
+// The offline server: commands answered by LocalManager.HandleCMD on a fresh save, with the shipped config tables.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using LitJson;
+using UnityEngine;
+using Xunit;
+using BrateLix.Local;
+using BrateLix.Net.Command;
+using BrateLix.Scene.Map;
+using BrateLix.Scene.Mail;
+using BrateLix.Scene.Shop;
+using BrateLix.Scene.Skill;
+using BrateLix.Scene.Task;
+using BrateLix.Scene.BackPack;
+using BrateLix.Scene.VO.BackPack;
+using BrateLix.Scene.VO.map;
+using BralaVio.FightCorpse.Common;
+using BralaVio.FightCorpse.Configs;
+using BralaVio.FightCorpse.VO.Player;
+
+public class LocalServerTests
+{
+    private static bool _configLoaded;
+
+    // A fresh world on the run's one data folder (see Game.DataDir), emptied.
+    public LocalServerTests()
+    {
+        if (Directory.Exists(Game.DataDir))
+        {
+            Directory.Delete(Game.DataDir, true);
+        }
+        EngineLoop.Reset(Game.DataDir);
+        if (!_configLoaded)
+        {
+            LanguageManager.Instance.InitData();
+            EquipManager.Instance.InitData();
+            MapManager.Instance.InitData();
+            SkillManager.Instance.InitData();
+            TaskManager.Instance.InitData();
+            ShopManager.Instance.InitData();
+            GoodsListManage.Instance.InitData();
+            DropManager.Instance.InitData();
+            DialyCheckManager.Instance.InitData();
+            BetGoodsConfig.Instance.InitData();
+            RoleBasicConfig.Instance.InitData();
+            _configLoaded = true;
+        }
+    }
+
+    // The reply as JSON, or null for an empty reply.
+    private static JsonData Do(int cmd, BaseCommand data)
+    {
+        string reply = LocalManager.Instance.HandleCMD(cmd, data);
+        return string.IsNullOrEmpty(reply) ? null : JsonMapper.ToObject(reply);
+    }
+
+    private static int I(JsonData value)
+    {
+        return int.Parse(value.ToString());
+    }
+
+    private static string Lan(string key)
+    {
+        return LanguageManager.Instance.GetValueByKey(key);
+    }
+
+    private static bool Has(JsonData data, string key)
+    {
+        return data != null && data.IsObject && data.ContainsKey(key);
+    }
+
+    // Account, role and login: the player row as the login reply sends it.
+    private static JsonData NewPlayer()
+    {
+        Do(9000, new CCMD90000 { idfa = "device-1" });
+        Do(10003, new CCMD10003 { accid = 0, accname = "device-1", career = 1, sex = 1, nickName = "Ann" });
+        return Do(10000, new CCMD10000());
+    }
+
+    private static JsonData Player()
+    {
+        return JsonMapper.ToObject(LocalManager.Instance.GetPlayerInfo());
+    }
+
+    private static void Set(string field, object value)
+    {
+        LocalManager.Instance.UpdatePlayer(field, value.ToString());
+    }
+
+    // The player's goods rows of one catalogue id, from the login reply.
+    private static List<JsonData> Goods(int goodsId)
+    {
+        List<JsonData> rows = new List<JsonData>();
+        JsonData goods = Do(10000, new CCMD10000())["goods"];
+        for (int i = 0; i < goods.Count; i++)
+        {
+            if (I(goods[i]["goods_id"]) == goodsId)
+            {
+                rows.Add(goods[i]);
+            }
+        }
+        return rows;
+    }
+
+    private static JsonData GoodsRow(int id)
+    {
+        JsonData goods = Do(10000, new CCMD10000())["goods"];
+        for (int i = 0; i < goods.Count; i++)
+        {
+            if (I(goods[i]["id"]) == id)
+            {
+                return goods[i];
+            }
+        }
+        return null;
+    }
+
+    private static JsonData EquippedGun()
+    {
+        JsonData goods = Do(10000, new CCMD10000())["goods"];
+        for (int i = 0; i < goods.Count; i++)
+        {
+            if (I(goods[i]["type"]) == 1 && I(goods[i]["location"]) == 1)
+            {
+                return goods[i];
+            }
+        }
+        return null;
+    }
+
+    // The first row of the starting backpack (career goods) whose catalogue entry passes the test.
+    private static JsonData CareerGoods(Func<GoodsBasic, bool> test)
+    {
+        foreach (string item in MapManager.Instance.GetCareerInfo(1).goods.Split(','))
+        {
+            int goodsId = int.Parse(item.Split('|')[0]);
+            if (test(GoodsListManage.Instance.getBasicGood(goodsId)))
+            {
+                return Goods(goodsId)[0];
+            }
+        }
+        return null;
+    }
+
+    private static bool IsMaterial(GoodsBasic basic)
+    {
+        return basic.type == 4 && basic.subtype >= 8 && basic.subtype <= 13;
+    }
+
+    [Fact]
+    public void AccountLoginAndCreateRoleSeedThePlayer()
+    {
+        JsonData user = Do(9000, new CCMD90000 { idfa = "device-1" });
+        Assert.Equal("device-1", user["accname"].ToString());
+        Assert.True(File.Exists(Path.Combine(Game.DataDir, "user.txt")));
+        Assert.Equal("device-1", Do(9000, new CCMD90000 { idfa = "other" })["accname"].ToString());
+
+        JsonData login = Do(10000, new CCMD10000());
+        Assert.Equal(0, I(login["session_id"]));
+        Assert.False(Has(login, "playerinfo"));
+
+        Assert.Equal(Lan("CREATE_RLOE_FAILED"), Do(10003, new CCMD10003 { career = 1, sex = 1 })["info"].ToString());
+        JsonData created = Do(10003, new CCMD10003 { accid = 0, accname = "device-1", career = 1, sex = 2, nickName = "Ann" });
+        Assert.Equal("", created["error"].ToString());
+
+        login = Do(10000, new CCMD10000());
+        CareerVO career = MapManager.Instance.GetCareerInfo(1);
+        JsonData player = login["playerinfo"];
+        Assert.Equal("Ann", player["nickname"].ToString());
+        Assert.Equal(1, I(player["level"]));
+        Assert.Equal(career.gold, I(player["gold"]));
+        Assert.Equal(career.cash, I(player["cash"]));
+        Assert.Equal(EquipManager.Instance.GetMPlayerLevelAndExp(1).energy, I(player["max_energy"]));
+
+        int gunId = RoleBasicConfig.Instance.GetBasicRoleById(1, 2).weapon.basicId;
+        JsonData gun = EquippedGun();
+        Assert.Equal(gunId, I(gun["goods_id"]));
+        Assert.Equal(gunId.ToString(), player["weapon"]["gunbody"].ToString());
+        foreach (string part in GoodsListManage.Instance.getBasicGood(gunId).initParts.Split(','))
+        {
+            if (part != "0" && part != "")
+            {
+                Assert.Equal(0, I(Goods(int.Parse(part))[0]["location"]));
+            }
+        }
+        foreach (string item in career.goods.Split(','))
+        {
+            Assert.NotEmpty(Goods(int.Parse(item.Split('|')[0])));
+        }
+        Assert.False(Has(login, "skills"));
+
+        JsonData maps = login["player_map"];
+        int cityOne = 0;
+        int weekday = 0;
+        for (int i = 0; i < maps.Count; i++)
+        {
+            cityOne += I(maps[i]["city_id"]) == 1 ? 1 : 0;
+            weekday += I(maps[i]["city_id"]) == 9999 ? 1 : 0;
+        }
+        Assert.Equal(MapManager.Instance.GetCityVOById(1).maps.Count, cityOne);
+        Assert.Equal(MapManager.Instance.GetCityVOById(9999).maps.Count, weekday);
+        Assert.Equal(1, I(maps[0]["status_1"]));
+
+        int roots = 0;
+        foreach (TaskVO task in TaskManager.Instance.TaskDic.Values)
+        {
+            roots += task.beforetask == 0 ? 1 : 0;
+        }
+        Assert.Equal(roots, login["task"].Count);
+
+        // the client's parser reads the whole reply
+        BaseCommand parsed = new BaseCommand();
+        parsed.CommonInfo(login);
+        Assert.Equal(career.gold, parsed.playerInfo.gold);
+        Assert.Equal(gunId, parsed.playerInfo.gunBodyId);
+        Assert.Equal(login["goods"].Count, parsed.goodsList.Count);
+        Assert.Equal(roots, parsed.taskList.Count);
+        Assert.Equal(ShopManager.Instance.CashShopVODic.Count, parsed.cashShopList.Count);
+    }
+
+    [Fact]
+    public void EquipSellAndDecompose()
+    {
+        NewPlayer();
+        JsonData armour = CareerGoods(b => b.type == 2 || b.type == 6 || b.type == 7 || b.type == 8);
+        int id = I(armour["id"]);
+
+        JsonData reply = Do(15030, new CCMD15030 { gid = id, equip = 1 });
+        Assert.Equal(1, I(reply["type"]));
+        Assert.Equal(1, I(GoodsRow(id)["location"]));
+        reply = Do(15030, new CCMD15030 { gid = id, equip = 0 });
+        Assert.Equal(2, I(reply["type"]));
+        Assert.Equal(4, I(GoodsRow(id)["location"]));
+        Assert.Null(Do(15030, new CCMD15030 { gid = 0, equip = 0 }));
+
+        // decompose: the item is used up and a material comes back; a material has no decompose row
+        JsonData material = CareerGoods(IsMaterial);
+        reply = Do(15306, new CCMD15306 { type = 2, goodsIdList = { I(material["id"]) } });
+        Assert.Equal(Lan("DECOMP_MATERIAL_ERROR0"), reply["error"].ToString());
+        reply = Do(15306, new CCMD15306 { type = 2, goodsIdList = { id } });
+        Assert.Equal(Lan("DECOM_GOODS_SUCCESS"), reply["info"].ToString());
+        Assert.True(reply["material"].Count == 1);
+        Assert.Null(GoodsRow(id));
+
+        // sell: one sell_price per listed item, the stack goes down by the number sold
+        int gold = I(Player()["gold"]);
+        int price = I(material["sell_price"]);
+        int num = I(material["num"]);
+        reply = Do(15306, new CCMD15306 { type = 1, goodsIdList = { I(material["id"]) }, goodsNumList = { 1 } });
+        Assert.Equal(Lan("SALE_GOODS_SUCCESS"), reply["info"].ToString());
+        Assert.Equal(gold + price, I(reply["playerinfo"]["gold"]));
+        Assert.Equal(num - 1, I(GoodsRow(I(material["id"]))["num"]));
+    }
+
+    [Fact]
+    public void StrengthenNeedsALevelAboveTheItemAndGold()
+    {
+        NewPlayer();
+        JsonData gun = EquippedGun();
+        int id = I(gun["id"]);
+        Assert.Equal(Lan("GOODS_STREN_ERROR2"), Do(15062, new CCMD15062 { gid = id, type = 0 })["error"].ToString());
+        Assert.Equal(Lan("GOODS_STREN_ERROR1"), Do(15062, new CCMD15062 { gid = -5, type = 0 })["error"].ToString());
+
+        Set("level", 2);
+        Set("gold", 0);
+        Assert.Equal(Lan("GOLD_NOT_ENOUGH"), Do(15062, new CCMD15062 { gid = id, type = 0 })["error"].ToString());
+
+        Set("gold", 100000);
+        int cost = EquipManager.Instance.GetStrengthVO(gun["type"] + "_" + gun["subtype"] + "_1").gold;
+        JsonData reply = Do(15062, new CCMD15062 { gid = id, type = 0 });
+        Assert.Equal(100000 - cost, I(reply["playerinfo"]["gold"]));
+        if (reply["result"].ToString() == "1")
+        {
+            Assert.Equal(1, I(GoodsRow(id)["stren_num"]));
+        }
+    }
+
+    [Fact]
+    public void PolishRollsAndKeepsTheRoll()
+    {
+        NewPlayer();
+        int id = I(EquippedGun()["id"]);
+        JsonData reply = Do(15130, new CCMD15130 { gid = id, type = 1 });
+        string roll = GoodsRow(id)["new_polish_pro"].ToString();
+        Assert.NotEqual("", roll);
+        Assert.Equal(1, I(GoodsRow(id)["polish_num"]));
+
+        Do(15130, new CCMD15130 { gid = id, type = 3 });
+        Assert.Equal(roll, GoodsRow(id)["polish_pro"].ToString());
+        Assert.Equal("", GoodsRow(id)["new_polish_pro"].ToString());
+
+        // without the polish material the roll is refused
+        int material = EquipManager.Instance.GetEquipPolish("1_1").material;
+        JsonData stack = Goods(material)[0];
+        Do(15306, new CCMD15306 { type = 1, goodsIdList = { I(stack["id"]) }, goodsNumList = { I(stack["num"]) } });
+        Assert.Equal(Lan("POLISH_GOODS_ERROR2"), Do(15130, new CCMD15130 { gid = id, type = 1 })["error"].ToString());
+    }
+
+    [Fact]
+    public void WeaponPartsGoInAHoleTheWeaponLevelOpensAndComeOutForGold()
+    {
+        NewPlayer();
+        int gun = I(EquippedGun()["id"]);
+        JsonData part = CareerGoods(b => b.type == 3);
+        int pid = I(part["id"]);
+        Assert.Equal(Lan("WEAPON_PART_LEVEL_LOW"), Do(15301, new CCMD15301 { gid = gun, pid = pid, hole_num = 3, type = 1 })["error"].ToString());
+
+        Do(15301, new CCMD15301 { gid = gun, pid = pid, hole_num = 0, type = 1 });
+        Assert.Equal(0, I(GoodsRow(pid)["location"]));
+        Assert.StartsWith(pid + "|", GoodsRow(gun)["holes"].ToString());
+        Assert.Contains(part["goods_id"].ToString(), GoodsRow(gun)["parts"].ToString());
+
+        int gold = I(Player()["gold"]);
+        int cost = EquipManager.Instance.GetWeaponUnloadCost(I(part["star"]));
+        Do(15301, new CCMD15301 { gid = gun, pid = pid, hole_num = 0, type = 2 });
+        Assert.Equal(4, I(GoodsRow(pid)["location"]));
+        Assert.Equal(gold - cost, I(Player()["gold"]));
+    }
+
+    [Fact]
+    public void ComposeTakesMaterialAndGold()
+    {
+        NewPlayer();
+        JsonData material = CareerGoods(b => EquipManager.Instance.GetMaterialComposeVO(b.goods_id) != null);
+        BralaVio.FightCorpse.VO.Material.MaterialComposeVO compose = EquipManager.Instance.GetMaterialComposeVO(I(material["goods_id"]));
+        int id = I(material["id"]);
+        Assert.Equal(Lan("MATERIAL_NOT_ENOUGH"), Do(15307, new CCMD15307 { id = id, num = 1000 })["error"].ToString());
+
+        int gold = I(Player()["gold"]);
+        JsonData reply = Do(15307, new CCMD15307 { id = id, num = 1 });
+        Assert.Equal(Lan("COMPOSE_GOODS_SUCCESS"), reply["info"].ToString());
+        Assert.Equal(gold - compose.gold, I(reply["playerinfo"]["gold"]));
+        Assert.Equal(I(material["num"]) - compose.num, I(GoodsRow(id)["num"]));
+        Assert.NotEmpty(Goods(compose.compose_goods));
+
+        Set("gold", 0);
+        Assert.Equal(Lan("GOLD_NOT_ENOUGH"), Do(15307, new CCMD15307 { id = id, num = 1 })["error"].ToString());
+    }
+
+    [Fact]
+    public void BetGivesTheTutorialPrizesThenCharges()
+    {
+        NewPlayer();
+        JsonData reply = Do(15300, new CCMD15300 { type = 1, num = 1 });
+        Assert.Equal(40000, I(reply["goods"][0]["goods_id"]));
+        Assert.Equal(3, I(reply["goods"][0]["star"]));
+        reply = Do(15300, new CCMD15300 { type = 0, num = 1 });
+        Assert.Equal(43100, I(reply["goods"][0]["goods_id"]));
+        Assert.Equal(20001, I(reply["skills"][0]["skill_id"]));
+
+        Set("newstep", 9999);
+        int cost = BetGoodsConfig.Instance.GetBetGoodsConfig(0).cost1;
+        Set("gold", cost);
+        reply = Do(15300, new CCMD15300 { type = 0, num = 1, costtype = 0 });
+        Assert.Equal(1, reply["goods"].Count);
+        Assert.Equal(0, I(reply["playerinfo"]["gold"]));
+        Assert.Equal(Lan("GOLD_NOT_ENOUGH"), Do(15300, new CCMD15300 { type = 0, num = 1, costtype = 0 })["error"].ToString());
+        Set("cell_num", 0);
+        Assert.Equal(Lan("BACKPACK_IS_FULL"), Do(15300, new CCMD15300 { type = 0, num = 1, costtype = 0 })["error"].ToString());
+    }
+
+    [Fact]
+    public void SkillUpgradeNeedsThePlayerLevelAndGold()
+    {
+        NewPlayer();
+        Do(15300, new CCMD15300 { type = 0, num = 1 });
+        JsonData skill = Do(10000, new CCMD10000())["skills"][0];
+        int id = I(skill["id"]);
+        Assert.Equal(Lan("ROLE_LEVEL_NOT_REACH"), Do(15303, new CCMD15303 { id = id })["error"].ToString());
+
+        Set("level", 2);
+        Set("gold", 0);
+        int cost = SkillManager.Instance.GetSkillVOByTypeId(I(skill["skill_id"])).getLevelVo(2).gold;
+        if (cost > 0)
+        {
+            Assert.Equal(Lan("GOLD_NOT_ENOUGH"), Do(15303, new CCMD15303 { id = id })["error"].ToString());
+        }
+        Set("gold", cost);
+        JsonData reply = Do(15303, new CCMD15303 { id = id });
+        Assert.Equal(2, I(reply["skills"][0]["level"]));
+        Assert.Equal(0, I(Player()["gold"]));
+    }
+
+    [Fact]
+    public void ShopBuyPaysCashOrHonour()
+    {
+        NewPlayer();
+        ShopGoodsVoPick(out int rowId, out int price, out int goodsId);
+        int cash = I(Player()["cash"]);
+        JsonData reply = Do(15019, new CCMD15019 { type = 2, id = rowId });
+        Assert.Equal(cash - price, I(reply["playerinfo"]["cash"]));
+        Assert.Equal(goodsId, I(reply["goods"][0]["goods_id"]));
+        Assert.Equal(Lan("HONOUR_NOT_ENOUGH"), Do(15019, new CCMD15019 { type = 1, id = rowId })["error"].ToString());
+        Set("cash", 0);
+        Assert.Equal(Lan("CASH_NOT_ENOUGH"), Do(15019, new CCMD15019 { type = 2, id = rowId })["error"].ToString());
+    }
+
+    private static void ShopGoodsVoPick(out int rowId, out int price, out int goodsId)
+    {
+        foreach (BrateLix.Scene.Shop.Vo.ShopGoodsVo vo in ShopManager.Instance.ShopGoodsVoDic.Values)
+        {
+            if (vo.honour > 0 && vo.price > 0 && vo.goods_id > 10)
+            {
+                rowId = vo.id;
+                price = vo.price;
+                goodsId = vo.goods_id;
+                return;
+            }
+        }
+        throw new InvalidOperationException("no shop row with a price and honour");
+    }
+
+    [Fact]
+    public void TaskAwardIsPaidOnceAfterTheTaskIsDone()
+    {
+        NewPlayer();
+        JsonData tasks = Do(10000, new CCMD10000())["task"];
+        int rowId = I(tasks[0]["id"]);
+        Assert.Null(Do(15608, new CCMD15608 { task_id = rowId }));
+
+        Do(15609, new CCMD15609 { task_ids = { rowId } });
+        // the task's goal depends on the table; the test marks it done in the save
+        string path = Path.Combine(Game.DataDir, "player_task.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        rows[0]["state"] = 2;
+        File.WriteAllText(path, rows.ToJson());
+
+        JsonData reply = Do(15608, new CCMD15608 { task_id = rowId });
+        Assert.Equal(rowId, I(reply["task"][0]["id"]));
+        Assert.Equal(3, I(reply["task"][0]["state"]));
+        Assert.Null(Do(15608, new CCMD15608 { task_id = rowId }));
+    }
+
+    [Fact]
+    public void MailAwardIsClaimedOnceAndNeedsBagRoom()
+    {
+        NewPlayer();
+        MailVO mail = new MailVO { type = 2, title = "t", content = "c", award = "1|100", state = 1 };
+        LocalManager.Instance.MakeLocalMail(mail);
+        int gold = I(Player()["gold"]);
+        Assert.Equal(gold + 100, I(Do(61001, new CCMD61001 { id = mail.id })["playerinfo"]["gold"]));
+        Assert.Equal(gold + 100, I(Do(61001, new CCMD61001 { id = mail.id })["playerinfo"]["gold"]));
+
+        // a goods mail, as the server sends when the bag is full
+        JsonData armour = CareerGoods(b => b.type == 2 || b.type == 6 || b.type == 7 || b.type == 8);
+        int goodsMail = new BaseModle().PushGoodsInMail(2, "t", "c", armour["goods_id"] + "|1", 1, string.Empty, string.Empty);
+        Set("cell_num", 0);
+        Assert.Equal(Lan("BACKPACK_IS_FULL"), Do(61001, new CCMD61001 { id = goodsMail })["error"].ToString());
+        Set("cell_num", 100);
+        JsonData reply = Do(61001, new CCMD61001 { id = goodsMail });
+        Assert.Equal(Lan("MAIL_GET_GOODS_SUCCESS"), reply["info"].ToString());
+        Assert.Equal(armour["goods_id"].ToString(), reply["goods"][0]["goods_id"].ToString());
+    }
+
+    [Fact]
+    public void CheckInOncePerDay()
+    {
+        NewPlayer();
+        JsonData list = Do(10000, new CCMD10000())["dialycheck"]["list"];
+        JsonData open = null;
+        for (int i = 0; i < list.Count; i++)
+        {
+            if (I(list[i]["status"]) == 1)
+            {
+                open = list[i];
+            }
+        }
+        JsonData reply = Do(61000, new CCMD61000 { id = I(open["id"]) });
+        Assert.Equal(1, I(reply["dialycheck"]["totalday"]));
+        Assert.Equal(Lan("DIALY_CHECK_ERROR1"), Do(61000, new CCMD61000 { id = I(open["id"]) })["error"].ToString());
+    }
+
+    [Fact]
+    public void EnterSceneFightResultAndBoxes()
+    {
+        NewPlayer();
+        MapVO map = MapManager.Instance.GetCityVOById(1).maps[0];
+        JsonData enter = Do(12005, new CCMD12005 { cityId = 1, mapId = map.id, model = 1 });
+        Assert.Equal(1, I(enter["result"]));
+        Assert.Equal(map.GetMonsterNum(), enter["drop"].Count);
+
+        // a box given on entry opens once
+        if (enter["tdrop"].IsArray && enter["tdrop"].Count > 0)
+        {
+            string code = enter["tdrop"][0]["code"].ToString();
+            Assert.True(Has(Do(30005, new CCMD30005 { code = code }), "gotGoods"));
+        }
+        Assert.Null(Do(30005, new CCMD30005 { code = "-1" }));
+
+        List<string> picked = new List<string>();
+        for (int i = 0; i < enter["drop"].Count; i++)
+        {
+            picked.Add(enter["drop"][i].ToString());
+        }
+        int gold = I(Player()["gold"]);
+        JsonData result = Do(15305, new CCMD15305 { cityId = 1, mapId = map.id, score = 100, star = 3, level = 1, monster_num = 2, goods_str = string.Join("|", picked) });
+        Assert.True(I(result["gold"]) >= map.gold);
+        Assert.Equal(gold + I(result["gold"]), I(result["playerinfo"]["gold"]));
+        JsonData maps = result["player_map"];
+        for (int i = 0; i < maps.Count; i++)
+        {
+            if (I(maps[i]["map_id"]) == map.id)
+            {
+                Assert.Equal(2, I(maps[i]["status_1"]));
+                Assert.Equal(3, I(maps[i]["star_1"]));
+            }
+        }
+
+        // after the tutorial a field map costs energy
+        Set("newstep", 9999);
+        int energy = I(Player()["energy"]);
+        Do(12005, new CCMD12005 { cityId = 1, mapId = map.id, model = 1 });
+        Assert.Equal(energy - map.energy1, I(Player()["energy"]));
+        Set("energy", 0);
+        Set("energy_time", (int)(DateTime.Now - new DateTime(1970, 1, 1).ToLocalTime()).TotalSeconds);
+        Assert.Equal(Lan("ENERGY_NOT_ENOUGH"), Do(12005, new CCMD12005 { cityId = 1, mapId = map.id, model = 1 })["error"].ToString());
+    }
+
+    [Fact]
+    public void StarCollectionAndReviveAwards()
+    {
+        NewPlayer();
+        // star award of a city: paid once
+        foreach (string key in new string[] { "1_1", "1_2", "1_3" })
+        {
+            FuBenAwardVO award = MapManager.Instance.GetFuBenAwardVO(key);
+            if (award != null)
+            {
+                int gold = I(Player()["gold"]);
+                JsonData reply = Do(30003, new CCMD30003 { cityId = award.cityid, star = award.star });
+                Assert.Equal(gold + award.gold, I(reply["playerinfo"]["gold"]));
+                Assert.Null(Do(30003, new CCMD30003 { cityId = award.cityid, star = award.star }));
+            }
+        }
+
+        // the collection award of the starting gun: paid once
+        int gun = I(EquippedGun()["goods_id"]);
+        int cash = I(Player()["cash"]);
+        JsonData tujian = Do(30004, new CCMD30004 { goods_id = gun });
+        Assert.Equal(cash + GoodsListManage.Instance.GetTuJianVO(gun + "_1").cash, I(tujian["playerinfo"]["cash"]));
+        Assert.Equal(2, I(tujian["tujian"][0]["status"]));
+        Assert.Equal(I(tujian["playerinfo"]["cash"]), I(Do(30004, new CCMD30004 { goods_id = gun })["playerinfo"]["cash"]));
+
+        JsonData revive = Do(20004, null);
+        Assert.Equal(6, I(revive["revivecost"]));
+        Assert.True(revive["gotGoods"].Count > 0);
+    }
+
+    [Fact]
+    public void PaymentDoublesTheFirstAndGiftPacksPay()
+    {
+        NewPlayer();
+        // the client keeps the cash shop of the login reply
+        BaseCommand login = new BaseCommand();
+        login.CommonInfo(Do(10000, new CCMD10000()));
+        ShopManager.Instance.cashShopList = login.cashShopList;
+        BrateLix.Scene.Shop.Vo.CashShopVO row = login.cashShopList[0];
+        int cash = I(Player()["cash"]);
+        JsonData reply = Do(30000, new CCMD30000 { id = row.id });
+        Assert.Equal(Lan("PAY_SUCCESS"), reply["info"].ToString());
+        Assert.Equal(cash + 2 * (row.cash + row.present), I(reply["playerinfo"]["cash"]));
+        reply = Do(30000, new CCMD30000 { id = row.id });
+        Assert.Equal(cash + 3 * (row.cash + row.present), I(reply["playerinfo"]["cash"]));
+
+        reply = Do(30007, new CCMD30007 { id = 1 });
+        Assert.True(reply["gotGoods"].Count > 0);
+        Assert.Equal(1, I(reply["playerinfo"]["xslb"]));
+    }
+}
