@@ -1,6 +1,7 @@
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.Scene;
+using BralaVio.FightCorpse.Scene.OpenFunction;
 using BrateLix.Net;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
@@ -43,6 +44,7 @@ namespace BralaVio.FightCorpse
             DialyCheckManager.Instance.InitData();
             BetGoodsConfig.Instance.InitData();
             RoleBasicConfig.Instance.InitData();
+            OpenFunctionManager.Instance.InitData();
             isInitData = true;
             if (OnDataInited != null)
             {
@@ -72,6 +74,11 @@ namespace BralaVio.FightCorpse
         public override void OnEntedSence(int senceId, int type)
         {
             CurentSenceId = senceId;
+            if (senceId == 100)
+            {
+                CurentSence = new HomeScene();
+                LoadSence();
+            }
         }
 
         public override void Logout()

@@ -47,5 +47,20 @@ namespace BralaVio.FightCorpse.Common
         {
             get { return _dialyCheckDic; }
         }
+
+        /// <summary>
+        /// True while today's check-in is still to be done.
+        /// </summary>
+        public bool CheckShowDialyCheckWin()
+        {
+            foreach (DialyCheckVO vo in dialyCheckList)
+            {
+                if (vo.status == DialyCheckStatus.可检查)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
     }
 }

@@ -21,6 +21,9 @@ namespace BralaVio.FightCorpse.Common
         // 掉落列表[id：DropVO]
         private Dictionary<int, DropVO> _dropDic = new Dictionary<int, DropVO>();
 
+        // 本场战斗拾取的掉落, sent with the fight's result
+        public List<ItemVO> DropList = new List<ItemVO>();
+
         public void InitData()
         {
             using (Stream stream = LocalDataManager.Instance.LoadProtoBufFile("drop.txt"))

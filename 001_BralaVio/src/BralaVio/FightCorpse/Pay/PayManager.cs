@@ -21,5 +21,13 @@ namespace BralaVio.FightCorpse.Pay
         {
             _payObject = go;
         }
+
+        /// <summary>
+        /// Readies the store when the home is entered. Offline there is no store to set up: the
+        /// payments go to the local server (30000).
+        /// </summary>
+        public void Init()
+        {
+        }
     }
 }

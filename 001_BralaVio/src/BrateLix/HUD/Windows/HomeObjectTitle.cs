@@ -1,11 +1,8 @@
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Net;
-using BrateLix.Net.Cmd;
 using BrateLix.Net.Command;
-using BrateLix.Net.Component;
 using BrateLix.Scene;
-using BrateLix.Utils;
 
 namespace BrateLix.HUD.Windows {
     /// <summary>

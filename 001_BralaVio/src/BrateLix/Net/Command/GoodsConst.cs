@@ -10,5 +10,6 @@ namespace BrateLix.Net.Command
         public const string Filed_subtype = "subtype";
         public const string Filed_goods_id = "goods_id";
         public const string Filed_parts = "parts";
+        public const int CTYPE_EUIP = 5;
     }
 }

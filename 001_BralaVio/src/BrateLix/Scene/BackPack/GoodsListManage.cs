@@ -12,6 +12,29 @@ namespace BrateLix.Scene.BackPack
     /// </summary>
     public class GoodsListManage
     {
+        /// <summary>
+        /// GoodsInfo.type of the goods: 1 gun, 2 head, 3 gun part, 4 material, 6 cloth, 7 pants, 8 shoes.
+        /// </summary>
+        public enum GOODS_TYPE
+        {
+            WEAPON = 1,
+            EQUIP = 2,
+            XPART = 3,
+            NORMAL = 4,
+            CHARIOT = 6,
+            RING = 7,
+            WING = 8,
+        }
+
+        public enum NORMAL_SUBTYPE
+        {
+            OTHER = 0,
+        }
+
+        // 物品位置: 背包 / 装备中 (the local server's IN_BACKPACK and ON_EQUIP)
+        private const int IN_BACKPACK = 4;
+        private const int ON_EQUIP = 1;
+
         private static GoodsListManage _instance;
 
         public static GoodsListManage Instance
@@ -121,6 +144,80 @@ namespace BrateLix.Scene.BackPack
         public void updateTrainGoods(List<TrainGoodsVO> list)
         {
             _trainGoodsList = list;
+        }
+
+        // 背包中的物品
+        public Dictionary<int, GoodsInfo> BackPackGoodsList
+        {
+            get { return GetGoodsByLocation(IN_BACKPACK); }
+        }
+
+        // 装备中的物品
+        public Dictionary<int, GoodsInfo> CurEquipGoodsList
+        {
+            get { return GetGoodsByLocation(ON_EQUIP); }
+        }
+
+        private Dictionary<int, GoodsInfo> GetGoodsByLocation(int location)
+        {
+            Dictionary<int, GoodsInfo> dic = new Dictionary<int, GoodsInfo>();
+            foreach (GoodsInfo goodsInfo in _goodsList.Values)
+            {
+                if (goodsInfo.location == location)
+                {
+                    dic.Add(goodsInfo.id, goodsInfo);
+                }
+            }
+            return dic;
+        }
+
+        /// <summary>
+        /// The player's goods of a type (and subtype, when it is not negative) in the backpack.
+        /// </summary>
+        public List<GoodsInfo> GetGoodsIds(int type, int subtype)
+        {
+            List<GoodsInfo> list = new List<GoodsInfo>();
+            foreach (GoodsInfo goodsInfo in BackPackGoodsList.Values)
+            {
+                if (goodsInfo.type == type && (subtype < 0 || goodsInfo.subtype == subtype))
+                {
+                    list.Add(goodsInfo);
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The player's stack of the goods goods_id, or null.
+        /// </summary>
+        public GoodsInfo getOneTypeGoods(int goods_id)
+        {
+            foreach (GoodsInfo goodsInfo in _goodsList.Values)
+            {
+                if (goodsInfo.goods_id == goods_id)
+                {
+                    return goodsInfo;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// One of the goods goods_id as the catalogue describes it, not one the player has (id 0).
+        /// </summary>
+        public GoodsInfo MakeGoodsInfoByTypeId(int goods_id)
+        {
+            GoodsInfo goodsInfo = new GoodsInfo();
+            goodsInfo.goods_id = goods_id;
+            goodsInfo.num = 1;
+            GoodsBasic basic = getBasicGood(goods_id);
+            if (basic != null)
+            {
+                goodsInfo.name = basic.goods_name;
+                goodsInfo.type = basic.type;
+                goodsInfo.subtype = basic.subtype;
+            }
+            return goodsInfo;
         }
     }
 }

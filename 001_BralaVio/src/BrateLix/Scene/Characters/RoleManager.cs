@@ -29,5 +29,13 @@ namespace BrateLix.Scene.Characters
                 OnMainRoleInfoUpdateDelegateEvent();
             }
         }
+
+        /// <summary>
+        /// Back in the home the player is whole again: a fight leaves hp below maxHp.
+        /// </summary>
+        public void ResetPlayerData()
+        {
+            roleBaseInfo.hp = roleBaseInfo.maxHp;
+        }
     }
 }

@@ -9,6 +9,12 @@ namespace BrateLix.Scene.Chat
     {
         private static ChatManager _instance;
 
+        /// <summary>
+        /// 最后收到的消息id, sent with the notice poll (15500); and the new-message event.
+        /// </summary>
+        public int lastMessageId;
+        public ReciveChatMessageDelegateEvent OnReciveChatMessageDelegateEvent;
+
         public static ChatManager Instance
         {
             get

@@ -2,23 +2,14 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using Welrinex.GameBase.Utils;
-using UnityEngine.Internal;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.Windows;
-using BralaVio.FightCorpse.Model.DataModel.Interface;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Resources;
-using Holoville.HOTween;
-using BrateLix.Scene.HUD;
-using Welrinex.GameBase;
-using BrateLix.Resources.ResourceManager;
 using BrateLix.Scene.VO.BackPack;
 using BrateLix.Scene.BackPack;
-using BrateLix.Scene.VO.Equipment;
 using BralaVio.FightCorpse.HUD.DelegateClass;
-using BralaVio.FightCorpse.Enum.DataModel;
 
 
 namespace BralaVio.FightCorpse.HUD.Windows

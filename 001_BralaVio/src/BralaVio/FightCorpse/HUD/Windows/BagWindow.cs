@@ -6,13 +6,11 @@ using BrateLix.Scene.Characters;
 using BrateLix.Net.Command;
 using BrateLix.Net;
 using BrateLix.Scene.BackPack;
-using BrateLix.Scene.NetWork;
 using BralaVio.FightCorpse.VO;
 using BralaVio.FightCorpse.Scene.NewStep;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.HUD.DelegateClass;
-using BrateLix.Common;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
@@ -288,8 +286,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // Both the sell/break-down reply and the compose reply are routed here; what
                 // happens next depends on curMode, not on which command arrived.
-                case (int)NetCMD.SCMD15306:
-                case (int)NetCMD.SCMD15307:
+                case CMD.CMD_15306:
+                case CMD.CMD_15307:
                     OnServerCallBack(data);
                     break;
             }
@@ -391,7 +389,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 data.goodsIdList.Add(vo.equipVO.id);
                 data.goodsNumList.Add(vo.num);
             }
-            SendDataToServer((ushort)NetCMD.CCMD15306, data);
+            SendDataToServer(CMD.CMD_15306, data);
         }
 
         /// <summary>
@@ -406,7 +404,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 data.goodsIdList.Add(vo.equipVO.id);
                 data.goodsNumList.Add(vo.num);
             }
-            SendDataToServer((ushort)NetCMD.CCMD15306, data);
+            SendDataToServer(CMD.CMD_15306, data);
         }
 
         /// <summary>
@@ -698,7 +696,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             CCMD15307 data = new CCMD15307();
             data.id = curItem.id;
-            SendDataToServer((ushort)NetCMD.CCMD15307, data);
+            SendDataToServer(CMD.CMD_15307, data);
         }
 
         #region 无OnDestroy方法
@@ -770,6 +768,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             RoleManager.Instance.OnMainRoleInfoUpdateDelegateEvent -= OnMainRoleInfoUpdate;
             NetManager.Instance.OnReceiveServerData -= OnReceiveServerData;
             BagPackManager.Instance.OnRefreshGoodsList -= ReFreshList;
+            BagPackManager.Instance.OnRefreshGoodsList -= playerInfo.ShowPlayerEquip;
             BagPackManager.Instance.OnEquipGoodsCallBack -= playerInfo.OnEquipGoodsCallBack;
             if (delegayeBag != null)
             {

@@ -6,7 +6,6 @@ using BrateLix.Scene.VO.map;
 using BrateLix.Resources;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using BrateLix.Scene.VO.chapter;
 
 namespace BralaVio.FightCorpse.HUD.Windows{
 	/// <summary>

@@ -5,13 +5,10 @@ using BrateLix.Net.Command;
 using UnityEngine;
 using BralaVio.FightCorpse.Scene;
 using BrateLix.HUD;
-using BralaVio.FightCorpse.VO.skill;
 using BralaVio.FightCorpse.VO.Task;
-using BralaVio.FightCorpse.Scorll;
 using BralaVio.FightCorpse.Scene.Flight.Controller;
 using BrateLix.Scene;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.Scene.Flight;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
@@ -94,14 +91,14 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // Difficulty stored by FuBenWindow.OnStarFuBen before entering the scene.
             cmd.level = SceneManager.Instance.CurFubenLevel;
             cmd.monster_num = SceneManager.Instance.CurrentSence.SkillMonsterNum;
-            NetManager.Instance.SendData(CommandType.FLIGHT_SCORE, cmd);
+            NetManager.Instance.SendData(CMD.CMD_15305, cmd);
         }
 
         void OnReceiveServerData(int cmd, BaseCommand data)
         {
             switch(cmd)
             {
-                case CommandType.FLIGHT_SCORE:
+                case CMD.CMD_15305:
                     OnSendFligthResultBack((SCMD15305)data);
                     break;
             }

@@ -4,17 +4,11 @@ using UnityEngine;
 using BrateLix.HUD.Windows;
 using BrateLix.HUD;
 using BrateLix.Scene;
-using BrateLix.Loader;
 using BrateLix.Scene.Characters;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Resources;
-using BrateLix.Net.Manager;
-using BrateLix.Scene.Dialog;
-using BrateLix.Scene.VO.Dialog;
-using BrateLix.Sound;
 using BrateLix.LocalData;
-using BrateLix.Pay;
 /// <summary>
 /// 选择副本方式
 /// </summary>

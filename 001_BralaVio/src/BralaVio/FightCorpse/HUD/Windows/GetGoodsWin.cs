@@ -5,8 +5,6 @@ using BrateLix.Resources;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene.VO.BackPack;
 using BrateLix.Scene.BackPack;
-using BralaVio.FightCorpse.Scene.Monster;
-using BralaVio.FightCorpse.Scene.AI;
 using BralaVio.FightCorpse.Scene.State;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.Scene.NewStep;

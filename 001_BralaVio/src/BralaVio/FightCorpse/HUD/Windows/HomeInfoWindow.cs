@@ -2,16 +2,11 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.IModel.Equip;
-using BrateLix.Scene.Equip.Model.Vo;
 using BrateLix.HUD.Windows;
-using BralaVio.FightCorpse.Service;
 using BralaVio.FightCorpse.VO.Equip;
-using BralaVio.FightCorpse.VO.Item;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BrateLix.Scene;
-using BrateLix;
 using BrateLix.HUD;
 using BralaVio.FightCorpse.Scene.OpenFunction;
 using BrateLix.Scene.Chat;
@@ -21,8 +16,6 @@ using BrateLix.Scene.Characters;
 using BrateLix.Scene.Shop;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Utils;
-using BralaVio.FightCorpse.VO.OpenFunction;
-using BralaVio.FightCorpse.Service.OpenFunction;
 
 namespace BralaVio.FightCorpse.HUD.Windows {
     /// <summary>

@@ -8,18 +8,10 @@ using BrateLix.Scene.Friend;
 using BrateLix.Scene.Arena;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.Shop;
-using BrateLix.Scene.Statement;
-using BrateLix.Util;
-using BrateLix.MessageCenter;
 using BrateLix.Resources;
-using Welrinex.GameBase.SDK;
-using BrateLix.Util.Audio;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Utils;
-using BrateLix.HUD.Tutorial;
 using BralaVio.FightCorpse.Common;
-using BrateLix.HUD.Slg;
-using BrateLix;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

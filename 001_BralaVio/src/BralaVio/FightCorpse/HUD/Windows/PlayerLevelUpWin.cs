@@ -2,7 +2,6 @@
 using UnityEngine;
 //用户引用
 using BrateLix.HUD.Windows;
-using BralaVio.FightCorpse.Resources;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Player;
 using BralaVio.FightCorpse.Scene.OpenFunction;

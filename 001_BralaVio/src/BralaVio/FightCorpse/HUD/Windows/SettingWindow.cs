@@ -1,7 +1,6 @@
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
 using BrateLix.HUD.Windows;
-using Welrinex.GameBase.SDK;
 using System;
 
 namespace BralaVio.FightCorpse.HUD.Windows

@@ -7,7 +7,6 @@ using BrateLix.Resources;
 using BrateLix.Scene.Shop;
 using BrateLix.Scene.Shop.Vo;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.Goods.Vo;
 using BrateLix.Net;
 using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.Common;
@@ -322,7 +321,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             ccmd.type = curTabType;
             ccmd.id = shopGoodsVO.id;
 
-            SendDataToServer(CCMDConst.CCMD_BUY_GOODS, ccmd);
+            SendDataToServer(CMD.CMD_15019, ccmd);
         }
 
         /// <summary>

@@ -32,6 +32,9 @@ namespace BralaVio.FightCorpse.VO.Equip
         public int bullet_num;
         public int penetration;
         public string randPro = string.Empty;
+        // 枪的孔: the number open and the parts in them
+        public int hole_num;
+        public GoodsInfo[] holes = new GoodsInfo[4];
 
         /// <summary>
         /// The catalogue entry of basicId, null for an id the catalogue does not hold.
@@ -70,6 +73,28 @@ namespace BralaVio.FightCorpse.VO.Equip
             bullet_num = goodsInfo.bullet_num;
             penetration = goodsInfo.penetration;
             randPro = goodsInfo.randPro;
+        }
+
+        public bool isWeapon()
+        {
+            return type == 1;
+        }
+
+        // 穿戴的: guns, armour and fashion
+        public bool isEquip()
+        {
+            return type == 1 || type == 2 || (type >= 5 && type <= 8);
+        }
+
+        public bool isMaterial()
+        {
+            return type == 4;
+        }
+
+        // 药品 (the energy pack's subtype of the materials)
+        public bool isMedicinal()
+        {
+            return type == 4 && subtype == 8;
         }
     }
 }

@@ -25,5 +25,8 @@ namespace BralaVio.FightCorpse.VO.drop
         public string skill = string.Empty;
         [ProtoMember(8)]
         public string skillpro = string.Empty;
+        //1 = shown among the map's drops
+        [ProtoMember(9)]
+        public int isshow;
     }
 }

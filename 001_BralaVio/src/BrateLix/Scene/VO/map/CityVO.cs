@@ -23,6 +23,12 @@ namespace BrateLix.Scene.VO.map
         public int passLevel;
         public int passStar;
 
+        //限时副本城市(周几开放): no star awards
+        public bool IsSpecCity
+        {
+            get { return id == 9999; }
+        }
+
         /// <summary>
         /// Null when the city has no map with this id.
         /// </summary>

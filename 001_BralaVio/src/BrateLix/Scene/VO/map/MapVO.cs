@@ -41,6 +41,19 @@ namespace BrateLix.Scene.VO.map
         //场景资源(关卡名)
         [ProtoMember(14)]
         public int resid;
+        //推荐等级(普通/中等/困难)
+        [ProtoMember(15)]
+        public int bastLevel;
+        [ProtoMember(16)]
+        public int middle;
+        [ProtoMember(17)]
+        public int difficult;
+        //说明
+        [ProtoMember(18)]
+        public string msg = string.Empty;
+        //显示的怪物id(逗号分隔)
+        [ProtoMember(19)]
+        public string showMonster = string.Empty;
 
         public bool isOpened;
         public bool isPass;

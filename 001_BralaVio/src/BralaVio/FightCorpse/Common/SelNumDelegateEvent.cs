@@ -1,0 +1,4 @@
+namespace BralaVio.FightCorpse.Common
+{
+    public delegate void SelNumDelegateEvent(int num);
+}

@@ -1,0 +1,4 @@
+namespace BralaVio.FightCorpse.Utils
+{
+    public delegate void TimerEvent();
+}

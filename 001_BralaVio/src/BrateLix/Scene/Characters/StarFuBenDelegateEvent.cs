@@ -1,0 +1,4 @@
+namespace BrateLix.Scene.Characters
+{
+    public delegate void StarFuBenDelegateEvent(int mapId);
+}

@@ -1,0 +1,138 @@
+// The home (issue 5): after the login the home shows the saved player, and the function locks follow the level.
+using System.Collections.Generic;
+using System.IO;
+using BralaVio.FightCorpse.Scene.OpenFunction;
+using BralaVio.FightCorpse.VO.Funciton;
+using BrateLix.Scene.Characters;
+using BrateLix.Scene.VO.Player;
+using LitJson;
+using Xunit;
+
+public class HomeTests
+{
+    // Start and log in; a new account creates its role (the man, named name) on the way.
+    private static void LogIn(Game game, string name)
+    {
+        game.Do("click satrtGameBtn");
+        if (game.Do("show").Contains("CreateRoleWindow"))
+        {
+            game.Do("tap nan");
+            game.Do("type nameInput " + name);
+            game.Do("click createRoleBtn");
+        }
+        game.Do("wait 200");
+    }
+
+    // The player row the local server keeps.
+    private static JsonData SavedPlayer()
+    {
+        JsonData table = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Game.DataDir, "player.txt")));
+        return table.IsArray ? table[0] : table;
+    }
+
+    [Fact]
+    public void HomeShowsTheSavedPlayerAgainAfterARestart()
+    {
+        // The home loads to its end: no error is logged on the way (the engine logs what a frame throws).
+        TextWriter stderr = System.Console.Error;
+        StringWriter log = new StringWriter();
+        System.Console.SetError(log);
+        try
+        {
+            HomeThenRestart();
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        Assert.DoesNotContain("Exception", log.ToString());
+    }
+
+    private static void HomeThenRestart()
+    {
+        string screen;
+        using (Game game = new Game())
+        {
+            LogIn(game, "Homer");
+            screen = game.Do("show MainInfoWindow");
+            JsonData player = SavedPlayer();
+            Assert.Contains("labName  label=\"" + (string)player["nickname"] + "\"", screen);
+            Assert.Contains("labLevel  label=\"Lv" + player["level"] + "\"", screen);
+            Assert.Contains("labValue  label=\"" + player["gold"] + "\"", screen);
+            Assert.Contains("labValue  label=\"" + player["cash"] + "\"", screen);
+            Assert.Contains("HomeInfoWindow", game.Do("show"));
+        }
+        // A second start on the same save logs straight into the same home.
+        using (Game again = new Game(new Dictionary<string, string>(), true))
+        {
+            LogIn(again, "Other");
+            Assert.Equal(screen, again.Do("show MainInfoWindow"));
+        }
+    }
+
+    // The home's 3D objects and the lock each one checks (HomeScene.OnClickObject).
+    private static readonly Dictionary<OpenFunctionID, string> Objects = new Dictionary<OpenFunctionID, string>
+    {
+        { OpenFunctionID.HOME_WEAPON_PART, "wangge01" }, { OpenFunctionID.HOME_POLISH, "gongzuotai01" },
+        { OpenFunctionID.HOME_MAP, "ditu01" }, { OpenFunctionID.HOME_BET, "zuozi02" }, { OpenFunctionID.HOME_SKILL, "qiangba" },
+        { OpenFunctionID.HOME_FRIEND, "beizi01" }, { OpenFunctionID.HOME_MATERIALS, "jiazi01" },
+        { OpenFunctionID.HOME_BACKPACK, "shubao01" }, { OpenFunctionID.HOME_STREN, "daojuxiangzi" },
+    };
+
+    [Fact]
+    public void FunctionIsLockedBelowItsLevelAndOpenAtIt()
+    {
+        using (Game game = new Game())
+        {
+            LogIn(game, "Locke");
+            PlayerBaseVo role = RoleManager.Instance.roleBaseInfo;
+            FuncitonLockVO locked = null;
+            string lockedObject = null;
+            foreach (KeyValuePair<OpenFunctionID, string> kv in Objects)
+            {
+                FuncitonLockVO vo = OpenFunctionManager.Instance.GetFuncitonLockVO((int)kv.Key);
+                Assert.Equal(vo.level <= role.level, vo.isOpen);
+                if (locked == null && !vo.isOpen)
+                {
+                    locked = vo;
+                    lockedObject = kv.Value;
+                }
+            }
+            Assert.NotNull(locked);
+
+            // A tap on the locked object tells the level it opens at (its window, of a later issue, is not opened).
+            game.Do("tap " + lockedObject);
+            Assert.Contains("FontTip  label=\"Opens at level " + locked.level + "\"", game.Do("show FontTip"));
+
+            // An open one opens its window.
+            Assert.True(OpenFunctionManager.Instance.GetFuncitonLockVO((int)OpenFunctionID.HOME_MAP).isOpen);
+            game.Do("tap ditu01");
+            Assert.Equal("WorldMap", game.Do("show WorldMap").Trim());
+
+            // Reaching the level opens it.
+            role.level = locked.level;
+            OpenFunctionManager.Instance.CheckNewFunctionOpen();
+            Assert.True(locked.isOpen);
+        }
+    }
+
+    [Fact]
+    public void SettingsToggleAndAreKept()
+    {
+        using (Game game = new Game())
+        {
+            LogIn(game, "Sam");
+            game.Do("click btnSetting");
+            Assert.Contains("btnBGMusic\n      ON", game.Do("show SettingWindow").Replace("\r", ""));
+            game.Do("click btnBGMusic");
+            game.Do("click btnClose");
+            Assert.DoesNotContain("SettingWindow", game.Do("show"));
+        }
+        using (Game again = new Game(new Dictionary<string, string>(), true))
+        {
+            LogIn(again, "Sam");
+            again.Do("click btnSetting");
+            Assert.Contains("btnBGMusic\n      OFF", again.Do("show SettingWindow").Replace("\r", ""));
+        }
+    }
+}
