@@ -117,7 +117,15 @@ public class Driver
     private static void Tap(GameObject go)
     {
         EngineLoop.TapTarget = go;
-        FingerGestures.RaiseTap(new Vector2(1f, 1f));
+        try
+        {
+            FingerGestures.RaiseTap(new Vector2(1f, 1f));
+        }
+        catch (Exception e)
+        {
+            // As in the player, a failing handler is logged and the game goes on.
+            Debug.LogException(e);
+        }
         EngineLoop.TapTarget = null;
     }
 
