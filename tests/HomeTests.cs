@@ -1,11 +1,15 @@
+using System;
 // The home (issue 5): after the login the home shows the saved player, and the function locks follow the level.
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
+using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.Scene.OpenFunction;
 using BralaVio.FightCorpse.VO.Funciton;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.VO.Player;
 using LitJson;
+using UnityEngine;
 using Xunit;
 
 public class HomeTests
@@ -133,6 +137,33 @@ public class HomeTests
             LogIn(again, "Sam");
             again.Do("click btnSetting");
             Assert.Contains("btnBGMusic\n      OFF", again.Do("show SettingWindow").Replace("\r", ""));
+        }
+    }
+
+    [Fact]
+    public void CheckInWindowOpensAfterTheTutorialAndChecksIn()
+    {
+        using (Game game = new Game())
+        {
+            LogIn(game, "Dee");
+        }
+        // Past the tutorial (NewStepManager's end step) the home opens the check-in window by itself.
+        string file = Path.Combine(Game.DataDir, "player.txt");
+        File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "\"newstep\":\\d+", "\"newstep\":9999"));
+        using (Game game = new Game(new Dictionary<string, string>(), true))
+        {
+            LogIn(game, "Dee");
+            Assert.Contains("this month (" + DateTime.Now.Month + "): 0", game.Do("show DialyCheckWindow/Anchor/labTip"));
+            // A new month's first day is the one to check; the day items share one name.
+            game.Do("click DialyCheckItem(Clone)#1");
+            Assert.Contains("this month (" + DateTime.Now.Month + "): 1", game.Do("show DialyCheckWindow/Anchor/labTip"));
+            Assert.Contains("bg  sprite=bbznk02", game.Do("show DialyCheckItem(Clone)#1"));
+            Assert.Contains("GetGoodsWin", game.Do("show"));
+            game.Do("click clickbg");
+            game.Do("click DialyCheckWindow/Anchor/btnClose");
+            string screen = game.Do("show");
+            Assert.DoesNotContain("DialyCheckWindow", screen);
+            Assert.Contains("HomeInfoWindow", screen);
         }
     }
 }

@@ -239,6 +239,14 @@ public class Driver
             return null;
         }
         path = path.Trim('/');
+        // PATH#N picks the N-th of several objects on that path (list items share their names).
+        int pick = 0;
+        Match numbered = Regex.Match(path, @"^(.*)#(\d+)$");
+        if (numbered.Success)
+        {
+            path = numbered.Groups[1].Value;
+            pick = int.Parse(numbered.Groups[2].Value);
+        }
         List<GameObject> found = new List<GameObject>();
         foreach (GameObject root in EngineLoop.Roots.ToList())
         {
@@ -247,12 +255,16 @@ public class Driver
                 Collect(root.transform, root.name, path, found);
             }
         }
-        if (found.Count == 1)
+        if (found.Count == 1 && pick <= 1)
         {
             return found[0];
         }
+        if (pick >= 1 && pick <= found.Count)
+        {
+            return found[pick - 1];
+        }
         problem = found.Count == 0 ? "no active object ends with " + path
-            : "several objects end with " + path + ":\n" + string.Join("\n", found.Select(g => "  " + PathOf(g)));
+            : "several objects end with " + path + ":\n" + string.Join("\n", found.Select((g, i) => "  " + PathOf(g) + "#" + (i + 1)));
         return null;
     }
 

@@ -3,7 +3,6 @@ using BralaVio.FightCorpse.Common;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using BrateLix.Net.VO;
 using BrateLix.Resources;
 using BrateLix.Scene.DialyCheck;
 using UnityEngine;
@@ -94,7 +93,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             curDialyCheckItem = go.GetComponent<DialyCheckItem>();
             CCMD61000 info = new CCMD61000();
             info.id = curDialyCheckItem.dialyCheckVO.id;
-            SendDataToServer((ushort)NetCommand.CODE_61000, info);
+            SendDataToServer((ushort)CMD.CMD_61000, info);
         }
 
         /// <summary>
@@ -106,7 +105,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case (int)NetCommand.CODE_61000://操作
+                case (int)CMD.CMD_61000://操作
                     // The tip is rebuilt from DialyCheckManager, so any change to month or
                     // totalDay shows up.
                     string str = LanguageManager.Instance.GetValueByKey("DILAY_CHECKIN_TIP");
