@@ -33,17 +33,8 @@ public class LocalServerTests
         EngineLoop.Reset(Game.DataDir);
         if (!_configLoaded)
         {
-            LanguageManager.Instance.InitData();
-            EquipManager.Instance.InitData();
-            MapManager.Instance.InitData();
-            SkillManager.Instance.InitData();
-            TaskManager.Instance.InitData();
-            ShopManager.Instance.InitData();
-            GoodsListManage.Instance.InitData();
-            DropManager.Instance.InitData();
-            DialyCheckManager.Instance.InitData();
-            BetGoodsConfig.Instance.InitData();
-            RoleBasicConfig.Instance.InitData();
+            // The config tables, loaded as the start component loads them.
+            new BralaVio.FightCorpse.GameMain().InitData();
             _configLoaded = true;
         }
     }
