@@ -322,33 +322,33 @@ namespace BralaVio.FightCorpse.HUD.Windows {
             GameObject button = null;
             string funcitonName = string.Empty, bagroundImg = string.Empty;
             switch (funcitonLockVO.id) {
-                case (int)HomeSelectFuncitonType.HOME_FRIEND:
+                case (int)OpenFunctionID.HOME_FRIEND:
                     button = btnFriend;
                     funcitonName = LanguageManager.Instance.GetValueByKey("HOME_TILE_FRIEND");
                     break;
-                case (int)HomeSelectFuncitonType.HOME_TASK:
+                case (int)OpenFunctionID.HOME_TASK:
                     button = btnTask;
                     funcitonName = LanguageManager.Instance.GetValueByKey("LABLE_63");
                     break;
-                case (int)HomeSelectFuncitonType.HOME_MAIL:
+                case (int)OpenFunctionID.HOME_MAIL:
                     button = btnMail;
                     funcitonName = LanguageManager.Instance.GetValueByKey("LABLE_64");
                     break;
-                case (int)HomeSelectFuncitonType.HOME_DIALY:
+                case (int)OpenFunctionID.HOME_DIALY:
                     button = btnDialyCheck;
                     funcitonName = LanguageManager.Instance.GetValueByKey("LABLE_65");
                     break;
-                case (int)HomeSelectFuncitonType.HOME_ARENA:
+                case (int)OpenFunctionID.HOME_ARENA:
                     button = btnArena;
                     bagroundImg = "homeibt02_01";
                     funcitonName = LanguageManager.Instance.GetValueByKey("LABLE_66");
                     break;
-                case (int)HomeSelectFuncitonType.HOME_CHALLENGE:
+                case (int)OpenFunctionID.HOME_CHALLENGE:
                     button = btnUChallenge;
                     bagroundImg = "homeibt02_02";
                     funcitonName = LanguageManager.Instance.GetValueByKey("LABLE_67");
                     break;
-                case (int)HomeSelectFuncitonType.HOME_SHOP:
+                case (int)OpenFunctionID.HOME_SHOP:
                     button = btnShop;
                     funcitonName = LanguageManager.Instance.GetValueByKey("LABLE_68");
                     break;
