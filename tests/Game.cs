@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using LitJson;
 using Xunit;
 
 // The engine stand-in keeps one static world: tests that boot it must not run at the same time.
@@ -37,6 +38,39 @@ public sealed class Game : IDisposable
     public string Do(string line)
     {
         return Driver.Do(line);
+    }
+
+    // Start and log in; a new account creates its role (the man, named name) on the way.
+    public void LogIn(string name)
+    {
+        Do("click satrtGameBtn");
+        if (Do("show").Contains("CreateRoleWindow"))
+        {
+            Do("tap nan");
+            Do("type nameInput " + name);
+            Do("click createRoleBtn");
+        }
+        Do("wait 200");
+    }
+
+    // The first row of a table the local server keeps (player, goods, ...).
+    public static JsonData Saved(string table)
+    {
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(Path.Combine(DataDir, table + ".txt")));
+        return rows.IsArray ? rows[0] : rows;
+    }
+
+    // Sets fields of the saved player row (a game started with keepSave then plays on that save).
+    public static void SetPlayer(params (string field, int value)[] fields)
+    {
+        string path = Path.Combine(DataDir, "player.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        JsonData row = rows.IsArray ? rows[0] : rows;
+        foreach ((string field, int value) in fields)
+        {
+            row[field] = value;
+        }
+        File.WriteAllText(path, rows.ToJson());
     }
 
     public void Dispose()

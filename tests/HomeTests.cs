@@ -14,26 +14,6 @@ using Xunit;
 
 public class HomeTests
 {
-    // Start and log in; a new account creates its role (the man, named name) on the way.
-    private static void LogIn(Game game, string name)
-    {
-        game.Do("click satrtGameBtn");
-        if (game.Do("show").Contains("CreateRoleWindow"))
-        {
-            game.Do("tap nan");
-            game.Do("type nameInput " + name);
-            game.Do("click createRoleBtn");
-        }
-        game.Do("wait 200");
-    }
-
-    // The player row the local server keeps.
-    private static JsonData SavedPlayer()
-    {
-        JsonData table = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Game.DataDir, "player.txt")));
-        return table.IsArray ? table[0] : table;
-    }
-
     [Fact]
     public void HomeShowsTheSavedPlayerAgainAfterARestart()
     {
@@ -57,9 +37,9 @@ public class HomeTests
         string screen;
         using (Game game = new Game())
         {
-            LogIn(game, "Homer");
+            game.LogIn("Homer");
             screen = game.Do("show MainInfoWindow");
-            JsonData player = SavedPlayer();
+            JsonData player = Game.Saved("player");
             Assert.Contains("labName  label=\"" + (string)player["nickname"] + "\"", screen);
             Assert.Contains("labLevel  label=\"Lv" + player["level"] + "\"", screen);
             Assert.Contains("labValue  label=\"" + player["gold"] + "\"", screen);
@@ -69,7 +49,7 @@ public class HomeTests
         // A second start on the same save logs straight into the same home.
         using (Game again = new Game(new Dictionary<string, string>(), true))
         {
-            LogIn(again, "Other");
+            again.LogIn("Other");
             Assert.Equal(screen, again.Do("show MainInfoWindow"));
         }
     }
@@ -88,7 +68,7 @@ public class HomeTests
     {
         using (Game game = new Game())
         {
-            LogIn(game, "Locke");
+            game.LogIn("Locke");
             PlayerBaseVo role = RoleManager.Instance.roleBaseInfo;
             FuncitonLockVO locked = null;
             string lockedObject = null;
@@ -125,7 +105,7 @@ public class HomeTests
     {
         using (Game game = new Game())
         {
-            LogIn(game, "Sam");
+            game.LogIn("Sam");
             game.Do("click btnSetting");
             Assert.Contains("btnBGMusic\n      ON", game.Do("show SettingWindow").Replace("\r", ""));
             game.Do("click btnBGMusic");
@@ -134,7 +114,7 @@ public class HomeTests
         }
         using (Game again = new Game(new Dictionary<string, string>(), true))
         {
-            LogIn(again, "Sam");
+            again.LogIn("Sam");
             again.Do("click btnSetting");
             Assert.Contains("btnBGMusic\n      OFF", again.Do("show SettingWindow").Replace("\r", ""));
         }
@@ -145,14 +125,13 @@ public class HomeTests
     {
         using (Game game = new Game())
         {
-            LogIn(game, "Dee");
+            game.LogIn("Dee");
         }
         // Past the tutorial (NewStepManager's end step) the home opens the check-in window by itself.
-        string file = Path.Combine(Game.DataDir, "player.txt");
-        File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), "\"newstep\":\\d+", "\"newstep\":9999"));
+        Game.SetPlayer(("newstep", 9999));
         using (Game game = new Game(new Dictionary<string, string>(), true))
         {
-            LogIn(game, "Dee");
+            game.LogIn("Dee");
             Assert.Contains("this month (" + DateTime.Now.Month + "): 0", game.Do("show DialyCheckWindow/Anchor/labTip"));
             // A new month's first day is the one to check; the day items share one name.
             game.Do("click DialyCheckItem(Clone)#1");
