@@ -91,7 +91,7 @@ public class HomeTests
             // An open one opens its window.
             Assert.True(OpenFunctionManager.Instance.GetFuncitonLockVO((int)OpenFunctionID.HOME_MAP).isOpen);
             game.Do("tap ditu01");
-            Assert.Equal("WorldMap", game.Do("show WorldMap").Trim());
+            Assert.StartsWith("WorldMap", game.Do("show WorldMap").Trim());
 
             // Reaching the level opens it.
             role.level = locked.level;

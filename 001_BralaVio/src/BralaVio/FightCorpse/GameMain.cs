@@ -6,6 +6,7 @@ using BrateLix.Net;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Map;
+using BrateLix.Scene.Monster;
 using BrateLix.Scene.Shop;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.Task;
@@ -36,6 +37,7 @@ namespace BralaVio.FightCorpse
             LanguageManager.Instance.InitData();
             EquipManager.Instance.InitData();
             MapManager.Instance.InitData();
+            MonsterManager.Instance.InitData();
             SkillManager.Instance.InitData();
             TaskManager.Instance.InitData();
             ShopManager.Instance.InitData();

@@ -3,18 +3,14 @@ using System;
 using UnityEngine;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
-using BrateLix.Loader;
 using BrateLix.Scene;
 using BrateLix.Net;
 using BrateLix.Resources;
-using BrateLix.Scene.VO.sprite;
 using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.map;
 using BrateLix.Net.Command;
 using BralaVio.FightCorpse.VO.drop;
-using BrateLix.Utility;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.VO.Garden;
 
 /// <summary>
 /// 副本项

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BrateLix.HUD.Windows;
-using BralaVio.Data;
 using BralaVio.FightCorpse.VO.drop;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Scene.BackPack;

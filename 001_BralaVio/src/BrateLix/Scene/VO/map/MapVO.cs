@@ -54,6 +54,9 @@ namespace BrateLix.Scene.VO.map
         //显示的怪物id(逗号分隔)
         [ProtoMember(19)]
         public string showMonster = string.Empty;
+        //缩略图(FuBen/下的图片名)
+        [ProtoMember(20)]
+        public string thumbnail = string.Empty;
 
         public bool isOpened;
         public bool isPass;
