@@ -32,8 +32,7 @@ namespace BralaVio.FightCorpse.Pay
         }
 
         /// <summary>
-        /// Readies the store when the home is entered. Offline there is no store to set up: the
-        /// payments go to the local server (30000).
+        /// Readies the store when the home is entered; the store here needs no setting up.
         /// </summary>
         public void Init()
         {
