@@ -1,7 +1,12 @@
 // Dungeon select (issue 13): the world map, the dungeon windows, the entry (12005) and the star awards.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using LitJson;
+using BralaVio.FightCorpse.HUD.Windows;
+using BrateLix.HUD;
+using BrateLix.Net;
+using BrateLix.Net.Command;
 using BrateLix.Scene;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.map;
@@ -39,6 +44,76 @@ public class FuBenTests
             Assert.Equal(map.type, SceneManager.Instance.CurSceneInfoVo.type);
             Assert.Equal(60 - map.energy1, (int)Game.Saved("player")["energy"]);
             Assert.NotEmpty(SceneManager.Instance.dropList);
+        }
+    }
+
+    [Fact]
+    public void TooLittleEnergyTellsSoAndEntersNothing()
+    {
+        using (Game game = PastTutorial("Eve", 0))
+        {
+            game.Do("tap ditu01");
+            game.Do("click cityList/1");
+            game.Do("click btnStart");
+            Assert.Contains("FontTip  label=\"Not enough energy.\"", game.Do("show FontTip"));
+            Assert.Equal(100, MainManager.Instance.CurentSenceId);
+            Assert.Equal(0, (int)Game.Saved("player")["energy"]);
+        }
+    }
+
+    [Fact]
+    public void AStarAwardIsPaidOnceOnly()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Stella");
+        }
+        // The first map cleared with 3 stars: city 1's 3-star award (500 gold and goods) is due.
+        string path = Path.Combine(Game.DataDir, "player_map.txt");
+        JsonData maps = JsonMapper.ToObject(File.ReadAllText(path));
+        maps[0]["star_1"] = 3;
+        maps[0]["status_1"] = 2;
+        File.WriteAllText(path, maps.ToJson());
+        using (Game game = new Game(new Dictionary<string, string>(), true))
+        {
+            game.LogIn("Stella");
+            int gold = (int)Game.Saved("player")["gold"];
+            game.Do("tap ditu01");
+            game.Do("click cityList/1");
+            Assert.Contains("notice  sprite=redeg01", game.Do("show MapList/top/btnAward"));
+            game.Do("click MapList/top/btnAward");
+            Assert.Contains("labStar  label=\"X3\"", game.Do("show FuBenAwardWindow"));
+            game.Do("click FubenAwardItem(Clone)/btnAward#1");
+
+            Assert.Equal(gold + 500, (int)Game.Saved("player")["gold"]);
+            Assert.Contains("GetGoodsWin", game.Do("show"));
+            Assert.DoesNotContain("labStar  label=\"X3\"", game.Do("show FuBenAwardWindow"));
+            game.Do("click clickbg");
+            Assert.DoesNotContain("notice", game.Do("show MapList/top/btnAward"));
+
+            // Asked again, the award is not paid twice.
+            CCMD30003 again = new CCMD30003();
+            again.cityId = 1;
+            again.star = 3;
+            NetManager.Instance.SendData(30003, again);
+            game.Do("wait 30");
+            Assert.Equal(gold + 500, (int)Game.Saved("player")["gold"]);
+        }
+    }
+
+    [Fact]
+    public void TheOlderStagePanelEntersItsMap()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Olga");
+            CityVO city = MapManager.Instance.GetCityVOById(1);
+            // FuBenItem's click opens the panel so.
+            HUDManager.Instance.ShowWindow("FubenMsgPanel").GetComponent<FubenMsgPanel>().Show(city, city.maps[0]);
+            Assert.Contains("labMsg  label=\"" + city.maps[0].msg + "\"", game.Do("show FubenMsgPanel"));
+            game.Do("click btnInit");
+            Assert.DoesNotContain("FubenMsgPanel", game.Do("show"));
+            Assert.Equal(city.maps[0].id, MainManager.Instance.CurentSenceId);
         }
     }
 }
