@@ -148,6 +148,7 @@ namespace BrateLix.Local
 				RETURN_DATA ["skills"] = getPlayerSkillList (userSkills);
 			}
 			RETURN_DATA ["mail"] = idsMail;
+			RETURN_DATA ["gotGoods"] = gotGoods;
 			SendPlayerInfo();
 		}
 		

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using BrateLix.Util;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
