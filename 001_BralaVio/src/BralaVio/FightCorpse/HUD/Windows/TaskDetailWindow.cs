@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.Model;
 using BralaVio.FightCorpse.Utils;
-using BrateLix.Data;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
@@ -125,13 +123,13 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case SendProtocol.CCMD15608:
+                case CMD.CMD_15608:
 
                     taskVO.state = TaskState.TASK_AWARD;
                     Close();
 
                     break;
-                case SendProtocol.CCMD15609:
+                case CMD.CMD_15609:
 
                     taskVO.state = TaskState.TASK_READ;
                     Close();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.Model;
 using BralaVio.FightCorpse.Utils;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
@@ -8,7 +7,6 @@ using BrateLix.Net.Command;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Task;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Utils;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
