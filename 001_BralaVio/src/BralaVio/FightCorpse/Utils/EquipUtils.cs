@@ -4,6 +4,7 @@ using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
+using BrateLix.Scene.VO.BackPack;
 
 namespace BralaVio.FightCorpse.Utils
 {
@@ -41,6 +42,16 @@ namespace BralaVio.FightCorpse.Utils
         public static void ShowGoodsTipsByGoodsId(int goodsId)
         {
             ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(GoodsListManage.Instance.MakeGoodsInfoByTypeId(goodsId)));
+        }
+
+        /// <summary>
+        /// The tip of a catalogue item at a star, as no player holds it.
+        /// </summary>
+        public static void ShowGoodsBasicTips(int goodsId, int star)
+        {
+            GoodsInfo goodsInfo = GoodsListManage.Instance.MakeGoodsInfoByTypeId(goodsId);
+            goodsInfo.star = star;
+            ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(goodsInfo));
         }
     }
 }

@@ -94,6 +94,12 @@ namespace BrateLix.Scene.BackPack
             return null;
         }
 
+        // 图鉴奖励表, each gun's five stars one after another
+        public Dictionary<string, TuJianVO> TuJianVODic
+        {
+            get { return _tuJianDic; }
+        }
+
         public TuJianVO GetTuJianVO(string key)
         {
             if (_tuJianDic.ContainsKey(key))
