@@ -6,6 +6,7 @@ using BrateLix.Net;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Map;
+using BrateLix.Scene.Monster;
 using BrateLix.Scene.Shop;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.Task;
@@ -36,6 +37,7 @@ namespace BralaVio.FightCorpse
             LanguageManager.Instance.InitData();
             EquipManager.Instance.InitData();
             MapManager.Instance.InitData();
+            MonsterManager.Instance.InitData();
             SkillManager.Instance.InitData();
             TaskManager.Instance.InitData();
             ShopManager.Instance.InitData();
@@ -69,7 +71,7 @@ namespace BralaVio.FightCorpse
         }
 
         /// <summary>
-        /// Keeps the id of the scene entered (the home is 100).
+        /// Keeps the id of the scene entered: the home is 100, every other map is a fight.
         /// </summary>
         public override void OnEntedSence(int senceId, int type)
         {
@@ -77,6 +79,11 @@ namespace BralaVio.FightCorpse
             if (senceId == 100)
             {
                 CurentSence = new HomeScene();
+                LoadSence();
+            }
+            else
+            {
+                CurentSence = new FlightScene();
                 LoadSence();
             }
         }

@@ -125,7 +125,7 @@ namespace BrateLix.Scene
 		public bool IsAlive
 		{
 			get;
-			private set;
+			protected set;
 		}
 
 		//是否可以进入下一场景

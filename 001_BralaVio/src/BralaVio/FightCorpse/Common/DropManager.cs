@@ -24,6 +24,9 @@ namespace BralaVio.FightCorpse.Common
         // 本场战斗拾取的掉落, sent with the fight's result
         public List<ItemVO> DropList = new List<ItemVO>();
 
+        // 拾取掉落: raised with each drop picked in the fight
+        public DropDelegateEvent OnDropDelegateEvent;
+
         public void InitData()
         {
             using (Stream stream = LocalDataManager.Instance.LoadProtoBufFile("drop.txt"))

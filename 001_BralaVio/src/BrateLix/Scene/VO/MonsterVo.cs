@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BralaVio.FightCorpse.VO.Net;
 
 namespace BrateLix.Scene.VO
 {
@@ -6,7 +7,7 @@ namespace BrateLix.Scene.VO
 	/// 怪物信息: a monster of the scene, made by MonsterManager from its type (monster.txt) at a
 	/// level; id is its local id in the scene and (x, y) its place.
 	/// </summary>
-	public class MonsterVo
+	public class MonsterVo : LiveThingVo
 	{
 		public int id;
 		public int type;
@@ -34,21 +35,11 @@ namespace BrateLix.Scene.VO
 		public int brBlood;
 		public string brNames;
 		public float height;
-		public float anti_1;
-		public float anti_2;
-		public float anti_3;
-		public float anti_4;
-		public float anti_5;
-		public float anti_6;
 		public int anti_crit;
 		public Dictionary<int, MstSkillVO> skillDic;
 		public int hit;
 		public int dodge;
 		public int crit;
-		public int hp;
-		public int maxHp;
-		public int attack;
-		public int def;
 		public int x;
 		public int y;
 	}

@@ -10,23 +10,13 @@ using System;
 using BrateLix.Net;
 using BrateLix.Net.Command;
 using BralaVio.FightCorpse.VO;
-using BralaVio.FightCorpse.VO.Fuben;
 using BralaVio.FightCorpse.VO.Task;
-using BralaVio.FightCorpse.Command;
 using BrateLix.HUD.Components;
-using BralaVio.FightCorpse.Scene.Task;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Utils;
-using BrateLix.HUD.View;
-using BrateLix.HUD.Manager;
-using BralaVio.FightCorpse.VO.FuBen;
 using BralaVio.FightCorpse.Scene.Characters.Player;
-using BrateLix.Net.Alert;
 
 using BralaVio.FightCorpse.VO.drop;
-using BrateLix.Sound;
-using BrateLix.Scene.Other;
-using BrateLix.Common.Timer;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {

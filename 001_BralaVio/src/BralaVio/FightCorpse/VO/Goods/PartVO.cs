@@ -1,4 +1,5 @@
 using ProtoBuf;
+using UnityEngine;
 
 namespace BralaVio.FightCorpse.VO.Goods
 {
@@ -10,5 +11,9 @@ namespace BralaVio.FightCorpse.VO.Goods
     {
         [ProtoMember(1)]
         public int goods_id;
+
+        // 挂点 and 枪口 of the part on the gun model, which is missing art: no table holds them.
+        public Vector3 holePos;
+        public Vector3 firePos;
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using BrateLix.Scene.VO.BackPack;
 using BrateLix.Scene.VO.Skill;
+using BralaVio.FightCorpse.VO.Net;
 
 namespace BrateLix.Scene.VO.Player
 {
@@ -9,7 +10,7 @@ namespace BrateLix.Scene.VO.Player
     /// exp_get ... qjq_anti) are fractions, the server's value divided by 10000; weapon_speed is
     /// 60 divided by the server's value. attributeVo holds the bonus of equipment and polish.
     /// </summary>
-    public class PlayerBaseVo
+    public class PlayerBaseVo : LiveThingVo
     {
         public int id;
         public string name = string.Empty;
@@ -33,14 +34,10 @@ namespace BrateLix.Scene.VO.Player
         public int newstep;
         public int xslb;
 
-        public int hp;
-        public int maxHp;
-        public int def;
         public int hit;
         public int dodge;
         public int crit;
         public int ten;
-        public int attack;
         public int speed;
         public float weapon_speed;
         public int att_distan;

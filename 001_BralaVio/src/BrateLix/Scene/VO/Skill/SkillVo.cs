@@ -26,6 +26,13 @@ namespace BrateLix.Scene.VO.Skill
         public int level;
         public int status;
 
+        // 打断: interrupt 1 lets the skill be broken off; with itrptHit 1 it breaks off the
+        // skills listed in itrptIds, or any skill when itrpthitIds is "0". No table holds them.
+        public int interrupt;
+        public int itrptHit;
+        public string itrpthitIds = string.Empty;
+        public string[] itrptIds;
+
         /// <summary>
         /// Null when the level is not in levs.
         /// </summary>

@@ -3,24 +3,16 @@ using System.Collections.Generic;
 using UnityEngine;
 using BrateLix.Scene.Characters;
 using BrateLix.Scene.VO;
-using BrateLix.Scene.VO.Buff;
-using BrateLix.Scene.VO.Card;
 using BrateLix.Scene.VO.Player;
-using BrateLix.Scene.VO.Effect;
-using BrateLix.Scene.VO.Boss;
 using BrateLix.Scene.VO.Skill;
 using BrateLix.Scene.Skill;
-using BrateLix.Scene.Buff;
-using BrateLix.Scene.Animations.Skill;
 using BrateLix.Scene.Animations;
-using BralaVio.FightCorpse.Scene.Animations.State;
 using BralaVio.FightCorpse.Scene.Animations.Player;
 using BrateLix.Scene.BackPack;
 
-using BrateLix.Common;
 using BrateLix.Scene.VO.BackPack;
 using BralaVio.FightCorpse.Scene.State;
-using BralaVio.FightCorpse.Net;
+using BrateLix.Scene;
 using BralaVio.FightCorpse.VO.Net;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Scene.VO.Fight;
@@ -88,7 +80,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.OtherPlayer
         public override void Start()
         {
             _playerVo = (PlayerBaseVo)_dataVo;
-            _dataVo.LType = LiveThingType.OtherPlayer;
+            _dataVo.LType = CharacterType.OTHER_PLAYER;
             navMeshAgent = GetComponent<NavMeshAgent>();
             // The agent's speed, turning and acceleration are only set when the agent is added
             // here. An agent already on the prefab keeps its own values.
@@ -166,7 +158,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.OtherPlayer
             }
             StopAttack();
             isInFire = false;
-            _animationContrl.Move(MOVE_TYPE.RUN);
+            _animationContrl.Move(AnimationValue.MOVE_TYPE_RUN);
             navMeshAgent.SetDestination(target);
         }
         public override void StopMove()
@@ -208,7 +200,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.OtherPlayer
                     StopAttack();
                     // The skill stays out of tempList until its cooldown has elapsed. For example,
                     // a cd of 5 cast at time 10 becomes usable again after time 15.
-                    useSkill.expriedTime = Time.time + useSkill.skillVo.levelVo().cd;
+                    useSkill.expriedTime = Time.time + useSkill.skillVo.getLevelVo(useSkill.skillVo.level).cd;
                     isInFire = true;
                     _skillAct.playing = true;
                     _skillAct.UseSkill(useSkill.skillVo.skill_id);

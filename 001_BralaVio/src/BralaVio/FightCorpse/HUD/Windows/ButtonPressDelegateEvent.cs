@@ -1,0 +1,4 @@
+namespace BralaVio.FightCorpse.HUD.Windows
+{
+    public delegate void ButtonPressDelegateEvent(bool pressed);
+}

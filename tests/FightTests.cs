@@ -1,0 +1,191 @@
+// The fight (issue 14): from 12005 through the areas of a map to its end, the damage and death rules, auto-fight.
+using System.IO;
+using BralaVio.FightCorpse.Scene.Characters.Player;
+using BralaVio.FightCorpse.Scene.Flight.Controller;
+using BralaVio.FightCorpse.VO.Net;
+using BrateLix.Scene;
+using BrateLix.Scene.Characters;
+using BrateLix.Scene.Map;
+using LitJson;
+using Xunit;
+
+public class FightTests
+{
+    // Enters map 101 of city 1 at a difficulty, as the dungeon window's start button does.
+    private static void Enter(Game game, int level)
+    {
+        SceneManager.Instance.CurFubenLevel = level;
+        SceneManager.Instance.RequestEnterScence(1, 101);
+        game.Do("wait 20");
+    }
+
+    private static JsonData SavedMap(int mapId)
+    {
+        foreach (JsonData row in JsonMapper.ToObject(File.ReadAllText(Path.Combine(Game.DataDir, "player_map.txt"))))
+        {
+            if ((int)row["map_id"] == mapId)
+            {
+                return row;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void FightRunsThroughTheAreasToTheResult()
+    {
+        string log = Logged(() =>
+        {
+            using (Game game = new Game())
+            {
+                game.LogIn("Fighter");
+                Enter(game, 1);
+                string screen = game.Do("show");
+                Assert.Contains("labHp  label=\"1000/1000\"", screen);
+                Assert.Contains("labMessage  label=\"Area 1 of 2\"", screen);
+                Assert.Equal(3, Count(screen, "HealthBarWindow"));
+
+                // Held fire kills the first area; the second comes in its place.
+                game.Do("press btnFire");
+                for (int i = 0; i < 10 && SceneManager.Instance.CurrentSence.CurArea.id == 1; i++)
+                {
+                    game.Do("wait 10");
+                }
+                screen = game.Do("show");
+                Assert.Contains("labMessage  label=\"Area 2 of 2\"", screen);
+                Assert.Equal(2, Count(screen, "HealthBarWindow"));
+
+                // The last area's end sends the result (15305): the map's first star is won.
+                game.Do("wait 90");
+                Assert.Equal(0, Count(game.Do("show"), "HealthBarWindow"));
+                Assert.Equal(5, SceneManager.Instance.CurrentSence.SkillMonsterNum);
+                Assert.Equal(3, (int)SavedMap(101)["star_1"]);
+            }
+        });
+        // The result panel is the next issue's: nothing else fails on the way.
+        Assert.Single(log.Split('\n'), line => line.StartsWith("Exception:"));
+        Assert.Contains("Resources Miss:Prefab/HUD/FightOverPanel", log);
+    }
+
+    // Plays with the log (standard error, where the engine logs what a frame throws) caught.
+    private static string Logged(System.Action play)
+    {
+        TextWriter stderr = System.Console.Error;
+        StringWriter log = new StringWriter();
+        System.Console.SetError(log);
+        try
+        {
+            play();
+        }
+        finally
+        {
+            System.Console.SetError(stderr);
+        }
+        return log.ToString();
+    }
+
+    private static int Count(string text, string word)
+    {
+        return text.Split(word).Length - 1;
+    }
+
+    [Fact]
+    public void PlayerLeftStandingDiesAndTheReviveWindowIsAskedForThenExitLeadsHome()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Victim");
+            Enter(game, 3);
+            // Not a shot fired: the monsters come and kill him.
+            Character player = SceneManager.Instance.CurrentSence.Player;
+            for (int i = 0; i < 30 && !player.IsDead; i++)
+            {
+                game.Do("wait 30");
+            }
+            Assert.True(player.IsDead);
+            Assert.False(SceneManager.Instance.CurrentSence.IsAlive);
+            Assert.Contains("labHp  label=\"0/1000\"", game.Do("show playerInfoBar"));
+            Assert.Contains("Resources Miss:Prefab/HUD/ReLifePanel", Logged(() => game.Do("wait 100")));
+
+            // Exit: the fight pauses under the exit window, and its OK leads home (12005, map 100).
+            game.Do("click btnFuBen");
+            Assert.Equal(0f, UnityEngine.Time.timeScale);
+            game.Do("click ExitWindow/btnOK");
+            game.Do("wait 60");
+            Assert.Equal(1f, UnityEngine.Time.timeScale);
+            string screen = game.Do("show");
+            Assert.Contains("HomeInfoWindow", screen);
+            Assert.DoesNotContain("ControlPanelWindow", screen);
+            Assert.Equal(1000, RoleManager.Instance.roleBaseInfo.hp);
+        }
+    }
+
+    [Fact]
+    public void HurtIsAttackSquaredOverAttackAndDefenceAndAtLeastOne()
+    {
+        Assert.Equal(210, FightCalculate.Hurt(Vo(220, 0), Vo(0, 10)));
+        Assert.Equal(11, FightCalculate.Hurt(Vo(30, 0), Vo(0, 50)));
+        Assert.Equal(1, FightCalculate.Hurt(Vo(1, 0), Vo(0, 1000)));
+        Assert.Equal(1, FightCalculate.Hurt(Vo(0, 0), Vo(0, 0)));
+    }
+
+    private static LiveThingVo Vo(int attack, int def)
+    {
+        LiveThingVo vo = new LiveThingVo();
+        vo.attack = attack;
+        vo.def = def;
+        return vo;
+    }
+
+    [Fact]
+    public void AHitBeyondTheHpKillsOnceAndTheDeadMonsterIsRemovedAfterItsDeathTime()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Killer");
+            Enter(game, 1);
+            GameScene scene = SceneManager.Instance.CurrentSence;
+            Character player = scene.Player;
+            Character monster = null;
+            foreach (Character item in scene.MonsterDic.Values)
+            {
+                monster = item;
+            }
+            player.DataVo.attack = 10000;
+            monster.OnHited(FightCalculate.Attack(player, monster, 0));
+            Assert.Equal(0, monster.DataVo.hp);
+            Assert.True(monster.IsDead);
+            // A dead monster takes no more hits, and no other monster is hurt by a hit on it.
+            monster.OnHited(FightCalculate.Attack(player, monster, 0));
+            Assert.Equal(0, monster.DataVo.hp);
+            Assert.Equal(3, scene.MonsterDic.Count);
+            game.Do("wait 60");
+            Assert.Equal(2, scene.MonsterDic.Count);
+            Assert.Equal(1, scene.SkillMonsterNum);
+        }
+    }
+
+    [Fact]
+    public void AutoFightOpensOnlyOnAClearedMapAndThenFightsAlone()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Auto");
+            Enter(game, 1);
+            PlayerCharacter player = (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
+            // A field map (type 1) not yet cleared at this difficulty: only the tip.
+            game.Do("click btnAutoAttack");
+            Assert.False(player.isAutoFlight);
+            Assert.Contains("Auto fight opens once you have cleared this map.", game.Do("show FontTip"));
+
+            // Cleared (status above 1): the player fights the areas alone, from afar.
+            MapManager.Instance.GetCityVOById(1).GetMapVo(101).status_1 = 2;
+            player.transform.position = player.transform.position + new UnityEngine.Vector3(0, 0, -30);
+            game.Do("click btnAutoAttack");
+            Assert.True(player.isAutoFlight);
+            Assert.Contains("auto", game.Do("show btnAutoAttack"));
+            game.Do("wait 300");
+            Assert.Equal(5, SceneManager.Instance.CurrentSence.SkillMonsterNum);
+        }
+    }
+}
