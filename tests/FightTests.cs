@@ -5,7 +5,12 @@ using BralaVio.FightCorpse.Scene.Flight.Controller;
 using BralaVio.FightCorpse.VO.Net;
 using BrateLix.Scene;
 using BrateLix.Scene.Characters;
+using BrateLix.Scene.Friend;
 using BrateLix.Scene.Map;
+using BrateLix.Scene.Skill;
+using BrateLix.Scene.VO.Player;
+using BrateLix.Scene.VO.Skill;
+using System.Collections.Generic;
 using LitJson;
 using Xunit;
 
@@ -44,6 +49,16 @@ public class FightTests
                 Assert.Contains("labHp  label=\"1000/1000\"", screen);
                 Assert.Contains("labMessage  label=\"Area 1 of 2\"", screen);
                 Assert.Equal(3, Count(screen, "HealthBarWindow"));
+
+                // The pad walks the player up the map while it is dragged.
+                Character player = SceneManager.Instance.CurrentSence.Player;
+                float z = player.transform.position.z;
+                game.Do("drag btnMove 0 100");
+                game.Do("release btnMove");
+                Assert.True(player.transform.position.z > z + 1);
+                z = player.transform.position.z;
+                game.Do("wait 10");
+                Assert.Equal(z, player.transform.position.z);
 
                 // Held fire kills the first area; the second comes in its place.
                 game.Do("press btnFire");
@@ -186,6 +201,76 @@ public class FightTests
             Assert.Contains("auto", game.Do("show btnAutoAttack"));
             game.Do("wait 300");
             Assert.Equal(5, SceneManager.Instance.CurrentSence.SkillMonsterNum);
+        }
+    }
+
+    [Fact]
+    public void ASkillHitsAndItsButtonIgnoresClicksUntilItHasCooledDown()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Caster");
+            SkillVo skill = new SkillVo();
+            skill.id = 1;
+            skill.skill_id = 20001;
+            skill.level = 1;
+            skill.status = 1;
+            SkillManager.Instance.UpdateSkill(new List<SkillVo> { skill });
+            try
+            {
+                Enter(game, 1);
+                Assert.DoesNotContain("btnSkill2", game.Do("show ControlPanelWindow"));
+                // The monsters of area 1 all have def 10.
+                int hurt = FightCalculate.Hurt(SceneManager.Instance.CurrentSence.Player.DataVo, Vo(0, 10));
+                int hp = MonstersHp();
+                game.Do("click btnSkill1");
+                Assert.Equal(hp - hurt, MonstersHp());
+                game.Do("click btnSkill1");
+                Assert.Equal(hp - hurt, MonstersHp());
+                // Its cd is 10 s.
+                game.Do("wait 300");
+                game.Do("click btnSkill1");
+                Assert.Equal(hp - 2 * hurt, MonstersHp());
+            }
+            finally
+            {
+                // Unequipped again for the other tests of the run.
+                skill.status = 0;
+                SkillManager.Instance.UpdateSkill(new List<SkillVo> { skill });
+            }
+        }
+    }
+
+    private static int MonstersHp()
+    {
+        int hp = 0;
+        foreach (Character item in SceneManager.Instance.CurrentSence.MonsterDic.Values)
+        {
+            hp += item.DataVo.hp;
+        }
+        return hp;
+    }
+
+    [Fact]
+    public void AHelperFightsBesideThePlayer()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Helped");
+            PlayerBaseVo friend = new PlayerBaseVo();
+            friend.id = 999;
+            friend.hp = friend.maxHp = 1000;
+            friend.attack = 10000;
+            friend.speed = 5;
+            friend.att_distan = 9;
+            friend.weapon_speed = 0.5f;
+            friend.bullet_num = 30;
+            friend.gunBodyId = 40001;
+            FriendManager.Instance.OtherPlayerBaseVO = friend;
+            Enter(game, 1);
+            Assert.Equal(2, SceneManager.Instance.CurrentSence.PlayerDic.Count);
+            game.Do("wait 60");
+            Assert.True(SceneManager.Instance.CurrentSence.SkillMonsterNum > 0);
         }
     }
 }

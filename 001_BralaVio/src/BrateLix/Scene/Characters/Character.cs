@@ -63,11 +63,12 @@ namespace BrateLix.Scene.Characters
         }
 
         /// <summary>
-        /// 追踪距离: the AI walks to an enemy nearer than this.
+        /// 追踪距离: the AI walks to an enemy nearer than this; a player's goes after any enemy of
+        /// the scene.
         /// </summary>
         public virtual float traceArea
         {
-            get { return 0f; }
+            get { return float.MaxValue; }
         }
 
         public bool IsDead

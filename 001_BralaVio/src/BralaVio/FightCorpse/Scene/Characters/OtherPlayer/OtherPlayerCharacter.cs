@@ -69,6 +69,13 @@ namespace BralaVio.FightCorpse.Scene.Characters.OtherPlayer
                 return ((PlayerBaseVo)_dataVo).speed;
             }
         }
+        public override float attackArea
+        {
+            get
+            {
+                return ((PlayerBaseVo)_dataVo).att_distan;
+            }
+        }
         public override void Awake()
         {
             // The animation controller must exist before base.Awake runs, because the base class

@@ -45,14 +45,6 @@ namespace BralaVio.FightCorpse.Scene.Characters.Player
             get { return _playerVo.att_distan; }
         }
 
-        /// <summary>
-        /// On auto-fight the player goes after any monster of the area.
-        /// </summary>
-        public override float traceArea
-        {
-            get { return float.MaxValue; }
-        }
-
         public override void Awake()
         {
             _animationContrl = new PlayerAnimationCtrl();
