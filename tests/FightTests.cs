@@ -1,4 +1,5 @@
 // The fight (issue 14): from 12005 through the areas of a map to its end, the damage and death rules, auto-fight.
+using System.Collections.Generic;
 using System.IO;
 using BralaVio.FightCorpse.Scene.Characters.Player;
 using BralaVio.FightCorpse.Scene.Flight.Controller;
@@ -10,7 +11,6 @@ using BrateLix.Scene.Map;
 using BrateLix.Scene.Skill;
 using BrateLix.Scene.VO.Player;
 using BrateLix.Scene.VO.Skill;
-using System.Collections.Generic;
 using LitJson;
 using Xunit;
 
@@ -170,7 +170,7 @@ public class FightTests
             monster.OnHited(FightCalculate.Attack(player, monster, 0));
             Assert.Equal(0, monster.DataVo.hp);
             Assert.True(monster.IsDead);
-            // A dead monster takes no more hits, and no other monster is hurt by a hit on it.
+            // A dead monster takes no more hits; it lies for its death time (1.5 s), then the scene removes it.
             monster.OnHited(FightCalculate.Attack(player, monster, 0));
             Assert.Equal(0, monster.DataVo.hp);
             Assert.Equal(3, scene.MonsterDic.Count);
