@@ -42,5 +42,17 @@ namespace BralaVio.FightCorpse.Utils
         {
             ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(GoodsListManage.Instance.MakeGoodsInfoByTypeId(goodsId)));
         }
+
+        /// <summary>
+        /// A property value as shown: a percent value is kept in ten-thousandths.
+        /// </summary>
+        public static string MakeEquipPropertyValue(int value, bool isPercent)
+        {
+            if (isPercent)
+            {
+                return (100 * value) / 10000f + "%";
+            }
+            return value.ToString();
+        }
     }
 }

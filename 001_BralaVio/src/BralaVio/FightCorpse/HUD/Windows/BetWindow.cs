@@ -4,33 +4,23 @@ using System.Collections.Generic;
 using BrateLix;
 using BrateLix.Scene.VO.BackPack;
 using BrateLix.Net.Command;
-using BrateLix.Net.Command.CommandDTO;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Skill;
 using BrateLix.Net;
-using BrateLix.Net.Command.ClientCMD;
-using BrateLix.Net.Command.ServerCMD;
-using BrateLix.Scene.VO.Role;
-using BrateLix.Utils;
 using BrateLix.HUD;
 using BrateLix.Resources;
 using BrateLix.Scene.VO.Skill;
 
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.VO;
-using BralaVio.FightCorpse.VO.User;
-using BralaVio.FightCorpse.Effect.Base;
 using BralaVio.FightCorpse.VO.Role;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.Configs.Weapon;
 using BralaVio.FightCorpse.Audio;
-using BralaVio.FightCorpse.Configs.Maps;
-using BralaVio.FightCorpse.Scene.Maps;
-using BralaVio.FightCorpse.Effect;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Scene.NewStep;
 
@@ -909,7 +899,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         }
 
 		private void OnItemClick(EquipVO item){
-			EquipUtils.ShowGoodsTips(item.id);
+			EquipUtils.ShowGoodsTips(item);
 		}
     }
 }

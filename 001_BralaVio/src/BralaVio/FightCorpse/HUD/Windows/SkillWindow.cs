@@ -4,8 +4,6 @@ using UnityEngine;
 using BrateLix.HUD.Windows;
 using BrateLix.Scene.VO;
 using BrateLix.Scene.VO.Skill;
-using BrateLix.Scene.Goods.Vo;
-using BrateLix.Scene.ActionSkill.Vos;
 using BrateLix.Scene.Skill;
 using BrateLix.Net.Command;
 using BrateLix.Resources;
@@ -139,7 +137,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // The upgrade reply comes back under the same command id that was used for the
                 // request.
-                case (int)CCMDConst.CCMD_UPDATE_SKILL:
+                case (int)CMD.CMD_15303:
                     {
                         // The slots are redrawn first so their levels are current. Then the
                         // details panel is refreshed for curSelId.
@@ -210,7 +208,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 CCMD15303 ccmd = new CCMD15303();
                 ccmd.id = selSkill.id;
-                SendDataToServer(CCMDConst.CCMD_UPDATE_SKILL, ccmd);
+                SendDataToServer(CMD.CMD_15303, ccmd);
             }
         }
 

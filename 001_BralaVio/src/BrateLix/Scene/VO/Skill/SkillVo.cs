@@ -27,6 +27,14 @@ namespace BrateLix.Scene.VO.Skill
         public int status;
 
         /// <summary>
+        /// The level an upgrade leads to.
+        /// </summary>
+        public int nextLevel
+        {
+            get { return level + 1; }
+        }
+
+        /// <summary>
         /// Null when the level is not in levs.
         /// </summary>
         public LevelVo getLevelVo(int lev)
