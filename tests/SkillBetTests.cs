@@ -8,7 +8,6 @@ using BralaVio.FightCorpse.VO;
 using BrateLix.Local;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Skill;
 using LitJson;
 using Xunit;
@@ -80,6 +79,20 @@ public class SkillBetTests
         return Regex.Match(game.Do("show FontTip"), "label=\"(.*)\"").Groups[1].Value;
     }
 
+    // One draw with a bet button, its reveal skipped and a gun shown clicked away; the reveal's screen.
+    private static string DrawOnce(Game game, string button)
+    {
+        game.Do("click " + button);
+        game.Do("click btnSkip");
+        game.Do("wait 90");
+        string reveal = game.Do("show gunInfo");
+        if (reveal.Contains("labTitle"))
+        {
+            game.Do("click gunInfo");
+        }
+        return reveal;
+    }
+
     [Fact]
     public void SkillWindowUpgradesTheSkillOfTheWornGunUpToItsTop()
     {
@@ -142,17 +155,11 @@ public class SkillBetTests
 
             // One draw: the goods got is shown alone.
             int last = LastGoodsId();
-            game.Do("click betOneBtn");
-            game.Do("click btnSkip");
-            game.Do("wait 90");
+            string reveal = DrawOnce(game, "betOneBtn");
             List<JsonData> drawn = DrawnSince(last);
             Assert.Single(drawn);
             Assert.Equal(box.cost2, Gold());
-            if (I(drawn[0]["type"]) == 1)
-            {
-                Assert.Contains("labTitle  label=\"" + drawn[0]["goods_name"] + "\"", game.Do("show gunInfo"));
-                game.Do("click gunInfo");
-            }
+            Assert.Equal(I(drawn[0]["type"]) == 1, reveal.Contains("labTitle  label=\"" + drawn[0]["goods_name"] + "\""));
 
             // Ten draws: the guns and parts got are laid out as a list.
             last = LastGoodsId();
@@ -170,7 +177,7 @@ public class SkillBetTests
     }
 
     [Fact]
-    public void LoveBoxNeedsLoveAndTakesOneTicketInstead()
+    public void LoveBoxNeedsLoveOrOneTicketADraw()
     {
         using (Game game = Home(("level", 2), ("love", 0), ("newstep", 9999)))
         {
@@ -183,10 +190,13 @@ public class SkillBetTests
 
             // The love box shares the gold box's ticket; the new player holds two.
             Assert.Contains("labGold3  label=\"2/1\"", game.Do("show BetContent"));
-            game.Do("click betMaterialBtn");
-            game.Do("click btnSkip");
+            DrawOnce(game, "betMaterialBtn");
             Assert.Single(DrawnSince(last));
-            Assert.Equal(1, GoodsListManage.Instance.getOneTypeGoods(10006).num);
+            Assert.Contains("labGold3  label=\"1/1\"", game.Do("show BetContent"));
+            DrawOnce(game, "betMaterialBtn");
+            game.Do("click betMaterialBtn");
+            Assert.Equal(LanguageManager.Instance.GetValueByKey("MATERAIL_NOT_ENOUGH"), Tip(game));
+            Assert.Equal(2, DrawnSince(last).Count);
             Assert.Equal(0, I(Game.Saved("player")["love"]));
         }
     }
