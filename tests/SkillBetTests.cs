@@ -173,6 +173,12 @@ public class SkillBetTests
             Assert.Equal(shown, Regex.Matches(game.Do("show goodsContent"), "WeaponItem").Count);
             game.Do("click goodsContentbg");
             Assert.Contains("betTenBtn", game.Do("show BetContent"));
+
+            // Too little gold: the tip, beside the gold pack on offer, and nothing drawn.
+            last = LastGoodsId();
+            game.Do("click betOneBtn");
+            Assert.Equal(LanguageManager.Instance.GetValueByKey("GOLD_NOT_ENOUGH"), Tip(game));
+            Assert.Empty(DrawnSince(last));
         }
     }
 
