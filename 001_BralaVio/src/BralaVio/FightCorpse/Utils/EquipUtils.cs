@@ -4,6 +4,7 @@ using BralaVio.FightCorpse.HUD.Windows;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
+using BrateLix.Scene.VO.BackPack;
 
 namespace BralaVio.FightCorpse.Utils
 {
@@ -41,6 +42,28 @@ namespace BralaVio.FightCorpse.Utils
         public static void ShowGoodsTipsByGoodsId(int goodsId)
         {
             ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(GoodsListManage.Instance.MakeGoodsInfoByTypeId(goodsId)));
+        }
+
+        /// <summary>
+        /// The tip of a catalogue item at a star, as no player holds it.
+        /// </summary>
+        public static void ShowGoodsBasicTips(int goodsId, int star)
+        {
+            GoodsInfo goodsInfo = GoodsListManage.Instance.MakeGoodsInfoByTypeId(goodsId);
+            goodsInfo.star = star;
+            ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(goodsInfo));
+        }
+
+        /// <summary>
+        /// A property value as shown: a percent value is kept in ten-thousandths.
+        /// </summary>
+        public static string MakeEquipPropertyValue(int value, bool isPercent)
+        {
+            if (isPercent)
+            {
+                return (100 * value) / 10000f + "%";
+            }
+            return value.ToString();
         }
     }
 }
