@@ -53,5 +53,17 @@ namespace BralaVio.FightCorpse.Utils
             goodsInfo.star = star;
             ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(goodsInfo));
         }
+
+        /// <summary>
+        /// A property value as shown: a percent value is kept in ten-thousandths.
+        /// </summary>
+        public static string MakeEquipPropertyValue(int value, bool isPercent)
+        {
+            if (isPercent)
+            {
+                return (100 * value) / 10000f + "%";
+            }
+            return value.ToString();
+        }
     }
 }
