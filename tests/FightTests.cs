@@ -77,9 +77,8 @@ public class FightTests
                 Assert.Equal(3, (int)SavedMap(101)["star_1"]);
             }
         });
-        // The result panel is the next issue's: nothing else fails on the way.
-        Assert.Single(log.Split('\n'), line => line.StartsWith("Exception:"));
-        Assert.Contains("Resources Miss:Prefab/HUD/FightOverPanel", log);
+        // Nothing fails on the way.
+        Assert.DoesNotContain("Exception:", log);
     }
 
     // Plays with the log (standard error, where the engine logs what a frame throws) caught.
@@ -120,7 +119,8 @@ public class FightTests
             Assert.True(player.IsDead);
             Assert.False(SceneManager.Instance.CurrentSence.IsAlive);
             Assert.Contains("labHp  label=\"0/1000\"", game.Do("show playerInfoBar"));
-            Assert.Contains("Resources Miss:Prefab/HUD/ReLifePanel", Logged(() => game.Do("wait 100")));
+            game.Do("wait 100");
+            Assert.Contains("ReLifePanel", game.Do("show"));
 
             // Exit: the fight pauses under the exit window, and its OK leads home (12005, map 100).
             game.Do("click btnFuBen");

@@ -979,7 +979,7 @@ namespace BrateLix.Local
                     int fd = give_goods(g2["goods_id"] + "|" + g2["star"], C("IN_BACKPACK"), 1, skillID);
                     array_push(gotGoods, fd);
                     g4 = new JsonData();
-                    g4["goods_id"] = fd;
+                    g4["goods_id"] = g2["goods_id"];
                     g4["num"] = 1;
                     g3.Add(g4);
                 }
@@ -989,7 +989,7 @@ namespace BrateLix.Local
                 int fd = give_goods(g2["goods_id"] + "", C("IN_BACKPACK"), intval(g2["num"]));
                 array_push(gotGoods, fd);
                 g4 = new JsonData();
-                g4["goods_id"] = fd;
+                g4["goods_id"] = g2["goods_id"];
                 g4["num"] = intval(g2["num"]);
                 g3.Add(g4);
             }

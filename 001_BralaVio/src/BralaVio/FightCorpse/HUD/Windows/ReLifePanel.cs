@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
-using BralaVio.FightCorpse.Resources;
 using BralaVio.FightCorpse.Audio;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Scene.VO.BackPack;
