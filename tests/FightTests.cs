@@ -69,10 +69,12 @@ public class FightTests
                 screen = game.Do("show");
                 Assert.Contains("labMessage  label=\"Area 2 of 2\"", screen);
                 Assert.Equal(2, Count(screen, "HealthBarWindow"));
+                game.Do("click DropBoxWindow/Anchor/btnClose");
 
-                // The last area's end sends the result (15305): the map's first star is won.
+                // The last area's end sends the result (15305) when the boss chests are left: the map's first star is won.
                 game.Do("wait 90");
                 Assert.Equal(0, Count(game.Do("show"), "HealthBarWindow"));
+                game.Do("click DOverJinXi/Anchor/btnClose");
                 Assert.Equal(5, SceneManager.Instance.CurrentSence.SkillMonsterNum);
                 Assert.Equal(3, (int)SavedMap(101)["star_1"]);
             }

@@ -46,6 +46,7 @@ namespace BralaVio.FightCorpse.Scene
         public override void Initialize()
         {
             controlPanel = ShowWindow("ControlPanelWindow").GetComponent<ControlPanelWindow>();
+            DropManager.Instance.Clear();
             ShowMiniMap();
             AddMainPlayer();
             AddFightFriend();
@@ -245,26 +246,26 @@ namespace BralaVio.FightCorpse.Scene
         }
 
         /// <summary>
-        /// A dead monster is gone: the next area when this one is clear, the result after the
-        /// last.
+        /// A dead monster is gone, leaving its drop: the next area when this one is clear, the boss
+        /// chests (DOverJinXi) and then the result after the last.
         /// </summary>
         public override void OnRemoveMonster(int id)
         {
-            if (miniMap != null)
-            {
-                miniMap.RemoveCharacter(id);
-            }
-            else
-            {
-                miniMapFlow.RemoveCharacter(id);
-            }
+            RemoveFromMiniMap(id);
+            Vector3 pos = _monsterDic[id].transform.position;
+            DropManager.Instance.AddMonsterDrop(_skill_monster_num, pos);
             base.OnRemoveMonster(id);
             _skill_monster_num++;
             if (_monsterDic.Count == 0)
             {
+                DropManager.Instance.OnAreaEnd(_curArea, pos);
                 if (_areaIndex + 1 < _curMapVO.areas.Count)
                 {
                     EnterArea(_areaIndex + 1);
+                }
+                else if (SceneManager.Instance.overDropList.Count > 0)
+                {
+                    ShowWindow("DOverJinXi");
                 }
                 else
                 {

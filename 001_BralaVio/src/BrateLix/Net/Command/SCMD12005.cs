@@ -36,7 +36,7 @@ namespace BrateLix.Net.Command
 		private void PaseTDrop(JsonData data, List<TDropVO> list){
 			for (int i = 0; i < data.Count; i++) {
 				TDropVO vo = new TDropVO();
-				vo.code = ReadInt(data[i]["code"]);
+				vo.code = ReadString(data[i]["code"]);
 				vo.drop_id = ReadInt(data[i]["drop_id"]);
 				vo.itemStr = ReadString(data[i]["items"]);
 				list.Add(vo);

@@ -6,7 +6,7 @@ namespace BrateLix.Scene.VO
 	/// </summary>
 	public class TDropVO
 	{
-		public int code;
+		public string code;
 		public int drop_id;
 		public string itemStr;
 	}

@@ -8,7 +8,6 @@ using BrateLix.Net;
 using BralaVio.FightCorpse.VO.drop;
 using System.Collections.Generic;
 using BralaVio.FightCorpse.Scene.Characters.Player;
-using BralaVio.FightCorpse.Scene.Task;
 using BrateLix.Scene.VO;
 using BralaVio.FightCorpse.Scene.State;
 using BralaVio.FightCorpse.Utils;

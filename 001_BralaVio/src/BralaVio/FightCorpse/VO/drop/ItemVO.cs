@@ -28,5 +28,8 @@ namespace BralaVio.FightCorpse.VO.drop
         //1 = shown among the map's drops
         [ProtoMember(9)]
         public int isshow;
+        //图标 of the goods icons (Goods/icon)
+        [ProtoMember(10)]
+        public string icon = string.Empty;
     }
 }
