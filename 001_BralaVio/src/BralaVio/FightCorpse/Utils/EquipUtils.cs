@@ -42,5 +42,17 @@ namespace BralaVio.FightCorpse.Utils
         {
             ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(GoodsListManage.Instance.MakeGoodsInfoByTypeId(goodsId)));
         }
+
+        /// <summary>
+        /// A stat as the views show it: a percent stat is kept in ten-thousandths, so 2500 is "25%".
+        /// </summary>
+        public static string MakeEquipPropertyValue(int value, bool isPercent)
+        {
+            if (isPercent)
+            {
+                return ((100 * value) / 10000f) + "%";
+            }
+            return value.ToString();
+        }
     }
 }

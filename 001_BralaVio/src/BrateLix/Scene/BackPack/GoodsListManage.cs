@@ -53,6 +53,8 @@ namespace BrateLix.Scene.BackPack
         private Dictionary<int, GoodsBasic> _basicDic = new Dictionary<int, GoodsBasic>();
         // 图鉴奖励[goods_id_star：TuJianVO]
         private Dictionary<string, TuJianVO> _tuJianDic = new Dictionary<string, TuJianVO>();
+        // 装备属性[Name：EquipPropertyVo]
+        private Dictionary<string, EquipPropertyVo> _propertyDic = new Dictionary<string, EquipPropertyVo>();
         // 玩家的物品[id：GoodsInfo]
         private Dictionary<int, GoodsInfo> _goodsList = new Dictionary<int, GoodsInfo>();
         // 训练中的物品
@@ -75,6 +77,12 @@ namespace BrateLix.Scene.BackPack
                 stream.Close();
                 stream.Dispose();
             }
+            using (Stream stream = LocalDataManager.Instance.LoadProtoBufFile("equipProperty.txt"))
+            {
+                _propertyDic = Serializer.Deserialize<Dictionary<string, EquipPropertyVo>>(stream);
+                stream.Close();
+                stream.Dispose();
+            }
         }
 
         public Dictionary<int, GoodsInfo> GoodsList
@@ -90,6 +98,18 @@ namespace BrateLix.Scene.BackPack
             if (_basicDic.ContainsKey(goods_id))
             {
                 return _basicDic[goods_id];
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The stat named name (attack, hit, ...), null for a name the table does not hold.
+        /// </summary>
+        public EquipPropertyVo getEquipProperty(string name)
+        {
+            if (_propertyDic.ContainsKey(name))
+            {
+                return _propertyDic[name];
             }
             return null;
         }

@@ -2,29 +2,17 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using BralaVio.FightCorpse.Audio;
-using BralaVio.FightCorpse.Bundle;
 using BralaVio.FightCorpse.Common;
-using BralaVio.FightCorpse.Data;
-using BralaVio.FightCorpse.Events;
-using BralaVio.FightCorpse.HUD.Items.Equip.StrengthenWindows;
-using BralaVio.FightCorpse.Layer;
-using BralaVio.FightCorpse.Model;
-using BralaVio.FightCorpse.Model.InitObjManager;
 using BralaVio.FightCorpse.Scene;
 using BralaVio.FightCorpse.Scene.NewStep;
-using BralaVio.FightCorpse.Setting;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.VO.Equip;
-using BralaVio.FightCorpse.Window;
-using BrateLix.Data;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using BrateLix.Resource;
 using BrateLix.Scene;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.VO.BackPack;
-using BrateLix.Utils;
 
 
 namespace BralaVio.FightCorpse.HUD.Windows
@@ -368,7 +356,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 cmd.type = 1;
             }
-            SendDataToServer(SendProtocol.CCMD15062, cmd);
+            SendDataToServer(CMD.CMD_15062, cmd);
             // Both effects are hidden so that the reply can show only the new outcome.
             qinahuacg_cg.SetActive(false);
             qinahuacg_sb.SetActive(false);
@@ -384,7 +372,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case SendProtocol.CCMD15062:
+                case CMD.CMD_15062:
                     OnStrenBack((SCMD15062)data);
                     break;
             }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using ProtoBuf;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.VO.BackPack;
@@ -73,6 +74,21 @@ namespace BralaVio.FightCorpse.VO.Equip
             bullet_num = goodsInfo.bullet_num;
             penetration = goodsInfo.penetration;
             randPro = goodsInfo.randPro;
+        }
+
+        /// <summary>
+        /// The stat of the player's goods named as the server names it (attack, hit, def, ...); 0
+        /// for an id not in the goods list or a name the goods do not have.
+        /// </summary>
+        public float GetPropertyValue(string name)
+        {
+            GoodsInfo goodsInfo = GoodsListManage.Instance.getGoodsInfo(id);
+            FieldInfo field = typeof(GoodsInfo).GetField(name);
+            if (goodsInfo == null || field == null || field.FieldType != typeof(int))
+            {
+                return 0;
+            }
+            return (int)field.GetValue(goodsInfo);
         }
 
         public bool isWeapon()
