@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;
-using BrateLix.Net.Command.ClientCMD;
 using BrateLix.Scene.VO.BackPack;
 using BrateLix.Resources;
-using Common;
 using BrateLix;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.Utils;
@@ -175,7 +173,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             EquipVO item = null;
             goodsList.Clear();
-            List<GoodsInfo> goodsIds = GoodsListManage.Instance.GetGoodsIds(GoodsType.SHOW_WEAPON_OPERATE, -1);
+            List<GoodsInfo> goodsIds = GoodsListManage.Instance.getWeaponGoodsArr();
             int i = 0;
             foreach (GoodsInfo good in goodsIds){
                 item = new EquipVO();
@@ -341,7 +339,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case (int)CommandCode.UPGRADE_PARTS:
+                case CMD.CMD_15301:
                     OnPartBack((SCMD15010)data);
                     break;
             }
@@ -678,7 +676,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             List<GoodsInfo> tmplist = new List<GoodsInfo>();
             foreach (BrateLix.Scene.VO.BackPack.GoodsInfo goods in dict.Values)
             {
-                if (goods.type == (int)GoodsType.PART)
+                if (goods.type == (int)GoodsListManage.GOODS_TYPE.XPART)
                 {
                     // 供选武器弹出孔检查
                     bool isUsed = false;
@@ -845,7 +843,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             List<GoodsInfo> tmplist = new List<GoodsInfo>();
             foreach (GoodsInfo goods in dict.Values)
             {
-                if (goods.type == (int)GoodsType.PART)
+                if (goods.type == (int)GoodsListManage.GOODS_TYPE.XPART)
                 {
                     // Replacement offers only backpack parts of the same subtype as the part being
                     // replaced. Unlike LoadPartList, fitted parts are not excluded here.
@@ -881,7 +879,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             // The command is only sent here. The screen is refreshed later by OnPartBack when the
             // server's reply arrives.
-            SendDataToServer((ushort)CommandCode.UPGRADE_PARTS, this.cCMD15301);
+            SendDataToServer(CMD.CMD_15301, this.cCMD15301);
         }
 
         private void OnWeaponDrag(GameObject go, Vector2 delta)
