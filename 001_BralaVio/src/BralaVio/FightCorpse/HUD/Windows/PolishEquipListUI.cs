@@ -115,6 +115,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			Transform lt = boxTrans.FindChild("DragItembg");
 			lt.localPosition = new Vector3(lw, 15, 0);
 			lt.gameObject.AddComponent<UIDragScrollView>().scrollView = view;
+			thisTrans.FindChild("btnDsty").gameObject.AddComponent<UIEventListener>().onClick = OnClickHandler;
 			
 			
 			GameObject obj = null;
@@ -162,7 +163,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				
 				break;
 			case "btnDsty":
-				HUDManager.Instance.ShowModelWindow("DecomposeWindow");
+				// 分解: the bag in its decompose mode
+				HUDManager.Instance.ShowModelWindow("BagBgWindow").GetComponent<BagWindow>().beginShowType = 2;
 				break;
 			}
 		}
