@@ -30,6 +30,14 @@ namespace BralaVio.FightCorpse.HUD.DelegateClass
             changeType -= fun;
         }
 
+        public void RunChangeType()
+        {
+            if (changeType != null)
+            {
+                changeType();
+            }
+        }
+
         public void AddToSelOnBody(BagItemEvent fun)
         {
             selOnBody += fun;
@@ -38,6 +46,19 @@ namespace BralaVio.FightCorpse.HUD.DelegateClass
         public void RemoveToSelOnBody(BagItemEvent fun)
         {
             selOnBody -= fun;
+        }
+
+        public void RunSelOnBody(EquipVO item)
+        {
+            if (selOnBody != null)
+            {
+                selOnBody(item);
+            }
+        }
+
+        public void AddToSelInBag(BagItemEvent fun)
+        {
+            selInBag += fun;
         }
 
         public void RemoveInSelInBag(BagItemEvent fun)
@@ -53,6 +74,11 @@ namespace BralaVio.FightCorpse.HUD.DelegateClass
             }
         }
 
+        public void AddHideWin(BagEvent fun)
+        {
+            hideWin += fun;
+        }
+
         public void RemoveHideWin(BagEvent fun)
         {
             hideWin -= fun;
@@ -64,6 +90,11 @@ namespace BralaVio.FightCorpse.HUD.DelegateClass
             {
                 hideWin();
             }
+        }
+
+        public void AddShowWin(BagEvent fun)
+        {
+            showWin += fun;
         }
 
         public void RemoveShowWin(BagEvent fun)

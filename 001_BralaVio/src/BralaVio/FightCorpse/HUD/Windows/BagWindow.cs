@@ -182,6 +182,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
             delegayeBag = DelegateBagWindow.Instance;
             delegayeBag.AddToChangeType(ChangeType);
             delegayeBag.AddToSelOnBody(SelWeaponOnBody);
+            delegayeBag.AddHideWin(hideWindow);
+            delegayeBag.AddShowWin(showWindow);
         }
 
         public override void OnTabClick(GameObject button)

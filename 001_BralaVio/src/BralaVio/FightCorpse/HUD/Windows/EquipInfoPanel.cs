@@ -9,7 +9,6 @@ using BrateLix.Scene.Skill;
 using BrateLix.Resources;
 using System.Text;
 using BrateLix.HUD.Windows;
-using BrateLix.UI.Windows;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.Common;
 using BrateLix.Scene;

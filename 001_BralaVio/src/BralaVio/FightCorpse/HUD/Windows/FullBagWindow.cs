@@ -4,8 +4,6 @@ using BralaVio.FightCorpse.Common;
 using BrateLix.Resources;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene.VO.BackPack;
-using BralaVio.FightCorpse.Scene.Monster;
-using BralaVio.FightCorpse.Scene.AI;
 using BralaVio.FightCorpse.Scene.State;
 using BralaVio.FightCorpse.Utils;
 

@@ -2,7 +2,6 @@ using UnityEngine;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.Common;
 using BrateLix;
-using BralaVio.FightCorpse.VO.Item;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
 using BralaVio.FightCorpse.Utils;

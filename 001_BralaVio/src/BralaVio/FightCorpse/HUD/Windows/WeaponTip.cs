@@ -13,11 +13,17 @@ namespace BralaVio.FightCorpse.HUD.Windows
     /// </summary>
     public class WeaponTip : BaseWindow
     {
-        public const int TYPE_ONBODY = 1;
-        public const int TYPE_INBAG = 2;
-        public const int TYPE_FOR_SALE = 3;
-        public const int TYPE_FOR_DEC = 4;
-        public const int TYPE_FOR_COMP = 5;
+        public const int TYPE_ONBODY = 0;
+        public const int TYPE_INBAG = 1;
+        public const int TYPE_FOR_SALE = 2;
+        public const int TYPE_FOR_DEC = 3;
+        public const int TYPE_FOR_COMP = 4;
+        // 武器窗口: the weapon chosen, a part in the list, a part in a hole
+        public const int TYPE_IN_PATR = 6;
+        public const int TYPE_FOR_PATR = 7;
+        public const int TYPE_FOR_UNPATR = 8;
+        public const int TYPE_FOR_POLISH = 9;
+        public const int TYPE_FOR_STREN = 10;
 
         public UILabel labName;
         public UILabel labCount;
@@ -34,6 +40,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         public SelNumDelegateEvent OnSelNumDelegateEvent;
         public MaterialComposeDelegateEvent OnSelGoodsDelegateEvent;
+        public ItemDelegateEvent OnPartEquipDelegateEvent;
+        public ItemDelegateEvent OnUnPartEquipDelegateEvent;
+        public ItemDelegateEvent OnReplacePartEquipDelegateEvent;
 
         private EquipVO _equipVO;
 

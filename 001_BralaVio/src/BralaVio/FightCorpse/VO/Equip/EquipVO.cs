@@ -1,6 +1,11 @@
+using System.Collections.Generic;
+using System.Text;
 using ProtoBuf;
 using BrateLix.Scene.BackPack;
+using BrateLix.Scene.Skill;
 using BrateLix.Scene.VO.BackPack;
+using BrateLix.Scene.VO.Skill;
+using BralaVio.FightCorpse.Common;
 
 namespace BralaVio.FightCorpse.VO.Equip
 {
@@ -35,6 +40,10 @@ namespace BralaVio.FightCorpse.VO.Equip
         // 枪的孔: the number open and the parts in them
         public int hole_num;
         public GoodsInfo[] holes = new GoodsInfo[4];
+        public int def;
+        public int hp;
+        // 技能: the player's skill the goods carry
+        public List<SkillVo> skillList = new List<SkillVo>();
 
         /// <summary>
         /// The catalogue entry of basicId, null for an id the catalogue does not hold.
@@ -59,6 +68,16 @@ namespace BralaVio.FightCorpse.VO.Equip
 
         public void initProperties(GoodsInfo goodsInfo)
         {
+            type = goodsInfo.type;
+            subtype = goodsInfo.subtype;
+            def = goodsInfo.def;
+            hp = goodsInfo.hp;
+            skillList.Clear();
+            SkillVo skillVo = SkillManager.Instance.GetPlayerSkillById(goodsInfo.skillId);
+            if (skillVo != null)
+            {
+                skillList.Add(skillVo);
+            }
             num = goodsInfo.num;
             level = goodsInfo.level;
             star = goodsInfo.star;
@@ -95,6 +114,65 @@ namespace BralaVio.FightCorpse.VO.Equip
         public bool isMedicinal()
         {
             return type == 4 && subtype == 8;
+        }
+
+        // 防具: head, cloth, pants and shoes
+        public bool isDefEquip()
+        {
+            return type == 2 || (type >= 6 && type <= 8);
+        }
+
+        // 时装
+        public bool isFasion()
+        {
+            return type == 5;
+        }
+
+        // 枪的配件
+        public bool isPart()
+        {
+            return type == 3;
+        }
+
+        /// <summary>
+        /// The catalogue's name of the goods, or name when the catalogue does not hold it.
+        /// </summary>
+        public string NameString
+        {
+            get { return basic != null ? basic.goods_name : name; }
+        }
+
+        public string QualityString
+        {
+            get { return EquipManager.Instance.GetQualityName(quality); }
+        }
+
+        /// <summary>
+        /// The stats above 0, one "name : value" a line.
+        /// </summary>
+        public string getProperyString()
+        {
+            StringBuilder builder = new StringBuilder();
+            append(builder, "LABEL21", attack);
+            append(builder, "LABEL22", hp);
+            append(builder, "LABEL23", def);
+            append(builder, "LABEL24", hit);
+            append(builder, "LABEL26", crit);
+            append(builder, "LABEL28", penetration);
+            append(builder, "LABEL30", bullet_num);
+            append(builder, "LABEL32", crit_hurt);
+            return builder.ToString();
+        }
+
+        private void append(StringBuilder builder, string key, int value)
+        {
+            if (value > 0)
+            {
+                builder.Append(LanguageManager.Instance.GetValueByKey(key));
+                builder.Append(" : ");
+                builder.Append(value);
+                builder.Append("\n");
+            }
         }
     }
 }
