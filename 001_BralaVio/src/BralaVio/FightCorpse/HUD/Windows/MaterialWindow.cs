@@ -6,7 +6,6 @@ using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.HUD.DelegateClass;
 using BralaVio.FightCorpse.VO.Equip;
 using BralaVio.FightCorpse.VO.Material;
-using BrateLix.Common;
 using BrateLix.HUD.Windows;
 using BrateLix.Net;
 using BrateLix.Net.Command;

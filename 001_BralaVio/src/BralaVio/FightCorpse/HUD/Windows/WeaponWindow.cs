@@ -234,7 +234,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             icon.mainTexture = item.basic.goodsIcon();
             labelName.text = item.basic.goods_name;
 
-            if (item.location == (int)EquipFillLocation.L_4)
+            if (item.location == GoodsLocation.Equiping)
             {
                 labelEquip.text = "E";
                 // The weapon in the equipped location becomes weaponVo while the list is built.

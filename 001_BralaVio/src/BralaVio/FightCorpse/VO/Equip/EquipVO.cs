@@ -31,6 +31,7 @@ namespace BralaVio.FightCorpse.VO.Equip
         public int location;
         public int stren_num;
         public int exp;
+        public int maxExp;
         public int attack;
         public int hit;
         public int crit;
@@ -86,6 +87,7 @@ namespace BralaVio.FightCorpse.VO.Equip
             location = goodsInfo.location;
             stren_num = goodsInfo.stren_num;
             exp = goodsInfo.exp;
+            maxExp = goodsInfo.max_exp;
             attack = goodsInfo.attack;
             hit = goodsInfo.hit;
             crit = goodsInfo.crit;
@@ -93,6 +95,19 @@ namespace BralaVio.FightCorpse.VO.Equip
             bullet_num = goodsInfo.bullet_num;
             penetration = goodsInfo.penetration;
             randPro = goodsInfo.randPro;
+            // holes is "pid|pid|pid|pid", 0 for an empty hole; a weapon that never had a part has
+            // none.
+            string[] holeIds = string.IsNullOrEmpty(goodsInfo.holes) ? new string[0] : goodsInfo.holes.Split('|');
+            for (int i = 0; i < holes.Length; i++)
+            {
+                holes[i] = i < holeIds.Length ? GoodsListManage.Instance.getGoodsInfo(int.Parse(holeIds[i])) : null;
+            }
+        }
+
+        // 可强化: the catalogue gives the goods a strengthen limit
+        public bool CanStren()
+        {
+            return basic != null && basic.maxStren > 0;
         }
 
         /// <summary>
