@@ -1,3 +1,5 @@
+using LitJson;
+
 namespace BrateLix.Net.Command
 {
 	/// <summary>
@@ -5,5 +7,17 @@ namespace BrateLix.Net.Command
 	/// </summary>
 	public class SCMD15030 : BaseCommand
 	{
+		// 1 穿上, 2 脱下
+		public int type;
+		public int id;
+		// 换下的装备, 0 when none
+		public int oldId;
+
+		public override void PaseData(JsonData data)
+		{
+			type = ReadInt(data["type"]);
+			id = ReadInt(data["id"]);
+			oldId = ReadInt(data["oldId"]);
+		}
 	}
 }

@@ -34,11 +34,34 @@ namespace BrateLix.Scene.BackPack
             }
         }
 
+        /// <summary>
+        /// The 15030 reply lists no goods: the worn one and the one it swapped out change place
+        /// here.
+        /// </summary>
         public override void OnReceiveServerData(int cmd, BaseCommand data)
         {
-            if (cmd == CMD.CMD_15030 && OnEquipGoodsCallBack != null)
+            if (cmd == CMD.CMD_15030)
             {
-                OnEquipGoodsCallBack();
+                SCMD15030 reply = (SCMD15030)data;
+                SetLocation(reply.oldId, GoodsListManage.IN_BACKPACK);
+                SetLocation(reply.id, reply.type == 1 ? GoodsListManage.ON_EQUIP : GoodsListManage.IN_BACKPACK);
+                if (OnRefreshGoodsList != null)
+                {
+                    OnRefreshGoodsList();
+                }
+                if (OnEquipGoodsCallBack != null)
+                {
+                    OnEquipGoodsCallBack();
+                }
+            }
+        }
+
+        private void SetLocation(int id, int location)
+        {
+            GoodsInfo goodsInfo = GoodsListManage.Instance.getGoodsInfo(id);
+            if (goodsInfo != null)
+            {
+                goodsInfo.location = location;
             }
         }
 

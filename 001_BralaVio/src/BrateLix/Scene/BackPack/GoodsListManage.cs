@@ -32,8 +32,8 @@ namespace BrateLix.Scene.BackPack
         }
 
         // 物品位置: 背包 / 装备中 (the local server's IN_BACKPACK and ON_EQUIP)
-        private const int IN_BACKPACK = 4;
-        private const int ON_EQUIP = 1;
+        public const int IN_BACKPACK = 4;
+        public const int ON_EQUIP = 1;
 
         private static GoodsListManage _instance;
 

@@ -1,15 +1,32 @@
+using System.Collections.Generic;
 using UnityEngine;
+using BrateLix.Scene.BackPack;
 using BrateLix.Scene.Characters;
+using BrateLix.Scene.VO.BackPack;
 using BrateLix.Scene.VO.Player;
+using BralaVio.FightCorpse.Common;
+using BralaVio.FightCorpse.HUD.DelegateClass;
+using BralaVio.FightCorpse.VO.Equip;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
     /// <summary>
     /// The player panel of the bag, shop and arena windows: name, level and fighting values in the
-    /// labels of the same names under it, and the text of its button (btnChange/Label).
+    /// labels of the same names under it, the worn goods in the WeaponItem cells under equipBox,
+    /// and its button (btnChange), which turns the bag to the player's values and back. A click
+    /// on a worn item goes to DelegateBagWindow's on-body event.
     /// </summary>
     public class PlayerInfoUI : MonoBehaviour
     {
+        void Start()
+        {
+            Transform btnChange = transform.FindChild("btnChange");
+            if (btnChange != null)
+            {
+                btnChange.gameObject.AddComponent<UIEventListener>().onClick = OnChangeType;
+            }
+        }
+
         public void ReFreshData(PlayerBaseVo vo)
         {
             SetText("labName", vo.name);
@@ -17,6 +34,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             SetText("labAttack", vo.attack.ToString());
             SetText("labHp", vo.maxHp.ToString());
             SetText("labDef", vo.def.ToString());
+            ShowEquipList();
         }
 
         public void ShowBtnTxt(string txt)
@@ -40,6 +58,32 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public void Dispose()
         {
             Destroy(this);
+        }
+
+        /// <summary>
+        /// The worn goods, weapon first, one a cell; the cells left over are emptied.
+        /// </summary>
+        private void ShowEquipList()
+        {
+            Transform equipBox = transform.FindChild("equipBox");
+            if (equipBox == null)
+            {
+                return;
+            }
+            List<GoodsInfo> list = new List<GoodsInfo>(GoodsListManage.Instance.CurEquipGoodsList.Values);
+            list.Sort((a, b) => a.type - b.type);
+            for (int i = 0; i < equipBox.childCount; i++)
+            {
+                WeaponItem item = equipBox.GetChild(i).GetComponent<WeaponItem>();
+                EquipVO vo = i < list.Count ? EquipManager.Instance.GetEquipByGoodsInfo(list[i]) : null;
+                item.SetData(vo);
+                item.ClickItemDelegateEvent = DelegateBagWindow.Instance.RunSelOnBody;
+            }
+        }
+
+        private void OnChangeType(GameObject button)
+        {
+            DelegateBagWindow.Instance.RunChangeType();
         }
 
         private void SetText(string path, string text)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using BrateLix.HUD.Windows;
+using BrateLix.Scene.BackPack;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.VO.Equip;
@@ -7,9 +8,10 @@ using BralaVio.FightCorpse.VO.Equip;
 namespace BralaVio.FightCorpse.HUD.Windows
 {
     /// <summary>
-    /// The tip of an item: its name, stars and count. When picking goods to sell or break down,
-    /// btnSel puts the item in the list; for a material, btnCompose starts its compose. viewOnly
-    /// hides both. A click beside the tip closes it while clickSpaceHidden is set.
+    /// The tip of an item: its EquipInfoPanel, with the panel's buttons for the place it is shown
+    /// from (type). A count chosen on the panel goes to OnSelNumDelegateEvent, its select button to
+    /// OnSelGoodsDelegateEvent; a part of the weapon window gets fit, or unload and replace.
+    /// viewOnly hides the buttons. A click beside the tip closes it while clickSpaceHidden is set.
     /// </summary>
     public class WeaponTip : BaseWindow
     {
@@ -25,10 +27,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public const int TYPE_FOR_POLISH = 9;
         public const int TYPE_FOR_STREN = 10;
 
-        public UILabel labName;
-        public UILabel labCount;
-        public GameObject btnSel;
-        public GameObject btnCompose;
+        public EquipInfoPanel equipInfoPanel;
         public GameObject mask;
 
         [HideInInspector]
@@ -49,36 +48,92 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public override void Initialize()
         {
             base.Initialize();
-            btnSel.AddComponent<UIEventListener>().onClick = OnSel;
-            btnCompose.AddComponent<UIEventListener>().onClick = OnCompose;
+            transform.FindChild("EquipInfoPanel/offset/buttons/btnParts/Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_117");
+            transform.FindChild("EquipInfoPanel/offset/buttons/btnEquip/Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_118");
+            transform.FindChild("EquipInfoPanel/offset/buttons/btnStrengthen/Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_119");
+            equipInfoPanel.OnAwake();
             mask.AddComponent<UIEventListener>().onClick = OnClickSpace;
         }
 
         public override void OnStart()
         {
             mask.SetActive(isMask || clickSpaceHidden);
+            // 穿脱装备返回: the tip shows the item as it was, so it goes.
+            BagPackManager.Instance.OnEquipGoodsCallBack += Close;
             base.OnStart();
         }
 
         public void ShowTipMsg(EquipVO vo, int type)
         {
             _equipVO = vo;
-            labName.text = vo.name;
-            labCount.text = vo.num.ToString();
-            EquipUtils.ShowStar(transform, vo);
-            btnSel.SetActive(!viewOnly && (type == TYPE_FOR_SALE || type == TYPE_FOR_DEC) && OnSelNumDelegateEvent != null);
-            btnCompose.SetActive(!viewOnly && OnSelGoodsDelegateEvent != null);
+            equipInfoPanel.viewOnly = viewOnly;
+            equipInfoPanel.OnSelGoodsDelegateEvent = OnSelNum;
+            equipInfoPanel.OnSelectItemDelegateEvent = OnSelectItem;
+            equipInfoPanel.ShowTipMsg(vo, type);
+            if (viewOnly)
+            {
+                return;
+            }
+            if (type == TYPE_FOR_PATR)
+            {
+                ShowPartButton(equipInfoPanel.btn1, null, null);
+                ShowPartButton(equipInfoPanel.btn2, "LABEL12", OnPartEquip);
+                ShowPartButton(equipInfoPanel.btn3, null, null);
+            }
+            else if (type == TYPE_FOR_UNPATR)
+            {
+                ShowPartButton(equipInfoPanel.btn1, "LABEL14", OnUnPartEquip);
+                ShowPartButton(equipInfoPanel.btn2, null, null);
+                ShowPartButton(equipInfoPanel.btn3, "LABEL15", OnReplacePartEquip);
+            }
         }
 
-        private void OnSel(GameObject button)
+        /// <summary>
+        /// A button without a text is hidden.
+        /// </summary>
+        private void ShowPartButton(GameObject button, string key, UIEventListener.VoidDelegate onClick)
         {
-            OnSelNumDelegateEvent(1);
+            button.SetActive(key != null);
+            if (key != null)
+            {
+                button.transform.FindChild("Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey(key);
+                button.GetComponent<UIEventListener>().onClick = onClick;
+            }
+        }
+
+        private void OnSelNum(int num)
+        {
+            if (OnSelNumDelegateEvent != null)
+            {
+                OnSelNumDelegateEvent(num);
+            }
             Close();
         }
 
-        private void OnCompose(GameObject button)
+        private void OnSelectItem()
         {
-            OnSelGoodsDelegateEvent();
+            if (OnSelGoodsDelegateEvent != null)
+            {
+                OnSelGoodsDelegateEvent();
+            }
+            Close();
+        }
+
+        private void OnPartEquip(GameObject button)
+        {
+            OnPartEquipDelegateEvent(_equipVO);
+            Close();
+        }
+
+        private void OnUnPartEquip(GameObject button)
+        {
+            OnUnPartEquipDelegateEvent(_equipVO);
+            Close();
+        }
+
+        private void OnReplacePartEquip(GameObject button)
+        {
+            OnReplacePartEquipDelegateEvent(_equipVO);
             Close();
         }
 
@@ -88,6 +143,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 Close();
             }
+        }
+
+        private void OnDestroy()
+        {
+            BagPackManager.Instance.OnEquipGoodsCallBack -= Close;
         }
     }
 }

@@ -1,0 +1,145 @@
+// The bag (issue 8): equip and unequip through the item tip, sell, decompose, and the count box of a sale.
+using System.IO;
+using BralaVio.FightCorpse.Common;
+using BralaVio.FightCorpse.VO.Equip;
+using BrateLix.HUD;
+using BrateLix.HUD.Windows;
+using LitJson;
+using Xunit;
+
+public class BagTests
+{
+    // The armour tab's first cell holds the new player's vest (def 40, hp 200 and a random hp 20).
+    private const string FirstCell = "weaponList0/0";
+
+    [Fact]
+    public void EquipAndUnequipThroughTheTipChangeTheWornItemAndTheStats()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Bagger");
+            game.Do("tap shubao01");
+            Assert.Contains("labDef  label=\"50\"", game.Do("show playerUI"));
+            game.Do("click btn3");
+            game.Do("click " + FirstCell);
+            Assert.Contains("label=\"Recruit Vest\"", game.Do("show WeaponTip"));
+            game.Do("click btnEquip");
+            string screen = game.Do("show playerUI");
+            Assert.Contains("labDef  label=\"90\"", screen);
+            Assert.Contains("labHp  label=\"1220\"", screen);
+            Assert.Equal(1, Location(3));
+            Assert.DoesNotContain("WeaponTip", game.Do("show"));
+
+            // On the body the tip's button takes it off again.
+            game.Do("click equipBox/equip1");
+            Assert.Contains("label=\"Take off\"", game.Do("show WeaponTip"));
+            game.Do("click btnEquip");
+            Assert.Contains("labDef  label=\"50\"", game.Do("show playerUI"));
+            Assert.Equal(4, Location(3));
+        }
+    }
+
+    [Fact]
+    public void SellAsksFirstThenRaisesTheGold()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Seller");
+            OkWithNothingPicked(game, "btnSell", "PLEASE_SEL_SALE_GOODS");
+
+            // The parts tab: the extended magazine, sold for 30.
+            game.Do("click btn2");
+            game.Do("click " + FirstCell);
+            Assert.Contains("labTips  label=\"" + LanguageManager.Instance.GetValueByKey("SALE_GOODS_TIP") + "30\"", game.Do("show SelGoodsContent"));
+            game.Do("click SelGoodsContent/btnOK");
+            Assert.Equal(5000, (int)Game.Saved("player")["gold"]);
+            game.Do("click MessageBoxWindow/btnOK");
+            Assert.Equal(5030, (int)Game.Saved("player")["gold"]);
+            Assert.Equal(0, (int)Goods(4)["num"]);
+            Assert.Contains("labValue  label=\"5030\"", game.Do("show valueInfo"));
+        }
+    }
+
+    [Fact]
+    public void DecomposeShowsTheMaterialsGot()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Breaker");
+            OkWithNothingPicked(game, "btnDsty", "PLEASE_SEL_DECOM_GOODS");
+
+            int stones = (int)Goods(5)["num"] + (int)Goods(6)["num"];
+            game.Do("click btn3");
+            game.Do("click " + FirstCell);
+            game.Do("click SelGoodsContent/btnOK");
+            game.Do("click MessageBoxWindow/btnOK");
+            // The vest's row (6_0_1) gives 2 strengthen stones or 1 refine crystal, doubled at times.
+            string screen = game.Do("show DeComposeMaterialWindow");
+            Assert.Matches("(11001|11002)\n +labCount  label=\"[124]\"", screen);
+            Assert.True((int)Goods(5)["num"] + (int)Goods(6)["num"] > stones);
+            Assert.Null(Goods(3));
+        }
+    }
+
+    [Fact]
+    public void TheSaleCountMustBeANumberFromOneToTheCountOwned()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Counter");
+            InPutNumWin window = HUDManager.Instance.ShowModelWindow("InPutNumWin").GetComponent<InPutNumWin>();
+            EquipVO stack = new EquipVO();
+            stack.num = 20;
+            window.ShowData(stack);
+            int chosen = 0;
+            window.OnOKEvent = num => chosen = num;
+            Assert.Contains("labLimit  label=\"1-20\"", game.Do("show InPutNumWin"));
+
+            foreach (string wrong in new[] { "abc", "0", "-3" })
+            {
+                game.Do("type txtNum " + wrong);
+                game.Do("click OkBtn");
+                Assert.Contains(LanguageManager.Instance.GetValueByKey("ILLGAL_INPUT"), game.Do("show FontTip"));
+            }
+            game.Do("type txtNum 21");
+            game.Do("click OkBtn");
+            Assert.Contains(LanguageManager.Instance.GetValueByKey("SALE_MAX_NUM").Replace("#", "20"), game.Do("show FontTip"));
+            Assert.Equal(0, chosen);
+
+            game.Do("type txtNum 20");
+            game.Do("click OkBtn");
+            Assert.Equal(20, chosen);
+            Assert.DoesNotContain("InPutNumWin", game.Do("show"));
+        }
+    }
+
+    // The bag in the mode of button: OK with nothing picked only shows the tip of tipKey.
+    private static void OkWithNothingPicked(Game game, string button, string tipKey)
+    {
+        game.Do("tap shubao01");
+        game.Do("click " + button);
+        game.Do("click SelGoodsContent/btnOK");
+        Assert.Contains(LanguageManager.Instance.GetValueByKey(tipKey), game.Do("show FontTip"));
+        Assert.DoesNotContain("MessageBoxWindow", game.Do("show"));
+    }
+
+    // The saved goods row of the player's goods id.
+    private static JsonData Goods(int id)
+    {
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Game.DataDir, "goods.txt")));
+        foreach (JsonData row in rows)
+        {
+            if ((int)row["id"] == id)
+            {
+                return row;
+            }
+        }
+        return null;
+    }
+
+    private static int Location(int id)
+    {
+        JsonData location = Goods(id)["location"];
+        return location.IsString ? int.Parse((string)location) : (int)location;
+    }
+}
