@@ -309,6 +309,7 @@ namespace BrateLix.Scene
             _senceDic = new Dictionary<int, SceneInfoVo>();
             LoadConfig();
             _curSceneInfoVo = new SceneInfoVo();
+            _weaponManager = new WeaponManager();
             // UnInitialize removes these handlers using new delegate instances. That works because
             // delegates to the same method on the same object compare equal.
             NetManager.Instance.OnReceiveServerData += new ReceiveNetWorkData(OnReceiveServerData);

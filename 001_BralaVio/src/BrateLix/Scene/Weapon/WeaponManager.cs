@@ -5,5 +5,13 @@ namespace BrateLix.Scene.Weapon
     /// </summary>
     public class WeaponManager
     {
+        /// <summary>
+        /// The animator controller (under Animations) of the gun type subtype held by a role of
+        /// sex sex.
+        /// </summary>
+        public string GetAnimationControll(int subtype, int sex)
+        {
+            return "player" + sex + "_" + subtype;
+        }
     }
 }

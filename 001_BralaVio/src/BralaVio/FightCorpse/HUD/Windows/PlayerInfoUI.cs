@@ -13,17 +13,26 @@ namespace BralaVio.FightCorpse.HUD.Windows
     /// <summary>
     /// The player panel of the bag, shop and arena windows: name, level and fighting values in the
     /// labels of the same names under it, the worn goods in the WeaponItem cells under equipBox,
-    /// and its button (btnChange), which turns the bag to the player's values and back. A click
-    /// on a worn item goes to DelegateBagWindow's on-body event.
+    /// its button (btnChange), which turns the bag to the player's values and back, and the role
+    /// preview (the RehandlingPlayer of player), turned by a drag. A click on a worn item goes to
+    /// DelegateBagWindow's on-body event.
     /// </summary>
     public class PlayerInfoUI : MonoBehaviour
     {
-        void Start()
+        private RehandlingPlayer _rehandlingPlayer;
+
+        void Awake()
         {
             Transform btnChange = transform.FindChild("btnChange");
             if (btnChange != null)
             {
                 btnChange.gameObject.AddComponent<UIEventListener>().onClick = OnChangeType;
+            }
+            Transform player = transform.FindChild("player");
+            if (player != null)
+            {
+                _rehandlingPlayer = player.GetComponent<RehandlingPlayer>();
+                player.gameObject.AddComponent<UIEventListener>().onDrag = OnDragPlayer;
             }
         }
 
@@ -35,6 +44,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
             SetText("labHp", vo.maxHp.ToString());
             SetText("labDef", vo.def.ToString());
             ShowEquipList();
+            if (_rehandlingPlayer != null)
+            {
+                _rehandlingPlayer.playerBaseVo = vo;
+                _rehandlingPlayer.ShowPlayer();
+            }
         }
 
         public void ShowBtnTxt(string txt)
@@ -79,6 +93,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 item.SetData(vo);
                 item.ClickItemDelegateEvent = DelegateBagWindow.Instance.RunSelOnBody;
             }
+        }
+
+        private void OnDragPlayer(GameObject go, Vector2 delta)
+        {
+            _rehandlingPlayer.OnDragMove(delta);
         }
 
         private void OnChangeType(GameObject button)

@@ -46,6 +46,15 @@ namespace BralaVio.FightCorpse.VO.Equip
         public int hp;
         // 技能: the player's skill the goods carry
         public List<SkillVo> skillList = new List<SkillVo>();
+        // 角色形象: the parts of the gun and the sex the look is for
+        public int gunBodyId;
+        public int mufflerId;
+        public int cartridgeId;
+        public int buttstockId;
+        public int saggingId;
+        public int finderAdapterId;
+        public int guardTimberId;
+        public int sex;
 
         /// <summary>
         /// The catalogue entry of basicId, null for an id the catalogue does not hold.
@@ -65,6 +74,20 @@ namespace BralaVio.FightCorpse.VO.Equip
             if (goodsInfo != null)
             {
                 initProperties(goodsInfo);
+            }
+        }
+
+        /// <summary>
+        /// Type, subtype and name from the catalogue entry of basicId; an id the catalogue does not
+        /// hold leaves them as they are.
+        /// </summary>
+        public void loadBasic()
+        {
+            if (basic != null)
+            {
+                type = basic.type;
+                subtype = basic.subtype;
+                name = basic.goods_name;
             }
         }
 

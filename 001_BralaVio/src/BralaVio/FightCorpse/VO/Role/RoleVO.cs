@@ -12,5 +12,7 @@ namespace BralaVio.FightCorpse.VO.Role
     {
         [ProtoMember(1)]
         public EquipVO weapon;
+        // 衣服: basicId is the player's cloth
+        public EquipVO bodyUp = new EquipVO();
     }
 }
