@@ -45,6 +45,18 @@ namespace BralaVio.FightCorpse.Utils
         }
 
         /// <summary>
+        /// A stat as the views show it: a percent stat is kept in ten-thousandths, so 2500 is "25%".
+        /// </summary>
+        public static string MakeEquipPropertyValue(int value, bool isPercent)
+        {
+            if (isPercent)
+            {
+                return ((100 * value) / 10000f) + "%";
+            }
+            return value.ToString();
+        }
+
+        /// <summary>
         /// The tip of a catalogue item at a star, as no player holds it.
         /// </summary>
         public static void ShowGoodsBasicTips(int goodsId, int star)
@@ -52,18 +64,6 @@ namespace BralaVio.FightCorpse.Utils
             GoodsInfo goodsInfo = GoodsListManage.Instance.MakeGoodsInfoByTypeId(goodsId);
             goodsInfo.star = star;
             ShowGoodsTips(EquipManager.Instance.GetEquipByGoodsInfo(goodsInfo));
-        }
-
-        /// <summary>
-        /// A property value as shown: a percent value is kept in ten-thousandths.
-        /// </summary>
-        public static string MakeEquipPropertyValue(int value, bool isPercent)
-        {
-            if (isPercent)
-            {
-                return (100 * value) / 10000f + "%";
-            }
-            return value.ToString();
         }
     }
 }
