@@ -11,6 +11,7 @@ public class Driver
 {
     public const string StartComponent = "BralaVio.FightCorpse.GameMain";
     public const int FramesPerCommand = 30;
+    public const int WWWTimeoutSeconds = 30;
 
     public bool HasQuit { get; private set; }
 
@@ -39,7 +40,7 @@ public class Driver
         {
             main.AddComponent(start);
         }
-        EngineLoop.RunFrames(FramesPerCommand);
+        RunFrames(FramesPerCommand);
         return said;
     }
 
@@ -110,8 +111,23 @@ public class Driver
             default:
                 return "commands: click PATH, press PATH, release PATH, drag PATH DX DY, type PATH TEXT, tap NAME, show [PATH], wait N, focus on|off, quit";
         }
-        EngineLoop.RunFrames(frames);
+        RunFrames(frames);
         return answer;
+    }
+
+    // A Unity player's frames take real time: before each frame, a pending WWW is let finish (up to its timeout),
+    // so a server's answer is on the screen that follows the command.
+    private static void RunFrames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            DateTime until = DateTime.UtcNow.AddSeconds(WWWTimeoutSeconds);
+            while (EngineLoop.WaitingForWWW && DateTime.UtcNow < until)
+            {
+                System.Threading.Thread.Sleep(1);
+            }
+            EngineLoop.RunFrame();
+        }
     }
 
     private static void Tap(GameObject go)

@@ -78,6 +78,9 @@ namespace UnityEngine
 
         public static void RunFrames(int n) { for (int i = 0; i < n; i++) RunFrame(); }
 
+        // True while a coroutine waits on a WWW that has not finished (the host lets it finish, as real frames would).
+        public static bool WaitingForWWW { get { return _coroutines.Exists(c => !c._done && c._wait is WWW w && !w.isDone); } }
+
         public static void RunFrame()
         {
             foreach (Behaviour b in _behaviours.ToArray())
