@@ -60,11 +60,12 @@ namespace BralaVio.FightCorpse.Scene
         }
 
         /// <summary>
-        /// The server last played on is chosen again, else the first one listed.
+        /// The version is shown; the server last played on is chosen again, else the first one listed.
         /// </summary>
         private void OnVersionCallBack(SCMD20001 data)
         {
             int lastServerSN = LocalDataManager.Instance.GetServerSN();
+            startWindow.labVersion.text = data.version;
             serverList = data.serverList;
             foreach (ServerInfoVo server in serverList)
             {

@@ -6,15 +6,19 @@ using BrateLix.Scene.VO;
 namespace BrateLix.Net.Command
 {
 	/// <summary>
-	/// 版本检查: the reply to 20001, from the game server, with its server list when it has one.
-	/// With no server the reply is "{}" and the list stays empty.
+	/// 版本检查: the reply to 20001, from the game server: its version and its server list when it
+	/// has one. With no server the reply is "{}", the version empty and the list too.
 	/// </summary>
 	public class SCMD20001 : BaseCommand
 	{
+		public string version = string.Empty;
 		public List<ServerInfoVo> serverList = new List<ServerInfoVo>();
 		
 		public override void PaseData (JsonData data)
 		{
+			if(((IDictionary)data).Contains("version")){
+				version = ReadString(data["version"]);
+			}
 			if(((IDictionary)data).Contains("serverlist")){
 				JsonData list = data["serverlist"];
 				for (int i = 0; i < list.Count; i++) {

@@ -299,6 +299,8 @@ namespace BralaVio.FightCorpse.HUD.Windows {
                     btnTask.GetComponent<NoticeItem>().isNotice = BralaVio.FightCorpse.Common.NoticeManager.Instance.CheckTaskNotice();
                     btnMail.GetComponent<NoticeItem>().isNotice = BralaVio.FightCorpse.Common.NoticeManager.Instance.CheckMailNotice();
                     btnFriend.GetComponent<NoticeItem>().isNotice = BralaVio.FightCorpse.Common.NoticeManager.Instance.ChecFriendNotice();
+                    // The next poll, noticeIntavel seconds on.
+                    Invoke("GetAllNotice", noticeIntavel);
                     break;
 				case 30007:
                     if (RoleManager.Instance.roleBaseInfo.xslb == 1) {
