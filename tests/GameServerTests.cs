@@ -1,13 +1,16 @@
 // The game server stand-in (issue 16) behind the codes that always go over HTTP: the version check, friends and chat
-// between two players (one in this process, the other a host process of its own on its own data folder), and the
-// network error window's retry.
+// between two players (one in this process, the other a host process of its own on its own data folder), the
+// dungeon helper's record, and the network error window's retry.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
+using BrateLix.Scene;
+using BrateLix.Scene.Friend;
 using Xunit;
 
 public class GameServerTests : IDisposable
@@ -41,29 +44,34 @@ public class GameServerTests : IDisposable
     {
         using (Game ann = new Game(Settings(), false))
         {
-            ann.LogIn("Ann");
-            // Ben finds Ann by name and asks her.
-            string ben = Other("click btnFriend", "click btn2", "type Input ann", "click btnSearch", "show searchList", "click btnAdd", "show FontTip");
-            Assert.Contains("labName  label=\"Ann\"", ben);
-            Assert.Contains("FontTip  label=\"Request sent.\"", ben);
-
-            // Ann sees the request (its red dot at the next notice poll) and accepts it.
-            ann.Do("wait 300");
-            Assert.Contains("notice  sprite=redeg01", ann.Do("show btnFriend"));
-            ann.Do("click btnFriend");
-            ann.Do("click btn3");
-            Assert.Contains("labName  label=\"Ben\"", ann.Do("show applyList"));
-            ann.Do("click btnViewInfo");
-            Assert.DoesNotContain("labName", ann.Do("show applyList"));
-            ann.Do("click btn1");
-            Assert.Contains("labName  label=\"Ben\"", ann.Do("show friendList"));
+            BecomeFriends(ann);
             Assert.Contains("labName  label=\"Ann\"", Other("click btnFriend", "show friendList"));
 
             // Ann ends it, after the confirm; Ben's list loses her too.
+            ann.Do("click btnFriend");
             ann.Do("click btnViewInfo");
             ann.Do("click MessageBoxWindow/btnOK");
             Assert.DoesNotContain("labName", ann.Do("show friendList"));
             Assert.DoesNotContain("labName", Other("click btnFriend", "show friendList"));
+        }
+    }
+
+    [Fact]
+    public void DungeonHelperIsFetchedBeforeTheEntry()
+    {
+        using (Game ann = new Game(Settings(), false))
+        {
+            BecomeFriends(ann);
+            // Ben chosen as the helper (as SelectFriendWindow does): his record (15606) comes before the entry (12005).
+            FriendManager.Instance.fightFriendVO = FriendManager.Instance.friendList.Values.First(f => f.nickname == "Ben");
+            SceneManager.Instance.RequestEnterScence(0, 100);
+            ann.Do("wait 200");
+            Assert.Null(FriendManager.Instance.fightFriendVO);
+            Assert.Equal("Ben", FriendManager.Instance.OtherPlayerBaseVO.name);
+            Assert.Equal(100, SceneManager.Instance.CurSceneInfoVo.id);
+            // Ben rests a day before he can help again: the friend list says when.
+            ann.Do("click btnFriend");
+            Assert.True(FriendManager.Instance.friendList.Values.First(f => f.nickname == "Ben").flight_time > DateTime.Now.AddHours(23));
         }
     }
 
@@ -110,6 +118,26 @@ public class GameServerTests : IDisposable
             ann.Do("click btnSearch");
             Assert.Contains("FontTip  label=\"No player found.\"", ann.Do("show FontTip"));
         }
+    }
+
+    // Ben finds Ann by name and asks her; Ann sees the request (its red dot at the next notice poll) and accepts it.
+    private void BecomeFriends(Game ann)
+    {
+        ann.LogIn("Ann");
+        string ben = Other("click btnFriend", "click btn2", "type Input ann", "click btnSearch", "show searchList", "click btnAdd", "show FontTip");
+        Assert.Contains("labName  label=\"Ann\"", ben);
+        Assert.Contains("FontTip  label=\"Request sent.\"", ben);
+
+        ann.Do("wait 300");
+        Assert.Contains("notice  sprite=redeg01", ann.Do("show btnFriend"));
+        ann.Do("click btnFriend");
+        ann.Do("click btn3");
+        Assert.Contains("labName  label=\"Ben\"", ann.Do("show applyList"));
+        ann.Do("click btnViewInfo");
+        Assert.DoesNotContain("labName", ann.Do("show applyList"));
+        ann.Do("click btn1");
+        Assert.Contains("labName  label=\"Ben\"", ann.Do("show friendList"));
+        ann.Do("click FriendWindow/Anchor_Content/offset/btnClose");
     }
 
     private Dictionary<string, string> Settings()
