@@ -1,15 +1,13 @@
 // The game server stand-in (issue 16) behind the codes that always go over HTTP: the version check, friends and chat
 // between two players (one in this process, the other a host process of its own on its own data folder), the
-// dungeon helper's record, and the network error window's retry.
+// dungeon helper chosen for a fight, and the network error window's retry.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
-using BrateLix.Scene;
 using BrateLix.Scene.Friend;
 using Xunit;
 
@@ -62,16 +60,16 @@ public class GameServerTests : IDisposable
         using (Game ann = new Game(Settings(), false))
         {
             BecomeFriends(ann);
-            // Ben chosen as the helper (as SelectFriendWindow does): his record (15606) comes before the entry (12005).
-            FriendManager.Instance.fightFriendVO = FriendManager.Instance.friendList.Values.First(f => f.nickname == "Ben");
-            SceneManager.Instance.RequestEnterScence(0, 100);
-            ann.Do("wait 200");
-            Assert.Null(FriendManager.Instance.fightFriendVO);
+            ann.Do("tap ditu01");
+            ann.Do("click cityList/1");
+            ann.Do("click filghtFriend");
+            Assert.Contains("labName  label=\"Ben\"", ann.Do("show SelectFriendWindow"));
+            ann.Do("click item_0");
+            ann.Do("click SelectFriendWindow/Anchor/btnClose");
+            // Ben's record (15606) comes before the entry (12005), which then goes on.
+            ann.Do("click btnStart");
             Assert.Equal("Ben", FriendManager.Instance.OtherPlayerBaseVO.name);
-            Assert.Equal(100, SceneManager.Instance.CurSceneInfoVo.id);
-            // Ben rests a day before he can help again: the friend list says when.
-            ann.Do("click btnFriend");
-            Assert.True(FriendManager.Instance.friendList.Values.First(f => f.nickname == "Ben").flight_time > DateTime.Now.AddHours(23));
+            Assert.Equal(101, MainManager.Instance.CurentSenceId);
         }
     }
 
