@@ -96,53 +96,50 @@ public class GameServer
         }
         int cmd = int.Parse(request.QueryString["cmd"] ?? "0");
         JsonData answer;
-        lock (_state)
+        ServerPlayer player = Hear(form);
+        if (cmd != 20001 && player == null)
         {
-            ServerPlayer player = Hear(form);
-            if (cmd != 20001 && player == null)
-            {
-                return Error("No player in the request.");
-            }
-            switch (cmd)
-            {
-                case 20001:
-                    answer = OnVersion();
-                    break;
-                case 15500:
-                    answer = OnNotice(player, form);
-                    break;
-                case 15501:
-                    answer = OnChat(player, form);
-                    break;
-                case 15600:
-                    answer = OnFriendList(player, form);
-                    break;
-                case 15601:
-                    answer = OnSearch(player, form);
-                    break;
-                case 15602:
-                    answer = OnApply(player, form);
-                    break;
-                case 15603:
-                    answer = OnApplyAnswer(player, form);
-                    break;
-                case 15604:
-                    answer = OnDelete(player, form);
-                    break;
-                case 15605:
-                    answer = OnGiveLove(player, form);
-                    break;
-                case 15606:
-                    answer = OnUserInfo(player, form);
-                    break;
-                default:
-                    answer = Error("The game server stand-in does not answer " + cmd + ".");
-                    break;
-            }
-            if (_file != null)
-            {
-                File.WriteAllText(_file, JsonMapper.ToJson(_state));
-            }
+            return Error("No player in the request.");
+        }
+        switch (cmd)
+        {
+            case 20001:
+                answer = OnVersion();
+                break;
+            case 15500:
+                answer = OnNotice(player, form);
+                break;
+            case 15501:
+                answer = OnChat(player, form);
+                break;
+            case 15600:
+                answer = OnFriendList(player, form);
+                break;
+            case 15601:
+                answer = OnSearch(player, form);
+                break;
+            case 15602:
+                answer = OnApply(player, form);
+                break;
+            case 15603:
+                answer = OnApplyAnswer(player, form);
+                break;
+            case 15604:
+                answer = OnDelete(player, form);
+                break;
+            case 15605:
+                answer = OnGiveLove(player, form);
+                break;
+            case 15606:
+                answer = OnUserInfo(player, form);
+                break;
+            default:
+                answer = Error("The game server stand-in does not answer " + cmd + ".");
+                break;
+        }
+        if (_file != null)
+        {
+            File.WriteAllText(_file, JsonMapper.ToJson(_state));
         }
         return answer;
     }
