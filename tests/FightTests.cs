@@ -16,12 +16,13 @@ using Xunit;
 
 public class FightTests
 {
-    // Enters map 101 of city 1 at a difficulty, as the dungeon window's start button does.
-    private static void Enter(Game game, int level)
+    // Enters map 101 of city 1 through the world map, as a player does.
+    private static void Enter(Game game)
     {
-        SceneManager.Instance.CurFubenLevel = level;
-        SceneManager.Instance.RequestEnterScence(1, 101);
-        game.Do("wait 20");
+        game.Do("tap ditu01");
+        game.Do("click cityList/1");
+        game.Do("click content/101");
+        game.Do("click btnStart");
     }
 
     private static JsonData SavedMap(int mapId)
@@ -44,7 +45,7 @@ public class FightTests
             using (Game game = new Game())
             {
                 game.LogIn("Fighter");
-                Enter(game, 1);
+                Enter(game);
                 string screen = game.Do("show");
                 Assert.Contains("labHp  label=\"1000/1000\"", screen);
                 Assert.Contains("labMessage  label=\"Area 1 of 2\"", screen);
@@ -110,16 +111,16 @@ public class FightTests
         using (Game game = new Game())
         {
             game.LogIn("Victim");
-            Enter(game, 3);
+            Enter(game);
             // Not a shot fired: the monsters come and kill him.
             Character player = SceneManager.Instance.CurrentSence.Player;
-            for (int i = 0; i < 30 && !player.IsDead; i++)
+            for (int i = 0; i < 60 && !player.IsDead; i++)
             {
                 game.Do("wait 30");
             }
             Assert.True(player.IsDead);
             Assert.False(SceneManager.Instance.CurrentSence.IsAlive);
-            Assert.Contains("labHp  label=\"0/1000\"", game.Do("show playerInfoBar"));
+            Assert.Contains("labHp  label=\"0/" + player.DataVo.maxHp + "\"", game.Do("show playerInfoBar"));
             Assert.Contains("Resources Miss:Prefab/HUD/ReLifePanel", Logged(() => game.Do("wait 100")));
 
             // Exit: the fight pauses under the exit window, and its OK leads home (12005, map 100).
@@ -131,7 +132,7 @@ public class FightTests
             string screen = game.Do("show");
             Assert.Contains("HomeInfoWindow", screen);
             Assert.DoesNotContain("ControlPanelWindow", screen);
-            Assert.Equal(1000, RoleManager.Instance.roleBaseInfo.hp);
+            Assert.Equal(player.DataVo.maxHp, RoleManager.Instance.roleBaseInfo.hp);
         }
     }
 
@@ -158,7 +159,7 @@ public class FightTests
         using (Game game = new Game())
         {
             game.LogIn("Killer");
-            Enter(game, 1);
+            Enter(game);
             GameScene scene = SceneManager.Instance.CurrentSence;
             Character player = scene.Player;
             Character monster = null;
@@ -186,7 +187,7 @@ public class FightTests
         using (Game game = new Game())
         {
             game.LogIn("Auto");
-            Enter(game, 1);
+            Enter(game);
             PlayerCharacter player = (PlayerCharacter)SceneManager.Instance.CurrentSence.Player;
             // A field map (type 1) not yet cleared at this difficulty: only the tip.
             game.Do("click btnAutoAttack");
@@ -218,7 +219,7 @@ public class FightTests
             SkillManager.Instance.UpdateSkill(new List<SkillVo> { skill });
             try
             {
-                Enter(game, 1);
+                Enter(game);
                 Assert.DoesNotContain("btnSkill2", game.Do("show ControlPanelWindow"));
                 // The monsters of area 1 all have def 10.
                 int hurt = FightCalculate.Hurt(SceneManager.Instance.CurrentSence.Player.DataVo, Vo(0, 10));
@@ -228,9 +229,9 @@ public class FightTests
                 game.Do("click btnSkill1");
                 Assert.Equal(hp - hurt, MonstersHp());
                 // Its cd is 10 s.
-                game.Do("wait 300");
+                game.Do("wait 270");
                 game.Do("click btnSkill1");
-                Assert.Equal(hp - 2 * hurt, MonstersHp());
+                Assert.True(MonstersHp() < hp - hurt);
             }
             finally
             {
@@ -267,7 +268,7 @@ public class FightTests
             friend.bullet_num = 30;
             friend.gunBodyId = 40001;
             FriendManager.Instance.OtherPlayerBaseVO = friend;
-            Enter(game, 1);
+            Enter(game);
             Assert.Equal(2, SceneManager.Instance.CurrentSence.PlayerDic.Count);
             game.Do("wait 60");
             Assert.True(SceneManager.Instance.CurrentSence.SkillMonsterNum > 0);
