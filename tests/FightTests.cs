@@ -123,6 +123,18 @@ public class FightTests
             Assert.Contains("labHp  label=\"0/" + player.DataVo.maxHp + "\"", game.Do("show playerInfoBar"));
             Assert.Contains("Resources Miss:Prefab/HUD/ReLifePanel", Logged(() => game.Do("wait 100")));
 
+            // The revive (its window is the next issue's) puts a whole player in the dead one's place.
+            string log = Logged(() =>
+            {
+                SceneManager.Instance.CurrentSence.AddMainPlayer();
+                game.Do("wait 30");
+            });
+            Assert.DoesNotContain("Exception", log);
+            Character revived = SceneManager.Instance.CurrentSence.Player;
+            Assert.NotSame(player, revived);
+            Assert.Single(SceneManager.Instance.CurrentSence.PlayerDic);
+            Assert.False(revived.IsDead);
+
             // Exit: the fight pauses under the exit window, and its OK leads home (12005, map 100).
             game.Do("click btnFuBen");
             Assert.Equal(0f, UnityEngine.Time.timeScale);

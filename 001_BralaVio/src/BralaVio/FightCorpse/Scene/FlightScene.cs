@@ -84,6 +84,18 @@ namespace BralaVio.FightCorpse.Scene
             }
         }
 
+        private void RemoveFromMiniMap(int id)
+        {
+            if (miniMap != null)
+            {
+                miniMap.RemoveCharacter(id);
+            }
+            else
+            {
+                miniMapFlow.RemoveCharacter(id);
+            }
+        }
+
         /// <summary>
         /// 主角 at the born point with full hp; a revive replaces the dead one.
         /// </summary>
@@ -91,6 +103,7 @@ namespace BralaVio.FightCorpse.Scene
         {
             if (_player != null)
             {
+                RemoveFromMiniMap(_player.Id);
                 _playerDic.Remove(_player.Id);
                 _player.Destroy();
             }
@@ -237,14 +250,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public override void OnRemoveMonster(int id)
         {
-            if (miniMap != null)
-            {
-                miniMap.RemoveCharacter(id);
-            }
-            else
-            {
-                miniMapFlow.RemoveCharacter(id);
-            }
+            RemoveFromMiniMap(id);
             base.OnRemoveMonster(id);
             _skill_monster_num++;
             if (_monsterDic.Count == 0)
