@@ -1,0 +1,147 @@
+// The forge (issue 9): strengthen, polish, weapon parts and material compose, through their windows.
+using System.Collections.Generic;
+using System.IO;
+using BrateLix.Scene.Characters;
+using LitJson;
+using Xunit;
+
+public class ForgeTests
+{
+    // The saved goods rows of a catalogue id (the starter gun 40001, the gold draw ticket 10006, ...).
+    private static List<JsonData> SavedGoodsRows(int goodsId)
+    {
+        List<JsonData> list = new List<JsonData>();
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(Path.Combine(Game.DataDir, "goods.txt")));
+        for (int i = 0; i < rows.Count; i++)
+        {
+            if ((int)rows[i]["goods_id"] == goodsId)
+            {
+                list.Add(rows[i]);
+            }
+        }
+        return list;
+    }
+
+    private static JsonData SavedGoods(int goodsId)
+    {
+        return SavedGoodsRows(goodsId)[0];
+    }
+
+    private static void SetGoods(int goodsId, string field, int value)
+    {
+        string path = Path.Combine(Game.DataDir, "goods.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        for (int i = 0; i < rows.Count; i++)
+        {
+            if ((int)rows[i]["goods_id"] == goodsId)
+            {
+                rows[i][field] = value;
+            }
+        }
+        File.WriteAllText(path, rows.ToJson());
+    }
+
+    // A new player, then the same save started again after edit (the player's level, gold, goods, ...).
+    private static Game Restart(System.Action edit)
+    {
+        using (Game first = new Game())
+        {
+            first.LogIn("Smith");
+        }
+        edit();
+        Game game = new Game(new Dictionary<string, string>(), true);
+        game.LogIn("Smith");
+        return game;
+    }
+
+    [Fact]
+    public void StrengthenThePickedGunForCash()
+    {
+        using (Game game = Restart(() => Game.SetPlayer(("level", 5))))
+        {
+            game.Do("tap daojuxiangzi");
+            Assert.Contains("labName  label=\"Recruit Rifle\"", game.Do("show SelEquipStrenWindow"));
+            game.Do("click btnStrengthen");
+            // Before and after: attack 120 and 120 * 1.05 (the first level's +500/10000), as the strengthen gives it.
+            string window = game.Do("show StrengthenWindow");
+            Assert.Contains("labOPro  label=\"Attack 120\"", window);
+            Assert.Contains("labNPro  label=\"126\"", window);
+
+            game.Do("click btnStreng2");
+            game.Do("wait 30");
+            Assert.Contains("label=\"Strengthen succeeded.\"", game.Do("show FontTip"));
+            Assert.Contains("label=\"Recruit Rifle [ff6600]+1[-]\"", game.Do("show StrengthenWindow/Anchor/txtTitle"));
+            JsonData gun = SavedGoods(40001);
+            Assert.Equal(1, (int)gun["stren_num"]);
+            Assert.Equal(126, (int)gun["attack"]);
+            Assert.Equal(500 - 10, RoleManager.Instance.roleBaseInfo.cash);
+        }
+    }
+
+    [Fact]
+    public void AGunAtTheTopLevelIsNotOpenedForStrengthen()
+    {
+        using (Game game = Restart(() => SetGoods(40001, "level", 100)))
+        {
+            game.Do("tap daojuxiangzi");
+            game.Do("click btnStrengthen");
+            Assert.Contains("label=\"Strengthen level is at its maximum.\"", game.Do("show FontTip"));
+            Assert.DoesNotContain("StrengthenWindow", game.Do("show"));
+        }
+    }
+
+    [Fact]
+    public void PolishRollsAndTheRollIsKept()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Smith");
+            game.Do("tap gongzuotai01");
+            game.Do("click WeaponItem(Clone)#1");
+            game.Do("click btnStrengthen");
+            Assert.DoesNotContain("btnKeep", game.Do("show PolishPanle"));
+
+            game.Do("click btnPolish1");
+            string roll = (string)SavedGoods(40001)["new_polish_pro"];
+            string[] stat = roll.Split('|');
+            Assert.Contains("labNewPolishPro  label=\"", game.Do("show PolishPanle"));
+            Assert.Contains(" +" + stat[1], game.Do("show PolishPanle/labNewPolishPro"));
+
+            game.Do("click btnKeep");
+            Assert.Equal(roll, (string)SavedGoods(40001)["polish_pro"]);
+            string panel = game.Do("show PolishPanle");
+            Assert.Contains("labNewPolishPro  label=\"\"", panel);
+            Assert.DoesNotContain("btnKeep", panel);
+        }
+    }
+
+    [Fact]
+    public void ComposeTakesTheTicketsAndTheCountStaysInItsRange()
+    {
+        using (Game game = Restart(() => SetGoods(10006, "num", 12)))
+        {
+            game.Do("tap jiazi01");
+            game.Do("click btnEquip");
+            game.Do("click btnLeft");
+            Assert.Contains("labNum  label=\"1\"", game.Do("show ComposeContent/Num"));
+            game.Do("click btnMax");
+            game.Do("click btnRight");
+            Assert.Contains("labNum  label=\"2\"", game.Do("show ComposeContent/Num"));
+            Assert.Contains("labGold  label=\"1000\"", game.Do("show ComposeContent/gold"));
+
+            game.Do("click btnCompose");
+            Assert.Contains("label=\"Compose complete.\"", game.Do("show FontTip"));
+            Assert.Equal(2, (int)SavedGoods(10006)["num"]);
+            int diamondTickets = 0;
+            foreach (JsonData row in SavedGoodsRows(10007))
+            {
+                diamondTickets += (int)row["num"];
+            }
+            Assert.Equal(1 + 2, diamondTickets);
+            Assert.Equal(5000 - 1000, RoleManager.Instance.roleBaseInfo.gold);
+
+            game.Do("click btnCompose");
+            Assert.Contains("label=\"Not enough materials.\"", game.Do("show FontTip"));
+        }
+    }
+}
