@@ -1,6 +1,7 @@
 // The forge (issue 9): strengthen, polish, weapon parts and material compose, through their windows.
 using System.Collections.Generic;
 using System.IO;
+using BrateLix.Local;
 using BrateLix.Scene.Characters;
 using LitJson;
 using Xunit;
@@ -112,6 +113,50 @@ public class ForgeTests
             string panel = game.Do("show PolishPanle");
             Assert.Contains("labNewPolishPro  label=\"\"", panel);
             Assert.DoesNotContain("btnKeep", panel);
+
+            // A roll for diamonds without them is refused and rolls nothing.
+            LocalManager.Instance.UpdatePlayer("cash", "0");
+            game.Do("click btnPolish2");
+            Assert.Contains("label=\"Not enough diamonds.\"", game.Do("show FontTip"));
+            Assert.Equal("", (string)SavedGoods(40001)["new_polish_pro"]);
+        }
+    }
+
+    [Fact]
+    public void PartsGoInAHoleAndComeOutForGold()
+    {
+        using (Game game = Restart(() => SetGoods(40001, "level", 3)))
+        {
+            game.Do("tap wangge01");
+            game.Do("click Holes/0");
+            game.Do("click table/0");
+            Assert.Contains("Label  label=\"Fit\"", game.Do("show WeaponTip"));
+            game.Do("click WeaponTip/EquipInfoPanel/offset/buttons/btnStrengthen");
+            int pid = (int)SavedGoods(30002)["id"];
+            Assert.Equal("0", SavedGoods(30002)["location"].ToString());
+            Assert.StartsWith(pid + "|", (string)SavedGoods(40001)["holes"]);
+            Assert.Contains("pro4  label=\"Magazine: 30[00cc33] +10[-]\"", game.Do("show WeaponPartPanle/Weapon/property"));
+
+            // The second hole (open at level 3) finds no part left to fit.
+            game.Do("click Holes/1");
+            Assert.Contains("labMsg  label=\"No parts available.\"", game.Do("show PartsList"));
+
+            // Unloading asks first, with the cost of the part's star; without the gold the part stays in.
+            game.Do("click Holes/0");
+            game.Do("click WeaponTip/EquipInfoPanel/offset/buttons/btnEquip");
+            Assert.Contains("label=\"Remove this part for 100 gold?\"", game.Do("show MessageBoxWindow"));
+            LocalManager.Instance.UpdatePlayer("gold", "0");
+            game.Do("click btnOK");
+            Assert.Contains("label=\"Not enough gold.\"", game.Do("show FontTip"));
+            Assert.Equal("0", SavedGoods(30002)["location"].ToString());
+
+            LocalManager.Instance.UpdatePlayer("gold", "5000");
+            game.Do("click Holes/0");
+            game.Do("click WeaponTip/EquipInfoPanel/offset/buttons/btnEquip");
+            game.Do("click btnOK");
+            Assert.Equal("4", SavedGoods(30002)["location"].ToString());
+            Assert.Equal(5000 - 100, RoleManager.Instance.roleBaseInfo.gold);
+            Assert.Contains("add", game.Do("show Holes/0"));
         }
     }
 

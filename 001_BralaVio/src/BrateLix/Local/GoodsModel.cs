@@ -496,9 +496,8 @@ namespace BrateLix.Local
                         int polishCash = intval(starVO.cash * polishVO.cash);
                         if (!CheckPlayerCash(polishCash))
                         {
-                            // Here a missing cash amount only sets an error. The roll below still
-                            // runs and is saved.
                             RETURN_DATA["error"] = (JsonData)L("CASH_NOT_ENOUGH");
+                            return;
                         }
                         else
                         {
@@ -722,12 +721,12 @@ namespace BrateLix.Local
             if (!empty(newWeapon["id"]) && !empty(part["id"]))
             {
 
-                // The removal cost depends on the part's star level. If there is not enough gold,
-                // an error is set, but the part is still taken out.
+                // The removal cost depends on the part's star level.
                 int needGold = EquipManager.Instance.GetWeaponUnloadCost(intval(part["star"]));
                 if (!CheckPlayerGold(needGold))
                 {
                     RETURN_DATA["error"] = (JsonData)L("GOLD_NOT_ENOUGH");
+                    return;
                 }
                 else
                 {
@@ -778,6 +777,7 @@ namespace BrateLix.Local
                     RETURN_DATA["skills"] = skillModel.GetPlayerAllSkill();
 
                 }
+                SendPlayerInfo();
             }
             RETURN_DATA["goods"] = goodsList;
         }
