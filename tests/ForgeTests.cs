@@ -28,6 +28,18 @@ public class ForgeTests
         return SavedGoodsRows(goodsId)[0];
     }
 
+    // A second stack of the goods goodsId, with the id id, in the bag.
+    private static void AddGoodsCopy(int goodsId, int id)
+    {
+        string path = Path.Combine(Game.DataDir, "goods.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        JsonData copy = JsonMapper.ToObject(SavedGoods(goodsId).ToJson());
+        copy["id"] = id;
+        copy["location"] = 4;
+        rows.Add(copy);
+        File.WriteAllText(path, rows.ToJson());
+    }
+
     private static void SetGoods(int goodsId, string field, int value)
     {
         string path = Path.Combine(Game.DataDir, "goods.txt");
@@ -42,12 +54,17 @@ public class ForgeTests
         File.WriteAllText(path, rows.ToJson());
     }
 
-    // A new player, then the same save started again after edit (the player's level, gold, goods, ...).
-    private static Game Restart(System.Action edit)
+    // A new player (who plays first, if given), then the same save started again after edit (the player's
+    // level, gold, goods, ...).
+    private static Game Restart(System.Action edit, System.Action<Game> play = null)
     {
         using (Game first = new Game())
         {
             first.LogIn("Smith");
+            if (play != null)
+            {
+                play(first);
+            }
         }
         edit();
         Game game = new Game(new Dictionary<string, string>(), true);
@@ -157,6 +174,30 @@ public class ForgeTests
             Assert.Equal("4", SavedGoods(30002)["location"].ToString());
             Assert.Equal(5000 - 100, RoleManager.Instance.roleBaseInfo.gold);
             Assert.Contains("add", game.Do("show Holes/0"));
+        }
+    }
+
+    [Fact]
+    public void AReplacedPartLeavesItsHoleToTheNewOne()
+    {
+        System.Action<Game> fit = first =>
+        {
+            first.Do("tap wangge01");
+            first.Do("click Holes/0");
+            first.Do("click table/0");
+            first.Do("click WeaponTip/EquipInfoPanel/offset/buttons/btnStrengthen");
+        };
+        using (Game game = Restart(() => AddGoodsCopy(30002, 99), fit))
+        {
+            game.Do("tap wangge01");
+            game.Do("click Holes/0");
+            game.Do("click WeaponTip/EquipInfoPanel/offset/buttons/btnParts");
+            game.Do("click table/0");
+            game.Do("click WeaponTip/EquipInfoPanel/offset/buttons/btnStrengthen");
+            Assert.Contains("label=\"Replace the part in this slot?\"", game.Do("show MessageBoxWindow"));
+            game.Do("click btnOK");
+            Assert.StartsWith("99|", (string)SavedGoods(40001)["holes"]);
+            Assert.Equal("0", SavedGoodsRows(30002).Find(row => (int)row["id"] == 99)["location"].ToString());
         }
     }
 

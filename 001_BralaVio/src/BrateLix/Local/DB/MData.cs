@@ -154,6 +154,18 @@ namespace BrateLix.Local.DB
             return base.ToString();
         }
 
+        /// <summary>
+        /// The table as it is now: JsonData keeps the text of its first ToJson, and a change to a
+        /// row does not clear it, so a table saved twice in one command would write the first text
+        /// again.
+        /// </summary>
+        public new string ToJson()
+        {
+            JsonWriter writer = new JsonWriter();
+            ToJson(writer);
+            return writer.ToString();
+        }
+
         //写入文件
         public void save()
         {
