@@ -175,32 +175,38 @@ public class FightEndTests : System.IDisposable
     }
 
     [Fact]
-    public void TheDropsLyingAtAnAreasEndArePickedAndOnlyItsChestMonstersLeaveChests()
+    public void ADropIsPickedByWalkingOverItOrAtTheAreasEndAndOnlyChestMonstersLeaveChests()
     {
-        using (Game game = new Game())
+        using (Game game = EnterMap("Picker", 1))
         {
-            game.LogIn("Picker");
             DropManager.Instance.Clear();
-            SceneManager.Instance.dropList = new List<int> { 0, 100103 };
+            SceneManager.Instance.dropList = new List<int> { 0, 100103, 100101 };
             TDropVO chest = new TDropVO();
             chest.code = "7";
             chest.drop_id = 2001;
             chest.itemStr = "200104|200101";
             SceneManager.Instance.tdropList = new List<TDropVO> { chest };
 
-            // The first monster killed leaves nothing (0), the second its goods.
-            DropManager.Instance.AddMonsterDrop(0, UnityEngine.Vector3.zero);
-            DropManager.Instance.AddMonsterDrop(1, UnityEngine.Vector3.zero);
-            Assert.Empty(DropManager.Instance.DropList);
+            // The first monster killed leaves nothing (0), the second its goods far away, the
+            // third 50 gold under the player's feet: that one is picked at once.
+            UnityEngine.Vector3 player = SceneManager.Instance.CurrentSence.Player.transform.position;
+            UnityEngine.Vector3 far = player + new UnityEngine.Vector3(0, 0, -50);
+            DropManager.Instance.AddMonsterDrop(0, far);
+            DropManager.Instance.AddMonsterDrop(1, far);
+            DropManager.Instance.AddMonsterDrop(2, player);
+            game.Do("wait 1");
+            Assert.Equal(100101, Assert.Single(DropManager.Instance.DropList).id);
+            Assert.Contains("labGold  label=\"50\"", game.Do("show ControlPanelWindow/Anchor_tl/gold"));
 
+            // The area's end picks the one left; an area without a chest monster leaves no chest.
             AreaVO area = new AreaVO();
             area.monsters.Add(new AreaMonsterVO());
-            DropManager.Instance.OnAreaEnd(area, UnityEngine.Vector3.zero);
-            Assert.Equal(100103, Assert.Single(DropManager.Instance.DropList).id);
+            DropManager.Instance.OnAreaEnd(area, far);
+            Assert.Equal(100103, DropManager.Instance.DropList[1].id);
             Assert.Single(SceneManager.Instance.tdropList);
 
             area.monsters[0].dropId = 2001;
-            DropManager.Instance.OnAreaEnd(area, UnityEngine.Vector3.zero);
+            DropManager.Instance.OnAreaEnd(area, far);
             Assert.Empty(SceneManager.Instance.tdropList);
             DropVO box = UnityEngine.GameObject.Find("box(Clone)").GetComponent<DropItem>().dropVo;
             Assert.Equal("7", box.serverKey);
