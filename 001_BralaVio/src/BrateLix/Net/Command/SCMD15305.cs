@@ -3,8 +3,8 @@ using LitJson;
 namespace BrateLix.Net.Command
 {
 	/// <summary>
-	/// 副本结算: the reply to 15305 (fight result): the score and stars sent, the exp, gold and cash
-	/// won, the player's level before and after; its shared parts are read by BaseCommand.CommonInfo.
+	/// 副本结算: the reply to 15305 (fight result): the score and stars sent, the exp and gold won,
+	/// the player's level before and after; its shared parts are read by BaseCommand.CommonInfo.
 	/// </summary>
 	public class SCMD15305 : BaseCommand
 	{
@@ -12,7 +12,6 @@ namespace BrateLix.Net.Command
 		public int star;
 		public int exp;
 		public int gold;
-		public int cash;
 		public int oldLevel;
 		public int newLevel;
 
@@ -22,7 +21,6 @@ namespace BrateLix.Net.Command
 			star = ReadInt(data["star"]);
 			exp = ReadInt(data["exp"]);
 			gold = ReadInt(data["gold"]);
-			cash = ReadInt(data["cash"]);
 			oldLevel = ReadInt(data["old_level"]);
 			newLevel = ReadInt(data["new_level"]);
 		}
