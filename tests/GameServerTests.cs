@@ -146,6 +146,12 @@ public class GameServerTests : IDisposable
     // The other player: a host process of his own, given his login and then lines; returns his screen.
     private string Other(params string[] lines)
     {
+        return Player(_otherData, _server.Url, OtherLogIn, lines);
+    }
+
+    // A host process on its own data folder, given the login and then lines; returns its screen.
+    internal static string Player(string data, string url, string[] logIn, string[] lines)
+    {
         ProcessStartInfo start = new ProcessStartInfo("dotnet")
         {
             RedirectStandardInput = true,
@@ -153,14 +159,14 @@ public class GameServerTests : IDisposable
             RedirectStandardError = true,
             UseShellExecute = false,
         };
-        foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--data", _otherData, "--set", "home_url=" + _server.Url })
+        foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Player.dll"), "--data", data, "--set", "home_url=" + url })
         {
             start.ArgumentList.Add(arg);
         }
         using (Process player = Process.Start(start))
         {
             Task<string> log = player.StandardError.ReadToEndAsync();
-            player.StandardInput.Write(string.Join("\n", OtherLogIn) + "\n" + string.Join("\n", lines) + "\nquit\n");
+            player.StandardInput.Write(string.Join("\n", logIn) + "\n" + string.Join("\n", lines) + "\nquit\n");
             player.StandardInput.Close();
             string screen = player.StandardOutput.ReadToEnd();
             player.WaitForExit();
@@ -169,7 +175,7 @@ public class GameServerTests : IDisposable
         }
     }
 
-    private static int FreePort()
+    internal static int FreePort()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

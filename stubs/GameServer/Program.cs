@@ -1,4 +1,5 @@
-// Stand-in of the game's HTTP server: `--port N [--dir DIR]`, then it answers on http://127.0.0.1:N/ until stopped.
+// Stand-in of the game's HTTP server: `--port N [--dir DIR] [--restore SECONDS]` (the time an arena try takes to
+// come back), then it answers on http://127.0.0.1:N/ until stopped.
 using System;
 using System.Threading;
 
@@ -8,6 +9,7 @@ public static class Program
     {
         int port = 0;
         string dir = null;
+        int restore = 0;
         for (int i = 0; i < args.Length; i++)
         {
             if (args[i] == "--port" && i + 1 < args.Length && int.TryParse(args[i + 1], out port))
@@ -18,6 +20,10 @@ public static class Program
             {
                 dir = args[++i];
             }
+            else if (args[i] == "--restore" && i + 1 < args.Length && int.TryParse(args[i + 1], out restore) && restore > 0)
+            {
+                i++;
+            }
             else
             {
                 port = 0;
@@ -26,10 +32,14 @@ public static class Program
         }
         if (port <= 0)
         {
-            Console.Error.WriteLine("usage: GameServer --port N [--dir DIR]");
+            Console.Error.WriteLine("usage: GameServer --port N [--dir DIR] [--restore SECONDS]");
             return 2;
         }
         GameServer server = new GameServer(port, dir);
+        if (restore > 0)
+        {
+            server.TriesRestoreSeconds = restore;
+        }
         server.Start();
         Console.WriteLine("game server stand-in on " + server.Url + (dir == null ? " (in memory)" : " (kept in " + dir + ")") + "; Ctrl+C stops it");
         ManualResetEvent stop = new ManualResetEvent(false);

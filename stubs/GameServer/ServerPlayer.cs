@@ -23,4 +23,24 @@ public class ServerPlayer
 
     // The last chat message id he has been sent.
     public int chatRead;
+
+    // The arena: his rank (0 before he has one) and score, the honour won and not yet handed over, his tries left
+    // and since when the next is coming back (unix seconds), the players offered to him, those of them he has
+    // beaten, and from when he may have others offered.
+    public int arenaRank;
+    public int arenaScore;
+    public int honourDue;
+    public int tries;
+    public long triesTime;
+    public List<int> offered = new List<int>();
+    public List<int> beaten = new List<int>();
+    public long freshAt;
+
+    // The endless challenge: the floors cleared in this run and at best, the tries left on floorDay, and the
+    // fight he is in (0: none).
+    public int floor;
+    public int bestFloor;
+    public int floorTries;
+    public string floorDay = "";
+    public int floorFight;
 }

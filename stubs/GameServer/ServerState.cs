@@ -5,6 +5,8 @@ public class ServerState
 {
     public int nextPlayerId = 1;
     public int nextMessageId = 1;
+    public int nextFightId = 1;
     public List<ServerPlayer> players = new List<ServerPlayer>();
     public List<ChatMessage> messages = new List<ChatMessage>();
+    public List<ArenaFight> fights = new List<ArenaFight>();
 }

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using BrateLix.Net.Command;
+using BrateLix.Scene.VO.Player;
+
 namespace BrateLix.Scene.Arena
 {
     /// <summary>
@@ -8,7 +12,7 @@ namespace BrateLix.Scene.Arena
         private static ArenaManager _instance;
 
         /// <summary>
-        /// 今日已挑战次数 and the time of the last challenge.
+        /// 剩余挑战次数 and the seconds until the next one is restored.
         /// </summary>
         public int challenge_num;
         public int challenge_time;
@@ -17,6 +21,20 @@ namespace BrateLix.Scene.Arena
         /// Set when a fight returns to the home, which then reopens the arena window.
         /// </summary>
         public bool isBack;
+
+        /// <summary>
+        /// 排名奖励, the seconds an arena fight lasts and the seconds until the challenge list can
+        /// be refreshed, from the last 49003.
+        /// </summary>
+        public List<ArenaAwardVO> arenaRankAwardList = new List<ArenaAwardVO>();
+        public int fightTime;
+        public int freshTime;
+
+        /// <summary>
+        /// 对手 of the fight entered, and the fight's id, from the 49002 reply.
+        /// </summary>
+        public PlayerBaseVo OtherPlayerBaseVO;
+        public int arena_Id;
 
         public static ArenaManager Instance
         {
@@ -27,6 +45,46 @@ namespace BrateLix.Scene.Arena
                     _instance = new ArenaManager();
                 }
                 return _instance;
+            }
+        }
+
+        /// <summary>
+        /// 竞技场排名: the lists, timers and the player's rank (49003).
+        /// </summary>
+        public void GetArenaRank()
+        {
+            SendDataToServer(CMD.CMD_49003);
+        }
+
+        /// <summary>
+        /// 刷新挑战列表 (49006)
+        /// </summary>
+        public void FreshChallengeList()
+        {
+            SendDataToServer(CMD.CMD_49006);
+        }
+
+        /// <summary>
+        /// 战斗结束: tells the server the outcome of the fight entered (49004); its reply takes the
+        /// player back to the home, which reopens the arena window.
+        /// </summary>
+        public void SendFightResult(bool isWin)
+        {
+            CCMD49004 data = new CCMD49004();
+            data.arena_id = arena_Id;
+            data.win = isWin ? 1 : 0;
+            SendDataToServer(CMD.CMD_49004, data);
+        }
+
+        public override void OnReceiveServerData(int cmd, BaseCommand data)
+        {
+            switch (cmd)
+            {
+                case CMD.CMD_49004:
+                    OtherPlayerBaseVO = null;
+                    isBack = true;
+                    SceneManager.Instance.EnterHomeScence();
+                    break;
             }
         }
     }

@@ -8,16 +8,12 @@ using BrateLix.Resources;
 using BralaVio.FightCorpse.Utils;
 using BrateLix.Net.Command;
 using BrateLix.Scene.Arena;
-using Welrinex.GameBase.SDK;
 using BrateLix.Scene;
 using BralaVio.FightCorpse.Scene;
-using Welrinex.GameBase.Utils;
 using BrateLix.Scene.Characters;
-using BrateLix.Scene.VO.Map;
 using BrateLix.Local;
 using BrateLix.Net;
-using BrateLix.Scene.AI;
-using BralaVio.FightCorpse.VO.Map;
+using BrateLix.HUD.Windows;
 
 namespace BralaVio.FightCorpse.HUD.Windows
 {
@@ -152,7 +148,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
            
             switch (cmd)
             {
-                case CmdDefine.CMD_49003:
+                case CMD.CMD_49003:
                     // This reply carries the full arena state. It replaces all three lists and the
                     // manager's cached award list and timers before the UI is rebuilt.
                     SCMD49003 obj = (SCMD49003)data;
@@ -200,7 +196,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                     break;
 
-                case CmdDefine.CMD_49002:
+                case CMD.CMD_49002:
 
                     SCMD49002 rsp49002 = (SCMD49002)data;
 
@@ -220,7 +216,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                     break;
 
-                case CmdDefine.CMD_49006:
+                case CMD.CMD_49006:
 
                     //打过别人之后刷新挑战列表
                     obj = (SCMD49003)data;
@@ -235,7 +231,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                     break;
 
-                case CmdDefine.CMD_49007:
+                case CMD.CMD_49007:
 
                     // The reply is not read here. ShowChallengeNum re-evaluates from ArenaManager,
                     // so that must already hold the updated counts.
@@ -291,7 +287,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 if (lastTime >= 0)
                 {
                     TimerManager.Instance.Stop(challengeNumTimeId);
-                    SendDataToServer((ushort)CmdDefine.CMD_49007);
+                    SendDataToServer((ushort)CMD.CMD_49007);
                 }
             }
             else
@@ -559,7 +555,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // The click lands on buttons/btnViewInfo, so two levels up is the item whose name
             // holds the player id.
             req49002.uid =  int.Parse(button.transform.parent.parent.name);
-            SendDataToServer((ushort)CmdDefine.CMD_49002, req49002);
+            SendDataToServer((ushort)CMD.CMD_49002, req49002);
         }
         //复仇
         public void OnFuVhouChallengePlayer(GameObject button)
@@ -570,7 +566,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             int fightID = int.Parse(button.transform.parent.FindChild("fid").GetComponent<UILabel>().text);
             req49002.fid = fightID;
             req49002.uid = int.Parse(button.transform.parent.parent.name);
-            SendDataToServer((ushort)CmdDefine.CMD_49002, req49002);
+            SendDataToServer((ushort)CMD.CMD_49002, req49002);
         }
 
         //刷新挑战列表
