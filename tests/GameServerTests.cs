@@ -8,7 +8,8 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
-using BrateLix.Scene.Friend;
+using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
+using BrateLix.Scene.VO.Player;
 using Xunit;
 
 public class GameServerTests : IDisposable
@@ -66,10 +67,10 @@ public class GameServerTests : IDisposable
             Assert.Contains("labName  label=\"Ben\"", ann.Do("show SelectFriendWindow"));
             ann.Do("click item_0");
             ann.Do("click SelectFriendWindow/Anchor/btnClose");
-            // Ben's record (15606) comes before the entry (12005), which then goes on.
+            // Ben's record (15606) comes before the entry (12005), and the fight brings him in beside Ann.
             ann.Do("click btnStart");
-            Assert.Equal("Ben", FriendManager.Instance.OtherPlayerBaseVO.name);
             Assert.Equal(101, MainManager.Instance.CurentSenceId);
+            Assert.Equal("Ben", ((PlayerBaseVo)UnityEngine.Object.FindObjectOfType<OtherPlayerCharacter>().DataVo).name);
         }
     }
 

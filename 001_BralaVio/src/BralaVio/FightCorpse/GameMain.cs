@@ -71,7 +71,7 @@ namespace BralaVio.FightCorpse
         }
 
         /// <summary>
-        /// Keeps the id of the scene entered (the home is 100).
+        /// Keeps the id of the scene entered: the home is 100, every other map is a fight.
         /// </summary>
         public override void OnEntedSence(int senceId, int type)
         {
@@ -79,6 +79,11 @@ namespace BralaVio.FightCorpse
             if (senceId == 100)
             {
                 CurentSence = new HomeScene();
+                LoadSence();
+            }
+            else
+            {
+                CurentSence = new FlightScene();
                 LoadSence();
             }
         }
