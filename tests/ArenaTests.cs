@@ -1,8 +1,9 @@
 // The arena and the endless challenge (issue 17) over the game server stand-in: Ann in this process, Ben a host
-// process of his own. Until the fight scene is joined, a fight's end is called as the scene's end calls it.
+// process of his own.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using BrateLix.Scene.Arena;
 using LitJson;
 using Xunit;
@@ -27,6 +28,54 @@ public class ArenaTests : IDisposable
     }
 
     [Fact]
+    public void ArenaChallengeWonTakesTheRankAndLeavesRevenge()
+    {
+        using (Game ann = Ann())
+        {
+            ann.Do("click btnArena");
+            string arena = ann.Do("show ArenaWindow");
+            Assert.Contains("labName  label=\"Ben\"", arena);
+            Assert.Contains("labRank  label=\"Rank: 2\"", arena);
+
+            // Ben's record fights her in the arena; she shoots until he falls, and the home reopens the arena.
+            ann.Do("click buttons/btnViewInfo");
+            Assert.Equal(601, MainManager.Instance.CurentSenceId);
+            Assert.Equal("Ben", ArenaManager.Instance.OtherPlayerBaseVO.name);
+            ann.Do("press btnFire");
+            arena = FightToTheEnd(ann, "ArenaWindow");
+            Assert.Contains("labRank  label=\"Rank: 1\"", arena);
+            Assert.Contains("labScore  label=\"Score: 10\"", arena);
+            Assert.Equal("1", Game.Saved("player")["arena_rank"].ToString());
+            Assert.Equal("10", Game.Saved("player")["honour"].ToString());
+            Assert.Contains("labValue  label=\"4/5", ann.Do("show MainInfoWindow"));
+        }
+        string ben = Ben("click btnArena", "show labRank", "click btn3", "show buttons");
+        Assert.Contains("labRank  label=\"Rank: 2\"", ben);
+        Assert.Contains("labFuChou  label=\"Revenge\"", ben);
+    }
+
+    [Fact]
+    public void ArenaChallengeLostKeepsTheRanksAndTheTryComesBack()
+    {
+        _server.TriesRestoreSeconds = 3;
+        using (Game ann = Ann())
+        {
+            ann.Do("click btnArena");
+            ann.Do("click buttons/btnViewInfo");
+            Assert.Contains("labRank  label=\"Rank: 2\"", FightToTheEnd(ann, "ArenaWindow"));
+            ann.Do("click btn3");
+            Assert.DoesNotContain("labFuChou", ann.Do("show ArenaWindow"));
+            Assert.Contains("labValue  label=\"4/5  [33ff00]", ann.Do("show MainInfoWindow"));
+
+            // The countdown's end asks for the tries again (49007).
+            Thread.Sleep(3000);
+            ann.Do("wait 60");
+            Assert.Contains("labValue  label=\"5/5\"", ann.Do("show MainInfoWindow"));
+        }
+        Assert.Contains("labRank  label=\"Rank: 1\"", Ben("click btnArena", "show labRank"));
+    }
+
+    [Fact]
     public void ArenaShowsTheRankAwardsAndAListedPlayer()
     {
         using (Game ann = Ann())
@@ -41,14 +90,64 @@ public class ArenaTests : IDisposable
         }
     }
 
-    // Ann at the arena's level, her tutorial done, logged in again on that save.
+    [Fact]
+    public void EndlessChallengeWonGoesAFloorUp()
+    {
+        using (Game ann = Ann())
+        {
+            ann.Do("click btnUChallenge");
+            Assert.Contains("labLevel  label=\"Floor: 0\"", ann.Do("show ChallengeWindow"));
+            ann.Do("click btnStart");
+            Assert.Equal(602, MainManager.Instance.CurentSenceId);
+            ann.Do("press btnFire");
+            string screen = FightToTheEnd(ann, "ChallengeWindow");
+            Assert.Contains("labLevel  label=\"Floor: 1\"", screen);
+            Assert.Contains("labBest  label=\"Best floor: 1\"", screen);
+            Assert.Contains("labNum  label=\"Tries: 4/5\"", screen);
+        }
+    }
+
+    [Fact]
+    public void EndlessChallengeWithoutTriesTellsIt()
+    {
+        using (Game ann = Ann())
+        {
+            // Each fight left by the exit has cost its try.
+            for (int i = 0; i < 5; i++)
+            {
+                ann.Do("click btnUChallenge");
+                ann.Do("click btnStart");
+                ann.Do("click btnFuBen");
+                ann.Do("click ExitWindow/btnOK");
+            }
+            ann.Do("click btnUChallenge");
+            Assert.Contains("labNum  label=\"Tries: 0/5\"", ann.Do("show ChallengeWindow"));
+            ann.Do("click btnStart");
+            Assert.Contains("FontTip  label=\"No challenges left today.\"", ann.Do("show FontTip"));
+            Assert.Equal(100, MainManager.Instance.CurentSenceId);
+        }
+    }
+
+    // The fight runs until its end has taken her back to the home's window; its screen.
+    private static string FightToTheEnd(Game ann, string window)
+    {
+        string screen = "";
+        for (int i = 0; i < 30 && !screen.StartsWith(window); i++)
+        {
+            ann.Do("wait 60");
+            screen = ann.Do("show " + window);
+        }
+        return screen;
+    }
+
+    // Ann at the arena's level, her tutorial done, strong enough to win a fight she fires in, logged in again.
     private Game Ann()
     {
         using (Game first = new Game(Settings(), false))
         {
             first.LogIn("Ann");
         }
-        Game.SetPlayer(("level", 10), ("newstep", 9999));
+        Game.SetPlayer(("level", 10), ("newstep", 9999), ("attack", 5000));
         Game ann = new Game(Settings(), true);
         ann.LogIn("Ann");
         return ann;

@@ -83,7 +83,7 @@ namespace BralaVio.FightCorpse
             }
             else
             {
-                CurentSence = new FlightScene();
+                CurentSence = type == GameSenceType.ARENA_SENCE || type == GameSenceType.CHALLENGE_SENCE ? new ArenaScene() : new FlightScene();
                 LoadSence();
             }
         }

@@ -5,7 +5,6 @@ using BrateLix.Scene.Shop;
 using BrateLix.Scene.DropPack;
 using BrateLix.Scene.Chat;
 using BrateLix.Scene.Arena;
-using BrateLix.Scene.Challenge;
 
 namespace BrateLix.Scene
 {
@@ -35,7 +34,6 @@ namespace BrateLix.Scene
             DropPackManager.Instance.Initialize();
             ChatManager.Instance.Initialize();
             ArenaManager.Instance.Initialize();
-            ChallengeManager.Instance.Initialize();
 
             
         }

@@ -134,16 +134,25 @@ namespace BralaVio.FightCorpse.Scene
                 return;
             }
             FriendManager.Instance.OtherPlayerBaseVO = null;
-            GameObject go = ResourcesManager.Instance.InstantiatePlayerObject("Player", _player.transform.position + Vector3.right);
-            go.tag = "Player";
+            OtherPlayerCharacter friend = AddOtherPlayer(friendVo, _player.transform.position + Vector3.right, "Player");
+            _playerDic[friend.Id] = friend;
+        }
+
+        /// <summary>
+        /// Another player fighting by the AI, on the player's side (tag "Player") or against him.
+        /// </summary>
+        protected OtherPlayerCharacter AddOtherPlayer(PlayerBaseVo friendVo, Vector3 position, string tag)
+        {
+            GameObject go = ResourcesManager.Instance.InstantiatePlayerObject("Player", position);
+            go.tag = tag;
             OtherPlayerCharacter friend = go.AddComponent<OtherPlayerCharacter>();
             friend.Id = friendVo.id;
             friend.CharacterType = CharacterType.OTHER_PLAYER;
             friend.DataVo = friendVo;
             friend.playerAIController = go.AddComponent<BaseAIController>();
             friend.playerAIController.owner = friend;
-            _playerDic[friend.Id] = friend;
             AddToMiniMap(friend);
+            return friend;
         }
 
         /// <summary>
@@ -206,7 +215,7 @@ namespace BralaVio.FightCorpse.Scene
         /// 进入区域: the banner, then the area's monsters at their spawn points, at the level of
         /// the dungeon's difficulty.
         /// </summary>
-        private void EnterArea(int index)
+        protected virtual void EnterArea(int index)
         {
             _areaIndex = index;
             _curArea = _curMapVO.areas[index];

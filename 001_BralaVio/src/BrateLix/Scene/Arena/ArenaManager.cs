@@ -31,7 +31,8 @@ namespace BrateLix.Scene.Arena
         public int freshTime;
 
         /// <summary>
-        /// 对手 of the fight entered, and the fight's id, from the 49002 reply.
+        /// 对手 of the fight entered, and the fight's id, from the 49002 reply; the arena fight's
+        /// end tells the server its outcome under that id (49004).
         /// </summary>
         public PlayerBaseVo OtherPlayerBaseVO;
         public int arena_Id;
@@ -62,30 +63,6 @@ namespace BrateLix.Scene.Arena
         public void FreshChallengeList()
         {
             SendDataToServer(CMD.CMD_49006);
-        }
-
-        /// <summary>
-        /// 战斗结束: tells the server the outcome of the fight entered (49004); its reply takes the
-        /// player back to the home, which reopens the arena window.
-        /// </summary>
-        public void SendFightResult(bool isWin)
-        {
-            CCMD49004 data = new CCMD49004();
-            data.arena_id = arena_Id;
-            data.win = isWin ? 1 : 0;
-            SendDataToServer(CMD.CMD_49004, data);
-        }
-
-        public override void OnReceiveServerData(int cmd, BaseCommand data)
-        {
-            switch (cmd)
-            {
-                case CMD.CMD_49004:
-                    OtherPlayerBaseVO = null;
-                    isBack = true;
-                    SceneManager.Instance.EnterHomeScence();
-                    break;
-            }
         }
     }
 }

@@ -7,7 +7,7 @@ namespace BrateLix.Scene.Challenge
     /// 无限挑战管理: the player climbs floor after floor, each a fight against another player's
     /// record the server picks (59004); a win takes him a floor up, a loss back to the first.
     /// </summary>
-    public class ChallengeManager : BaseManager
+    public class ChallengeManager
     {
         private static ChallengeManager _instance;
 
@@ -19,7 +19,8 @@ namespace BrateLix.Scene.Challenge
         private SCMD59001 _challengeInfo;
 
         /// <summary>
-        /// 对手 of the fight entered, and the fight's id, from the 59004 reply.
+        /// 对手 of the fight entered, and the fight's id, from the 59004 reply; the challenge fight's
+        /// end tells the server its outcome under that id (59003).
         /// </summary>
         public PlayerBaseVo OtherPlayerBaseVO;
         public int challenge_Id;
@@ -50,50 +51,6 @@ namespace BrateLix.Scene.Challenge
         public void UpdateChallengeInfo(SCMD59001 data)
         {
             _challengeInfo = data;
-        }
-
-        /// <summary>
-        /// 挑战状态 (59001)
-        /// </summary>
-        public void GetChallengeInfo()
-        {
-            SendDataToServer(CMD.CMD_59001);
-        }
-
-        /// <summary>
-        /// 开始挑战: the next floor's opponent (59004).
-        /// </summary>
-        public void StartChallenge()
-        {
-            SendDataToServer(CMD.CMD_59004);
-        }
-
-        /// <summary>
-        /// 战斗结束: tells the server the outcome of the fight entered (59003); its reply, the new
-        /// state, takes the player back to the home, which reopens the challenge window.
-        /// </summary>
-        public void SendFightResult(bool isWin)
-        {
-            CCMD49004 data = new CCMD49004();
-            data.arena_id = challenge_Id;
-            data.win = isWin ? 1 : 0;
-            SendDataToServer(CMD.CMD_59003, data);
-        }
-
-        public override void OnReceiveServerData(int cmd, BaseCommand data)
-        {
-            switch (cmd)
-            {
-                case CMD.CMD_59001:
-                    UpdateChallengeInfo((SCMD59001)data);
-                    break;
-                case CMD.CMD_59003:
-                    UpdateChallengeInfo((SCMD59001)data);
-                    OtherPlayerBaseVO = null;
-                    isBack = true;
-                    SceneManager.Instance.EnterHomeScence();
-                    break;
-            }
         }
     }
 }

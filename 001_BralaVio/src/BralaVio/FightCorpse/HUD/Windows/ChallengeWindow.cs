@@ -32,7 +32,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             NetManager.Instance.OnReceiveServerData += OnReceiveServerData;
             ShowChallengeInfo();
-            ChallengeManager.Instance.GetChallengeInfo();
+            SendDataToServer(CMD.CMD_59001);
             base.OnStart();
         }
 
@@ -41,6 +41,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             switch (cmd)
             {
                 case CMD.CMD_59001:
+                    ChallengeManager.Instance.UpdateChallengeInfo((SCMD59001)data);
                     ShowChallengeInfo();
                     break;
                 case CMD.CMD_59004:
@@ -72,7 +73,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         void OnStartChallenge(GameObject button)
         {
-            ChallengeManager.Instance.StartChallenge();
+            SendDataToServer(CMD.CMD_59004);
         }
 
         private void Release()
