@@ -1,9 +1,11 @@
 using BrateLix.Net.Command;
+using BrateLix.Scene.VO.Player;
 
 namespace BrateLix.Scene.Challenge
 {
     /// <summary>
-    /// 无限挑战管理
+    /// 无限挑战管理: the player climbs floor after floor, each a fight against another player's
+    /// record the server picks (59004); a win takes him a floor up, a loss back to the first.
     /// </summary>
     public class ChallengeManager
     {
@@ -16,6 +18,13 @@ namespace BrateLix.Scene.Challenge
 
         private SCMD59001 _challengeInfo;
 
+        /// <summary>
+        /// 对手 of the fight entered, and the fight's id, from the 59004 reply; the challenge fight's
+        /// end tells the server its outcome under that id (59003).
+        /// </summary>
+        public PlayerBaseVo OtherPlayerBaseVO;
+        public int challenge_Id;
+
         public static ChallengeManager Instance
         {
             get
@@ -26,6 +35,14 @@ namespace BrateLix.Scene.Challenge
                 }
                 return _instance;
             }
+        }
+
+        /// <summary>
+        /// The player's challenge state, from the login reply or the last 59001/59003; null before.
+        /// </summary>
+        public SCMD59001 ChallengeInfo
+        {
+            get { return _challengeInfo; }
         }
 
         /// <summary>
