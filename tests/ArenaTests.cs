@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using BrateLix.Scene.Arena;
-using LitJson;
 using Xunit;
 
 public class ArenaTests : IDisposable
@@ -20,11 +19,7 @@ public class ArenaTests : IDisposable
         _server.Start();
         // Ben is heard first, so he holds the first rank; both are at the arena's level, their tutorial done.
         Ben();
-        string path = Path.Combine(_benData, "player.txt");
-        JsonData row = JsonMapper.ToObject(File.ReadAllText(path));
-        row["level"] = 10;
-        row["newstep"] = 9999;
-        File.WriteAllText(path, row.ToJson());
+        Game.SetPlayer(_benData, ("level", 10), ("newstep", 9999));
     }
 
     [Fact]
@@ -143,14 +138,7 @@ public class ArenaTests : IDisposable
     // Ann at the arena's level, her tutorial done, strong enough to win a fight she fires in, logged in again.
     private Game Ann()
     {
-        using (Game first = new Game(Settings(), false))
-        {
-            first.LogIn("Ann");
-        }
-        Game.SetPlayer(("level", 10), ("newstep", 9999), ("attack", 5000));
-        Game ann = new Game(Settings(), true);
-        ann.LogIn("Ann");
-        return ann;
+        return Game.LoggedIn("Ann", Settings(), ("level", 10), ("newstep", 9999), ("attack", 5000));
     }
 
     private string Ben(params string[] lines)

@@ -63,7 +63,13 @@ public sealed class Game : IDisposable
     // Sets fields of the saved player row (a game started with keepSave then plays on that save).
     public static void SetPlayer(params (string field, int value)[] fields)
     {
-        string path = Path.Combine(DataDir, "player.txt");
+        SetPlayer(DataDir, fields);
+    }
+
+    // The same on another player's data folder.
+    public static void SetPlayer(string dataDir, params (string field, int value)[] fields)
+    {
+        string path = Path.Combine(dataDir, "player.txt");
         JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
         JsonData row = rows.IsArray ? rows[0] : rows;
         foreach ((string field, int value) in fields)
@@ -71,6 +77,19 @@ public sealed class Game : IDisposable
             row[field] = value;
         }
         File.WriteAllText(path, rows.ToJson());
+    }
+
+    // A new player named name, logged in again on a save with the given fields (level, newstep, ...).
+    public static Game LoggedIn(string name, IDictionary<string, string> settings, params (string field, int value)[] fields)
+    {
+        using (Game first = new Game(settings, false))
+        {
+            first.LogIn(name);
+        }
+        SetPlayer(fields);
+        Game game = new Game(settings, true);
+        game.LogIn(name);
+        return game;
     }
 
     public void Dispose()

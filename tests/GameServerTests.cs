@@ -17,6 +17,9 @@ public class GameServerTests : IDisposable
     // The other player logs in (creating his role, Ben, on his first start).
     private static readonly string[] OtherLogIn = { "click satrtGameBtn", "tap nv", "type nameInput Ben", "click createRoleBtn", "wait 200" };
 
+    // The friends open at level 3 (their button's collider is off below it).
+    private static readonly (string, int)[] Friends = { ("level", 3) };
+
     private readonly int _port = FreePort();
     private readonly string _otherData = Path.Combine(Path.GetTempPath(), "bralavio-other-" + Guid.NewGuid().ToString("N"));
     private GameServer _server;
@@ -41,7 +44,7 @@ public class GameServerTests : IDisposable
     [Fact]
     public void FriendRequestAcceptedThenDeleted()
     {
-        using (Game ann = new Game(Settings(), false))
+        using (Game ann = Game.LoggedIn("Ann", Settings(), Friends))
         {
             BecomeFriends(ann);
             Assert.Contains("labName  label=\"Ann\"", Other("click btnFriend", "show friendList"));
@@ -58,7 +61,7 @@ public class GameServerTests : IDisposable
     [Fact]
     public void DungeonHelperIsFetchedBeforeTheEntry()
     {
-        using (Game ann = new Game(Settings(), false))
+        using (Game ann = Game.LoggedIn("Ann", Settings(), Friends))
         {
             BecomeFriends(ann);
             ann.Do("tap ditu01");
@@ -98,9 +101,8 @@ public class GameServerTests : IDisposable
     [Fact]
     public void NetworkErrorWindowRetriesTheRequest()
     {
-        using (Game ann = new Game(Settings(), false))
+        using (Game ann = Game.LoggedIn("Ann", Settings(), Friends))
         {
-            ann.LogIn("Ann");
             _server.Stop();
             ann.Do("click btnFriend");
             Assert.Contains("NetErrorWindow", ann.Do("show"));
@@ -122,7 +124,8 @@ public class GameServerTests : IDisposable
     // Ben finds Ann by name and asks her; Ann sees the request (its red dot at the next notice poll) and accepts it.
     private void BecomeFriends(Game ann)
     {
-        ann.LogIn("Ann");
+        Other();
+        Game.SetPlayer(_otherData, Friends);
         string ben = Other("click btnFriend", "click btn2", "type Input ann", "click btnSearch", "show searchList", "click btnAdd", "show FontTip");
         Assert.Contains("labName  label=\"Ann\"", ben);
         Assert.Contains("FontTip  label=\"Request sent.\"", ben);

@@ -152,6 +152,12 @@ public class Driver
         {
             return problem;
         }
+        // NGUI's touch reaches only objects whose collider is on (a locked button turns its collider off).
+        Collider collider = go.GetComponent<Collider>();
+        if (collider != null && !collider.enabled)
+        {
+            return PathOf(go) + " takes no touch (its collider is off)";
+        }
         act(go);
         return done + " " + PathOf(go);
     }
