@@ -54,13 +54,12 @@ public class ForgeTests
         File.WriteAllText(path, rows.ToJson());
     }
 
-    // A new player (who plays first, if given), then the same save started again after edit (the player's
-    // level, gold, goods, ...).
+    // A new player at the forge's level (2; who plays first, if given), then the same save started again after
+    // edit (the player's level, gold, goods, ...).
     private static Game Restart(System.Action edit, System.Action<Game> play = null)
     {
-        using (Game first = new Game())
+        using (Game first = Game.LoggedIn("Smith", new Dictionary<string, string>(), ("level", 2)))
         {
-            first.LogIn("Smith");
             if (play != null)
             {
                 play(first);
@@ -111,9 +110,8 @@ public class ForgeTests
     [Fact]
     public void PolishRollsAndTheRollIsKept()
     {
-        using (Game game = new Game())
+        using (Game game = Restart(() => { }))
         {
-            game.LogIn("Smith");
             game.Do("tap gongzuotai01");
             game.Do("click WeaponItem(Clone)#1");
             game.Do("click btnStrengthen");
