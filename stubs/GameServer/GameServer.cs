@@ -1,7 +1,8 @@
 // Stand-in of the game's HTTP server, for the codes the client always posts over HTTP (NetManager's netcmdList):
 // the version check (20001), notices and chat (15500, 15501), friends (15600-15605), another player's record
-// (15606), the arena (49002-49007) and the endless challenge (59001-59004). It answers in the fields the client's SCMD replies read, from what the requests carry: each request
-// brings the player's snapshots (pi, ei, pa), and the player is known by pi's account name. One handler a code.
+// (15606), the arena (49002-49007) and the endless challenge (59001-59004). It answers in the fields the client's
+// SCMD replies read, from what the requests carry: each request brings the player's snapshots (pi, ei, pa), and the
+// player is known by pi's account name. One handler a code.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
