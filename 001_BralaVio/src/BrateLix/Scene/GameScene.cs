@@ -26,7 +26,7 @@ namespace BrateLix.Scene
 		protected VO.map.MapVO _curMapVO;
 		protected VO.map.AreaVO _curArea;
 		/// <summary>
-		/// 消灭的怪物物总数，最后出现，现客户端没有赋值为0。
+		/// 消灭的怪物物总数，最后出现。
 		/// </summary>
 		protected int _skill_monster_num;
 		protected int senceType = 1;
@@ -113,7 +113,7 @@ namespace BrateLix.Scene
 		}
 
 		/// <summary>
-		/// 消灭的怪物物总数，最后出现，现客户端没有赋值为0。
+		/// 消灭的怪物物总数，最后出现。
 		/// </summary>
 		public int SkillMonsterNum
 		{

@@ -224,6 +224,8 @@ namespace BralaVio.FightCorpse.Scene
             {
                 enterAreaWin = ShowWindow("EnterAreaWin").GetComponent<EnterAreaWin>();
             }
+            // The last area's banner may still be on its way: its pending steps go.
+            enterAreaWin.CancelInvoke();
             enterAreaWin.SetMessage(string.Format(LanguageManager.Instance.GetValueByKey("ENTER_AREA"), index + 1, _curMapVO.areas.Count));
             Transform area = GameObject.Find("area" + _curArea.id).transform;
             for (int i = 0; i < area.childCount; i++)

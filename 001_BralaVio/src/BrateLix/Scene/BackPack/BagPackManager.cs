@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using BrateLix.Net.Command;
 using BrateLix.Scene.VO.BackPack;
+using BralaVio.FightCorpse.Utils;
 
 namespace BrateLix.Scene.BackPack
 {
@@ -44,7 +45,7 @@ namespace BrateLix.Scene.BackPack
             {
                 SCMD15030 reply = (SCMD15030)data;
                 SetLocation(reply.oldId, GoodsListManage.IN_BACKPACK);
-                SetLocation(reply.id, reply.type == 1 ? GoodsListManage.ON_EQUIP : GoodsListManage.IN_BACKPACK);
+                SetLocation(reply.id, reply.type == 1 ? GoodsLocation.Equiping : GoodsListManage.IN_BACKPACK);
                 if (OnRefreshGoodsList != null)
                 {
                     OnRefreshGoodsList();

@@ -33,7 +33,7 @@ namespace BrateLix.Scene.BackPack
 
         // 物品位置: 背包 / 装备中 (the local server's IN_BACKPACK and ON_EQUIP)
         public const int IN_BACKPACK = 4;
-        public const int ON_EQUIP = 1;
+        private const int ON_EQUIP = 1;
 
         private static GoodsListManage _instance;
 

@@ -20,10 +20,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         public UITable listContent;
 
-        private Dictionary<GameObject, CashShopVO> _itemDic = new Dictionary<GameObject, CashShopVO>();
+        private Dictionary<GameObject, CashShopVO> itemDic = new Dictionary<GameObject, CashShopVO>();
 
         // 当前购买的充值项
-        private CashShopVO _curCashShopVO;
+        private CashShopVO curCashShopVO;
 
         public override void OnStart()
         {
@@ -51,7 +51,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             itemObj.transform.localScale = Vector3.one;
 
             itemObj.AddComponent<UIEventListener>().onClick = OnBuyItem;
-            _itemDic.Add(itemObj, cashShopVO);
+            itemDic.Add(itemObj, cashShopVO);
         }
 
         /// <summary>
@@ -59,13 +59,13 @@ namespace BralaVio.FightCorpse.HUD.Windows
         /// </summary>
         private void OnBuyItem(GameObject item)
         {
-            _curCashShopVO = _itemDic[item];
-            PayManager.Instance.Pay(_curCashShopVO.identifier, OnPaid);
+            curCashShopVO = itemDic[item];
+            PayManager.Instance.Pay(curCashShopVO.identifier, OnPaid);
         }
 
         private void OnPaid(string paykey, string security)
         {
-            SceneManager.Instance.OnPayCallBack(_curCashShopVO.id, paykey, security);
+            SceneManager.Instance.OnPayCallBack(curCashShopVO.id, paykey, security);
         }
     }
 }

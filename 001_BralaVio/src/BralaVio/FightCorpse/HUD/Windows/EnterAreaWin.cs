@@ -47,10 +47,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
         /// <param name="msg"></param>
         public void SetMessage(string msg, float delay)
         {
-            // A new message drops the steps still pending of the one before.
-            CancelInvoke("SetDisable");
-            CancelInvoke("MoveIn");
-            CancelInvoke("MoveOut");
             gameObject.SetActive(true);
             // Starts two screen widths to the left, off screen. With delay d it slides in at d,
             // starts leaving at d+1.3s and hides at d+2.6s.

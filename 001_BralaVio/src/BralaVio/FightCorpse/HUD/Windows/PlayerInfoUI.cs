@@ -19,7 +19,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
     /// </summary>
     public class PlayerInfoUI : MonoBehaviour
     {
-        private RehandlingPlayer _rehandlingPlayer;
+        private RehandlingPlayer rehandlingPlayer;
 
         void Awake()
         {
@@ -31,7 +31,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             Transform player = transform.FindChild("player");
             if (player != null)
             {
-                _rehandlingPlayer = player.GetComponent<RehandlingPlayer>();
+                rehandlingPlayer = player.GetComponent<RehandlingPlayer>();
                 player.gameObject.AddComponent<UIEventListener>().onDrag = OnDragPlayer;
             }
         }
@@ -44,10 +44,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
             SetText("labHp", vo.maxHp.ToString());
             SetText("labDef", vo.def.ToString());
             ShowEquipList();
-            if (_rehandlingPlayer != null)
+            if (rehandlingPlayer != null)
             {
-                _rehandlingPlayer.playerBaseVo = vo;
-                _rehandlingPlayer.ShowPlayer();
+                rehandlingPlayer.playerBaseVo = vo;
+                rehandlingPlayer.ShowPlayer();
             }
         }
 
@@ -97,7 +97,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         private void OnDragPlayer(GameObject go, Vector2 delta)
         {
-            _rehandlingPlayer.OnDragMove(delta);
+            rehandlingPlayer.OnDragMove(delta);
         }
 
         private void OnChangeType(GameObject button)
