@@ -223,6 +223,7 @@ public class ForgeTests
             }
             Assert.Equal(1 + 2, diamondTickets);
             Assert.Equal(5000 - 1000, RoleManager.Instance.roleBaseInfo.gold);
+            Assert.Equal(5000 - 1000, (int)Game.Saved("player")["gold"]);
 
             game.Do("click btnCompose");
             Assert.Contains("label=\"Not enough materials.\"", game.Do("show FontTip"));

@@ -123,6 +123,8 @@ public class SkillBetTests
             Assert.Equal(LanguageManager.Instance.GetValueByKey("SKILL_UPDATE_SUCCESS"), Tip(game));
             Assert.Contains("labLevel  label=\"Lv2\"", game.Do("show aSkill"));
             Assert.Equal(1000 - cost, Gold());
+            // The home's gold follows the reply.
+            Assert.Equal(1000 - cost, BrateLix.Scene.Characters.RoleManager.Instance.roleBaseInfo.gold);
 
             // Level 3 of the skill needs a player of level 3.
             game.Do("wait 90");

@@ -502,6 +502,7 @@ namespace BrateLix.Local
                         else
                         {
                             CostPlayerCash(polishCash);
+                            M("player").save();
                         }
                     }
 
@@ -964,6 +965,7 @@ namespace BrateLix.Local
             string[] task = { "hecheng" };
             RETURN_DATA["task"] = CheckTask(task);
             M("goods").save();
+            M("player").save();
             SendPlayerInfo();
         }
 

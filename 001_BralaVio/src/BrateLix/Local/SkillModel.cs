@@ -70,6 +70,7 @@ namespace BrateLix.Local
 				}
 				CostPlayerGold(gold);
 				M("player").save();
+				SendPlayerInfo();
 				playerSkill["level"] = nextLevel;
 				M("skill").save();
 				
