@@ -1,9 +1,11 @@
 // The bag (issue 8): equip and unequip through the item tip, sell, decompose, and the count box of a sale.
+using System.Collections.Generic;
 using System.IO;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.HUD;
 using BrateLix.HUD.Windows;
+using BrateLix.Scene.BackPack;
 using LitJson;
 using Xunit;
 
@@ -36,6 +38,44 @@ public class BagTests
             game.Do("click btnEquip");
             Assert.Contains("labDef  label=\"50\"", game.Do("show playerUI"));
             Assert.Equal(4, Location(3));
+        }
+    }
+
+    [Fact]
+    public void ASecondArmourSendsTheWornOneBackToTheBag()
+    {
+        using (Game first = new Game())
+        {
+            first.LogIn("Wearer");
+        }
+        // The new player's vest (def 40) worn, and a second vest (def 45, id 100) in the bag.
+        string path = Path.Combine(Game.DataDir, "goods.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        JsonData vest = JsonMapper.ToObject(Goods(3).ToJson());
+        vest["id"] = 100;
+        vest["def"] = 45;
+        rows.Add(vest);
+        foreach (JsonData row in rows)
+        {
+            if ((int)row["id"] == 3)
+            {
+                row["location"] = 1;
+            }
+        }
+        File.WriteAllText(path, rows.ToJson());
+        Game.SetPlayer(("def", 90));
+        // The client's goods list outlives a game in this process: goods of an earlier test's save go.
+        GoodsListManage.Instance.GoodsList.Clear();
+        using (Game game = new Game(new Dictionary<string, string>(), true))
+        {
+            game.LogIn("Wearer");
+            game.Do("tap shubao01");
+            game.Do("click btn3");
+            game.Do("click " + FirstCell);
+            game.Do("click btnEquip");
+            Assert.Contains("labDef  label=\"95\"", game.Do("show playerUI"));
+            Assert.Equal(4, Location(3));
+            Assert.Equal(1, Location(100));
         }
     }
 

@@ -138,6 +138,40 @@ public class ForgeTests
     }
 
     [Fact]
+    public void AKeptRollReplacesTheEarlierOneAndStaysAfterARestart()
+    {
+        string kept = null;
+        using (Game game = Restart(() => { }))
+        {
+            game.Do("tap gongzuotai01");
+            game.Do("click WeaponItem(Clone)#1");
+            game.Do("click btnStrengthen");
+            for (int i = 0; i < 2; i++)
+            {
+                game.Do("click btnPolish1");
+                kept = (string)SavedGoods(40001)["new_polish_pro"];
+                game.Do("click btnKeep");
+            }
+        }
+        // The gun's saved polish rows are the last kept roll's.
+        List<string> rows = new List<string>();
+        foreach (JsonData row in JsonMapper.ToObject(File.ReadAllText(Path.Combine(Game.DataDir, "goods_attribute.txt"))))
+        {
+            if (row["type"].ToString() == "2")
+            {
+                rows.Add(row["fieldname"] + "|" + row["fieldvalue"]);
+            }
+        }
+        Assert.Equal(kept, string.Join(",", rows));
+        using (Game game = new Game(new Dictionary<string, string>(), true))
+        {
+            game.LogIn("Smith");
+            game.Do("click MainInfoWindow/Anchor/playerInfo");
+            Assert.Contains("(+" + kept.Split(',')[0].Split('|')[1] + " )", game.Do("show labMsg"));
+        }
+    }
+
+    [Fact]
     public void PartsGoInAHoleAndComeOutForGold()
     {
         using (Game game = Restart(() => SetGoods(40001, "level", 3)))
@@ -196,6 +230,21 @@ public class ForgeTests
             game.Do("click btnOK");
             Assert.StartsWith("99|", (string)SavedGoods(40001)["holes"]);
             Assert.Equal("0", SavedGoodsRows(30002).Find(row => (int)row["id"] == 99)["location"].ToString());
+        }
+    }
+
+    [Fact]
+    public void PartOfAStackSellsForThePriceOfEachPieceSold()
+    {
+        using (Game game = Restart(() => SetGoods(10006, "num", 12)))
+        {
+            game.Do("tap jiazi01");
+            game.Do("click WeaponItem(Clone)");
+            game.Do("click btnParts");
+            game.Do("type InPutNumWin/Anchor/txtNum 3");
+            game.Do("click OkBtn");
+            Assert.Equal(9, (int)SavedGoods(10006)["num"]);
+            Assert.Equal(5000 + 3 * 10, (int)Game.Saved("player")["gold"]);
         }
     }
 

@@ -48,6 +48,25 @@ public class FuBenTests
     }
 
     [Fact]
+    public void BackFromADungeonTheHomeCountsDownToTheNextEnergyPoint()
+    {
+        using (Game game = PastTutorial("Ned", 60))
+        {
+            game.Do("tap ditu01");
+            game.Do("click cityList/1");
+            game.Do("click btnStart");
+            game.Do("wait 200");
+            game.Do("click btnFuBen");
+            game.Do("click ExitWindow/btnOK");
+            game.Do("wait 200");
+            // One point a period of 5 minutes; the save keeps the time the count started.
+            Assert.Matches("\\[33ff00\\]0[45]:[0-5][0-9]\\[-\\]", game.Do("show valueInfo"));
+            long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            Assert.InRange(long.Parse(Game.Saved("player")["energy_time"].ToString()), now - 60, now + 60);
+        }
+    }
+
+    [Fact]
     public void TooLittleEnergyTellsSoAndEntersNothing()
     {
         using (Game game = PastTutorial("Eve", 0))

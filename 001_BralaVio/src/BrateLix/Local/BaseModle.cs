@@ -6,6 +6,7 @@ using System.Text;
 using System.IO;
 using UnityEngine;
 using BrateLix.Local.DB;
+using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.BackPack;
 using GtkEggs.Core;
 
@@ -1583,7 +1584,13 @@ namespace BrateLix.Local
         //设置玩家的基本信息
         public void SendPlayerInfo()
         {
-            RETURN_DATA["playerinfo"] = getPlayerInfo();
+            // As at the login, the reply's energy_time is the seconds until the next energy point;
+            // the saved row keeps the time stamp it counts from.
+            JsonData playerInfo = ReSetData(getPlayerInfo());
+            int energyTime = MapManager.Instance.EnergyTime() * 60;
+            int sec = (int)time() - intval(PLAYER_INFO["energy_time"]);
+            playerInfo["energy_time"] = intval(PLAYER_INFO["energy"]) < intval(PLAYER_INFO["max_energy"]) ? energyTime - sec % energyTime : 0;
+            RETURN_DATA["playerinfo"] = playerInfo;
         }
 
         /// <summary>

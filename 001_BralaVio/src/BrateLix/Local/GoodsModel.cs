@@ -130,8 +130,8 @@ namespace BrateLix.Local
             JsonData goodsInfo = getPlayerGoodsInfo(gid);
             JsonData equip;
             JsonData condition = new JsonData();
-            // Both branches search for an equipped item of type 1. For gear that is not type 1,
-            // the subtype is added so that only the item in the same slot gets swapped.
+            // A weapon (type 1) swaps with the worn weapon. For other gear the subtype is added,
+            // so that only the worn item of the same type and slot gets swapped.
             if (intval(goodsInfo["type"]) == 1)
             {
                 condition["location"] = (JsonData)C("ON_EQUIP");
@@ -140,7 +140,7 @@ namespace BrateLix.Local
             else
             {
                 condition["location"] = (JsonData)C("ON_EQUIP");
-                condition["type"] = (JsonData)1;
+                condition["type"] = goodsInfo["type"];
                 condition["subtype"] = goodsInfo["subtype"];
             }
             equip = M("goods").where(condition).find();
@@ -574,12 +574,17 @@ namespace BrateLix.Local
                 }
                 else if (type == 3)
                 {
-                    // Each "name|value" pair becomes a GOODS_ATT_POLISH attribute row. The pending
-                    // roll then becomes the item's polish_pro and is cleared.
+                    // The item's earlier polish rows go, and each "name|value" pair becomes a
+                    // GOODS_ATT_POLISH attribute row. The pending roll then becomes the item's
+                    // polish_pro and is cleared.
                     string[] newPolishPro = explode(",", goodsInfo["new_polish_pro"]);
                     JsonData condition = new JsonData();
                     condition["gid"] = (JsonData)gid;
                     condition["type"] = (JsonData)intval(C("GOODS_ATT_POLISH"));
+                    foreach (JsonData oldAttribute in M("goods_attribute").where(condition).select())
+                    {
+                        ((IList)M("goods_attribute")).Remove(oldAttribute);
+                    }
                     foreach (string pro in newPolishPro)
                     {
                         string[] proarr = explode("|", pro);
@@ -595,6 +600,7 @@ namespace BrateLix.Local
                     goodsInfo["polish_pro"] = goodsInfo["new_polish_pro"];
                     goodsInfo["new_polish_pro"] = (JsonData)string.Empty;
                     M("goods").save();
+                    M("goods_attribute").save();
                     if (intval(goodsInfo["location"]) == intval(C("ON_EQUIP")))
                     {
                         CalculatePlayer();
@@ -796,16 +802,15 @@ namespace BrateLix.Local
                 JsonData goodsInfo = getPlayerGoodsInfo(data.goodsIdList[i]);
                 if (!empty(goodsInfo))
                 {
-                    // A stack never goes below zero, and sell_price is added once per listed item
-                    // whatever the amount sold. goodsNumList is read by the same index as
-                    // goodsIdList.
+                    // A stack never goes below zero, and sell_price is paid for each piece sold.
+                    // goodsNumList is read by the same index as goodsIdList.
                     int num = intval(goodsInfo["num"]) - intval(data.goodsNumList[i]);
                     if (num < 0)
                     {
                         num = 0;
                     }
+                    totalPrice += intval(goodsInfo["sell_price"]) * (intval(goodsInfo["num"]) - num);
                     goodsInfo["num"] = (JsonData)num;
-                    totalPrice += intval(goodsInfo["sell_price"]);
                     array_push<int>(goodsList, data.goodsIdList[i]);
                 }
             }
