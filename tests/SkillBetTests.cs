@@ -104,6 +104,8 @@ public class SkillBetTests
             game.Do("click betOneBtn");
             JsonData skill = Game.Saved("skill");
             Assert.Equal(20001, I(skill["skill_id"]));
+            // The first close goes back to the box choice, the second closes the window.
+            game.Do("click BetWindow/SelTypeAnchor/offset/btnClose");
             game.Do("click BetWindow/SelTypeAnchor/offset/btnClose");
             JsonData goods = Rows("goods");
             for (int i = 0; i < goods.Count; i++)
@@ -206,6 +208,35 @@ public class SkillBetTests
             Assert.Equal(LanguageManager.Instance.GetValueByKey("MATERAIL_NOT_ENOUGH"), Tip(game));
             Assert.Equal(2, DrawnSince(last).Count);
             Assert.Equal(0, I(Game.Saved("player")["love"]));
+        }
+    }
+
+    [Fact]
+    public void AFullScreenWindowClosedByItsOwnButtonGivesTheTopBarBackToTheHome()
+    {
+        using (Game game = Home(("level", 2), ("newstep", 9999)))
+        {
+            game.Do("tap qiangba");
+            Assert.DoesNotContain("labName", game.Do("show MainInfoWindow"));
+            game.Do("click SkillWindow/Anchor/btnClose");
+            string bar = game.Do("show MainInfoWindow");
+            Assert.Contains("labName  label=\"Sky\"", bar);
+            Assert.DoesNotContain("btnBack", bar);
+        }
+    }
+
+    [Fact]
+    public void TheLotteryCloseInTheBetScreenGoesBackToTheBoxChoiceFirst()
+    {
+        using (Game game = Home(("level", 2), ("newstep", 9999)))
+        {
+            game.Do("tap zuozi02");
+            game.Do("click btnGold");
+            game.Do("click BetWindow/SelTypeAnchor/offset/btnClose");
+            Assert.Contains("SelContent", game.Do("show BetWindow"));
+            game.Do("click BetWindow/SelTypeAnchor/offset/btnClose");
+            Assert.DoesNotContain("BetWindow", game.Do("show"));
+            Assert.Contains("labName  label=\"Sky\"", game.Do("show MainInfoWindow"));
         }
     }
 }

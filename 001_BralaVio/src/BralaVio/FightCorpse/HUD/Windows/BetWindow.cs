@@ -770,10 +770,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public override void OnClose(GameObject button)
         {
 
-            // Unhooked here, matching the hook in OnAwake, so a closed window gets no server
-            // callbacks.
-            NetManager.Instance.OnReceiveServerData -= OnReceiveServerData;
-
             if (newStarCotent != null)
             {
                 Destroy(newStarCotent);
@@ -785,9 +781,15 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 jinxiangzi = null;
             }
 
-            // Closing from the bet screen first goes back to box selection.
-            if (selContent.activeInHierarchy)
+            // The close button in the bet screen first goes back to box selection; a close by
+            // code (Back, the scene's end) closes the window.
+            if (selContent.activeInHierarchy || button == null)
             {
+                // Unhooked here, matching the hook in OnAwake, so a closed window gets no server
+                // callbacks.
+                NetManager.Instance.OnReceiveServerData -= OnReceiveServerData;
+                // Undoes the camera fade set in OnShowAnimationEnd.
+                iTween.CameraFadeTo(0f, 0f);
                 base.OnClose(button);
             }
             else
@@ -795,9 +797,6 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 selContent.SetActive(true);
                 betContent.SetActive(false);
             }
-            // Undoes the camera fade set in OnShowAnimationEnd.
-            iTween.CameraFadeTo(0f, 0f);
-            base.OnClose(button);
         }
 
         //跳过全部

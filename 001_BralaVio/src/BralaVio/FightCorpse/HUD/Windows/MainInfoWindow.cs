@@ -297,11 +297,17 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		private void OnBack (GameObject button)
 		{
 			if (winList.Count > 0) {
-				// Closes and pops the top window, then brings the new top to the front. An empty
-				// stack goes back to the home layout.
 				winList [winList.Count - 1].Close ();
-				winList.RemoveAt (winList.Count - 1);
 			}
+		}
+		
+		/// <summary>
+		/// A full-screen window that closes, by Back or by its own close button, leaves the stack;
+		/// the new top comes to the front. An empty stack goes back to the home layout.
+		/// </summary>
+		private void OnWindowClose (BaseWindow win)
+		{
+			winList.Remove (win);
 			if (winList.Count > 0) {
 				curWindow = winList [winList.Count - 1];
 				curWindow.OnFront ();
@@ -321,6 +327,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			}
 			win.isFullWin = true;
 			winList.Add (win);
+			win.OnCloseEvent += delegate {
+				OnWindowClose (win);
+			};
 			// Raised in depth again after the new window, so the bar stays drawn above it.
 			NGUITools.BringForward (gameObject);
 			curWindow = win;
