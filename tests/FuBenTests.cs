@@ -14,14 +14,19 @@ using Xunit;
 
 public class FuBenTests
 {
-    // A player past the tutorial (energy is spent from then on), with the given energy, back in the home.
-    private static Game PastTutorial(string name, int energy)
+    // A player past the tutorial (energy is spent from then on), with the given energy and the given cities
+    // open, back in the home.
+    private static Game PastTutorial(string name, int energy, params int[] openCities)
     {
         using (Game game = new Game())
         {
             game.LogIn(name);
         }
         Game.SetPlayer(("newstep", 9999), ("energy", energy), ("energy_time", (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds()));
+        foreach (int cityId in openCities)
+        {
+            OpenCity(cityId);
+        }
         Game again = new Game(new Dictionary<string, string>(), true);
         again.LogIn(name);
         // The check-in window opens by itself past the tutorial.
@@ -44,6 +49,67 @@ public class FuBenTests
             Assert.Equal(map.type, SceneManager.Instance.CurSceneInfoVo.type);
             Assert.Equal(60 - map.energy1, (int)Game.Saved("player")["energy"]);
             Assert.NotEmpty(SceneManager.Instance.dropList);
+        }
+    }
+
+    // Opens a city in the save as the local server does once the city before it is cleared: a row for each
+    // of its maps (a copy of a fresh one of city 1), the first one playable.
+    private static void OpenCity(int cityId)
+    {
+        string path = Path.Combine(Game.DataDir, "player_map.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        int first = rows.Count;
+        foreach (MapVO map in MapManager.Instance.GetCityVOById(cityId).maps)
+        {
+            JsonData row = JsonMapper.ToObject(rows[1].ToJson());
+            row["city_id"] = cityId;
+            row["map_id"] = map.id;
+            rows.Add(row);
+        }
+        rows[first]["status_1"] = 1;
+        File.WriteAllText(path, rows.ToJson());
+    }
+
+    [Fact]
+    public void TheFirstMapOfTheSecondCityEntersItsSceneAndItsMonstersCome()
+    {
+        using (Game game = PastTutorial("Dina", 60, 2))
+        {
+            game.Do("tap ditu01");
+            game.Do("click cityList/2");
+            game.Do("click btnStart");
+
+            Assert.Equal(201, MainManager.Instance.CurentSenceId);
+            string screen = game.Do("show");
+            Assert.DoesNotContain("SceneLoadingWnd", screen);
+            Assert.Equal(3, screen.Split("HealthBarWindow").Length - 1);
+        }
+    }
+
+    [Fact]
+    public void TodaysTrialHasNoChestsAndIsFoughtThroughToTheBossChests()
+    {
+        using (Game game = PastTutorial("Tess", 60))
+        {
+            game.Do("tap ditu01");
+            game.Do("click cityList/9999");
+            game.Do("click btnStart");
+
+            // The trial of each weekday (Monday 1 .. Sunday 7) is map 9900 + its day.
+            int day = (int)DateTime.Today.DayOfWeek;
+            Assert.Equal(9900 + (day == 0 ? 7 : day), MainManager.Instance.CurentSenceId);
+            Assert.Empty(SceneManager.Instance.tdropList);
+            string screen = game.Do("show");
+            Assert.Equal(3, screen.Split("HealthBarWindow").Length - 1);
+
+            // Held fire clears both areas, no chest on the way, to the boss chests.
+            game.Do("press btnFire");
+            for (int i = 0; i < 40 && !screen.Contains("DOverJinXi"); i++)
+            {
+                Assert.DoesNotContain("DropBoxWindow", screen);
+                screen = game.Do("show");
+            }
+            Assert.Contains("DOverJinXi", screen);
         }
     }
 

@@ -28,8 +28,12 @@ namespace BrateLix.Net.Command
 				for (int i = 0; i < drop.Count; i++) {
 					dropList.Add(ReadInt(drop[i]));
 				}
-				PaseTDrop(data["tdrop"], tdropList);
-				PaseTDrop(data["odrop"], overDropList);
+				if(((IDictionary)data).Contains("tdrop")){
+					PaseTDrop(data["tdrop"], tdropList);
+				}
+				if(((IDictionary)data).Contains("odrop")){
+					PaseTDrop(data["odrop"], overDropList);
+				}
 			}
 		}
 		
