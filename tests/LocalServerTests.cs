@@ -234,7 +234,7 @@ public class LocalServerTests
         Assert.True(reply["material"].Count == 1);
         Assert.Null(GoodsRow(id));
 
-        // sell: one sell_price per listed item, the stack goes down by the number sold
+        // sell: one sell_price per piece sold, the stack goes down by the number sold
         int gold = I(Player()["gold"]);
         int price = I(material["sell_price"]);
         int num = I(material["num"]);
@@ -265,6 +265,136 @@ public class LocalServerTests
         {
             Assert.Equal(1, I(GoodsRow(id)["stren_num"]));
         }
+    }
+
+    [Fact]
+    public void AFailedStrengthenKeepsTheMaterialSpent()
+    {
+        NewPlayer();
+        int id = I(EquippedGun()["id"]);
+        Set("level", 2);
+        BralaVio.FightCorpse.VO.Equip.StrengthVO strength = EquipManager.Instance.GetStrengthVO("1_101_1");
+        int stones = I(Goods(strength.goodsList[0])[0]["num"]);
+        int prob = strength.prob;
+        // a strengthen that always fails
+        strength.prob = -1;
+        try
+        {
+            Assert.Equal("0", Do(15062, new CCMD15062 { gid = id, type = 0 })["result"].ToString());
+        }
+        finally
+        {
+            strength.prob = prob;
+        }
+        Assert.Equal(stones - strength.goodsNumList[0], I(Goods(strength.goodsList[0])[0]["num"]));
+        Assert.Equal(0, I(GoodsRow(id)["stren_num"]));
+    }
+
+    [Fact]
+    public void StrengthenOfAGunWithoutRandomStatsWhereTheLevelHasSome()
+    {
+        NewPlayer();
+        int id = I(EquippedGun()["id"]);
+        Set("level", 2);
+        BralaVio.FightCorpse.VO.Equip.StrengthVO strength = EquipManager.Instance.GetStrengthVO("1_101_1");
+        strength.rand_properties.Add("hit");
+        strength.rand_values.Add(1000);
+        try
+        {
+            Assert.Equal("1", Do(15062, new CCMD15062 { gid = id, type = 1 })["result"].ToString());
+        }
+        finally
+        {
+            strength.rand_properties.Clear();
+            strength.rand_values.Clear();
+        }
+        Assert.Equal(1, I(GoodsRow(id)["stren_num"]));
+        Assert.Equal("", GoodsRow(id)["randpro"].ToString());
+    }
+
+    [Fact]
+    public void APolishDrawOfAnEmptyStatAddsNone()
+    {
+        NewPlayer();
+        int id = I(EquippedGun()["id"]);
+        BralaVio.FightCorpse.VO.Equip.EquipPolishStarVO star = EquipManager.Instance.GetEquipPolishStar("1_1");
+        BralaVio.FightCorpse.VO.Equip.EquipPolishVO polish = EquipManager.Instance.GetEquipPolish("1_1");
+        string propeties = polish.propeties;
+        int num = star.propety_num;
+        // three draws of "no stat", hit and crit
+        star.propety_num = 3;
+        polish.propeties = ",hit,crit";
+        try
+        {
+            Do(15130, new CCMD15130 { gid = id, type = 1 });
+        }
+        finally
+        {
+            star.propety_num = num;
+            polish.propeties = propeties;
+        }
+        List<string> roll = new List<string>(GoodsRow(id)["new_polish_pro"].ToString().Split(','));
+        roll.Sort();
+        Assert.Equal(2, roll.Count);
+        Assert.StartsWith("crit|", roll[0]);
+        Assert.StartsWith("hit|", roll[1]);
+    }
+
+    [Fact]
+    public void AVestsDrawOfAnEmptyAttributeAddsNone()
+    {
+        BralaVio.FightCorpse.VO.DropEquipConfigVO drop = EquipManager.Instance.GetDropEquipConfigVO("6_1");
+        string propeties = drop.propeties;
+        string pro = drop.propeties_pro;
+        int num = drop.propety_num;
+        // three draws of "no attribute", def and dodge for the new player's vest
+        drop.propety_num = 3;
+        drop.propeties = ",def,dodge";
+        try
+        {
+            NewPlayer();
+            List<string> randpro = new List<string>(Goods(60001)[0]["randpro"].ToString().Split(','));
+            randpro.Sort();
+            Assert.Equal(2, randpro.Count);
+            Assert.StartsWith("def|", randpro[0]);
+            Assert.StartsWith("dodge|", randpro[1]);
+
+            // one draw, always "no attribute": a vest without one
+            drop.propety_num = 1;
+            drop.propeties_pro = "10000,0,0";
+            BaseModle modle = new BaseModle();
+            int vest = modle.give_goods("60001", "4", 1);
+            Assert.Equal("", GoodsRow(vest)["randpro"].ToString());
+        }
+        finally
+        {
+            drop.propety_num = num;
+            drop.propeties = propeties;
+            drop.propeties_pro = pro;
+        }
+    }
+
+    [Fact]
+    public void AFlatBonusOutsideTheBaseStatsCountsOnce()
+    {
+        NewPlayer();
+        int gun = I(EquippedGun()["id"]);
+        // a polish row of the worn gun for a stat that is not one of the base ones
+        string path = Path.Combine(Game.DataDir, "goods_attribute.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        JsonData row = new JsonData();
+        row["player_id"] = 0;
+        row["gid"] = gun;
+        row["type"] = "2";
+        row["fieldname"] = "mp";
+        row["fieldvalue"] = "7";
+        rows.Add(row);
+        File.WriteAllText(path, rows.ToJson());
+
+        int vest = I(Goods(60001)[0]["id"]);
+        Do(15030, new CCMD15030 { gid = vest, equip = 1 });
+        Do(15030, new CCMD15030 { gid = vest, equip = 0 });
+        Assert.Equal(7, I(JsonMapper.ToObject(LocalManager.Instance.GetPlayerAtt())["mp"]));
     }
 
     [Fact]
@@ -307,6 +437,38 @@ public class LocalServerTests
         Do(15301, new CCMD15301 { gid = gun, pid = pid, hole_num = 0, type = 2 });
         Assert.Equal(4, I(GoodsRow(pid)["location"]));
         Assert.Equal(gold - cost, I(Player()["gold"]));
+
+        // the hole, already empty, stays in the holes string
+        Do(15301, new CCMD15301 { gid = gun, pid = pid, hole_num = 0, type = 2 });
+        Assert.Equal("0|0|0|0", GoodsRow(gun)["holes"].ToString());
+    }
+
+    [Fact]
+    public void ASecondSightInAHoleLeavesTheGunsOwnSightInItsParts()
+    {
+        NewPlayer();
+        JsonData gun = EquippedGun();
+        int id = I(gun["id"]);
+        Assert.Equal("30001", gun["parts"].ToString());
+        // a second Red Dot Sight (id 99) in the bag
+        string path = Path.Combine(Game.DataDir, "goods.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        JsonData sight = JsonMapper.ToObject(Goods(30001)[0].ToJson());
+        sight["id"] = 99;
+        sight["location"] = 4;
+        rows.Add(sight);
+        File.WriteAllText(path, rows.ToJson());
+
+        Do(15301, new CCMD15301 { gid = id, pid = 99, hole_num = 0, type = 1 });
+        Assert.Equal("30001|30001", GoodsRow(id)["parts"].ToString());
+        Do(15301, new CCMD15301 { gid = id, pid = 99, hole_num = 0, type = 2 });
+        Assert.Equal("30001", GoodsRow(id)["parts"].ToString());
+
+        // replaced by the magazine, the fitted sight goes and the gun's own stays
+        Do(15301, new CCMD15301 { gid = id, pid = 99, hole_num = 0, type = 1 });
+        int magazine = I(Goods(30002)[0]["id"]);
+        Do(15301, new CCMD15301 { gid = id, pid = magazine, hole_num = 0, type = 1 });
+        Assert.Equal("30001|30002", GoodsRow(id)["parts"].ToString());
     }
 
     [Fact]

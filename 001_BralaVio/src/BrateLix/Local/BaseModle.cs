@@ -782,11 +782,11 @@ namespace BrateLix.Local
 
                 {
                     //允许传入负数进行扣除，小于1归零处理
+                    data["num"] = intval(data["num"]) + num;
                     if (intval(data["num"]) < 0)
                     {
                         data["num"] = 0;
                     }
-                    data["num"] = intval(data["num"]) + num;
                     id = intval(data["id"]);
                 }
                 else
@@ -976,17 +976,20 @@ namespace BrateLix.Local
                 }
                 string tmpResandArr = string.Empty;
                 // targetPropertys and tmpTargetValues are filled in step, so index i in one
-                // matches index i in the other.
-                for (int i = 0; i < propetyNum; i++)
+                // matches index i in the other. A pick of an empty name added neither.
+                for (int i = 0; i < targetPropertys.Count; i++)
                 {
                     if (!empty(targetPropertys[i]))
                     {
                         tmpResandArr += targetPropertys[i] + '|' + intval(tmpTargetValues[i]) + ",";
                     }
                 }
-                // Strips the trailing comma. This only runs when at least one pair was appended,
-                // which propetyNum > 0 and non-empty picks provide.
-                returnStr = tmpResandArr.Substring(0, tmpResandArr.Length - 1);
+                // Strips the trailing comma. When every pick was an empty name nothing was
+                // appended, and the item gets no random attribute.
+                if (!empty(tmpResandArr))
+                {
+                    returnStr = tmpResandArr.Substring(0, tmpResandArr.Length - 1);
+                }
             }
             return returnStr;
         }
@@ -1216,6 +1219,8 @@ namespace BrateLix.Local
             //NOTICE 玩家基础属性修改
             MData playerAttribute = M("player_attribute");
 
+            // Every key is counted again from 0, those outside BASE_FIELD too.
+            playerAttribute.Clear();
             foreach (string baseFieldString in BASE_FIELD)
             {
                 playerAttribute[baseFieldString] = 0;
@@ -1274,7 +1279,11 @@ namespace BrateLix.Local
                 else
                 {
                     // Flat polish and drop attributes are added as they are. Keys outside
-                    // BASE_FIELD are created on first use.
+                    // BASE_FIELD are created on first use in each recalculation.
+                    if (!((IDictionary)playerAttribute).Contains(fieldname))
+                    {
+                        ((IDictionary)playerAttribute).Add(fieldname, 0);
+                    }
                     playerAttribute[fieldname] = intval(playerAttribute[fieldname]) + intval(tmpAttFieldValue["fieldvalue"]);
                 }
             }

@@ -277,14 +277,14 @@ namespace BrateLix.Local
                         // Because of the strict >, a roll equal to prob still succeeds.
                         if (Random.Range(0, intval(C("PERCENT_BASE"))) > strengthVo.prob)
                         {
-                            // On failure only the player record is saved. The stack counts changed
-                            // by CostPlayerMaterial are not written by an M("goods").save() on
-                            // this path.
+                            // On failure the player record and the stack counts changed by
+                            // CostPlayerMaterial are saved.
                             RETURN_DATA["result"] = (JsonData)"0";
                             array_push<int>(strenGoodList, gid);
                             RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(strenGoodList);
                             CheckNewStep(C("NEWSTEP_TUJIAN"));
                             M("player").save();
+                            M("goods").save();
                             SendPlayerInfo();
                             return;
                         }
@@ -314,11 +314,11 @@ namespace BrateLix.Local
 
                     string randpro = goodsInfo["randpro"].ToString();
                     string newvalue = string.Empty;
-                    if (strengthVo.rand_properties.Count > 0 && strengthVo.rand_values.Count > 0)
+                    if (!empty(randpro) && strengthVo.rand_properties.Count > 0 && strengthVo.rand_values.Count > 0)
                     {
                         JsonData randProperties = new JsonData();
-                        // randpro is a comma list of "name|value" pairs. Each entry has to contain
-                        // a "|", because randata[1] is read without a check.
+                        // randpro is a comma list of "name|value" pairs, each with a "|". An item
+                        // without random stats has an empty randpro and skips this block.
                         string[] randvalues = explode(",", randpro);
                         foreach (string randvalue in randvalues)
                         {
@@ -555,16 +555,20 @@ namespace BrateLix.Local
                     string polishPro = string.Empty;
                     // newPro and newValue are read by the same index, so they must stay the same
                     // length.
-                    for (int i = 0; i < propertyNum; i++)
+                    for (int i = 0; i < newPro.Count; i++)
                     {
                         if (!empty(newPro[i]))
                         {
                             polishPro = polishPro + newPro[i] + "|" + newValue[i] + ",";
                         }
                     }
-                    // This cuts the trailing comma. The roll is stored as new_polish_pro and is
-                    // applied only when a type 3 request comes in.
-                    goodsInfo["new_polish_pro"] = (JsonData)polishPro.Substring(0, polishPro.Length - 1);
+                    // This cuts the trailing comma; a roll that drew no stat stays empty. The roll
+                    // is stored as new_polish_pro and is applied only when a type 3 request comes
+                    // in.
+                    if (!empty(polishPro))
+                    {
+                        goodsInfo["new_polish_pro"] = (JsonData)polishPro.Substring(0, polishPro.Length - 1);
+                    }
                     goodsInfo["polish_num"] = (JsonData)polishnum;
                     goodsInfo["quality"] = (JsonData)quality;
                     M("goods").save();
@@ -670,10 +674,10 @@ namespace BrateLix.Local
                             delete_goods(intval(hole));
                             oldPart["location"] = (JsonData)C("PART_ON_EQUIP");
                             goodsList.Add(oldPart);
-                            // Removing a goods_id by text leaves "||", which is folded back into a
-                            // single "|".
-                            partsStr = partsStr.Replace(oldPart["goods_id"].ToString(), string.Empty);
-                            partsStr = partsStr.Replace("||", "|");
+                            // One entry of the old part's goods_id goes from the "|"-separated list.
+                            List<string> partsList = new List<string>(explode("|", partsStr));
+                            partsList.Remove(oldPart["goods_id"].ToString());
+                            partsStr = string.Join("|", partsList.ToArray());
                         }
                         newHoleList += pid + "|";
                     }
@@ -747,8 +751,7 @@ namespace BrateLix.Local
                 string newHoleList = string.Empty;
                 foreach (string hole in holeList)
                 {
-                    // A hole that is already empty adds nothing to the rebuilt string, so the hole
-                    // count gets shorter.
+                    // A hole that is already empty stays as it is in the rebuilt string.
                     if (i == holeNum)
                     {
                         //判断是不是配装过 ，配装过卸下来原来的
@@ -756,9 +759,14 @@ namespace BrateLix.Local
                         {
                             part["location"] = (JsonData)intval(C("IN_BACKPACK"));
                             JsonData oldPart = getPlayerGoodsInfo(intval(hole));
-                            partsStr = partsStr.Replace(oldPart["goods_id"].ToString(), string.Empty);
-                            partsStr = partsStr.Replace("||", "|");
+                            List<string> partsList = new List<string>(explode("|", partsStr));
+                            partsList.Remove(oldPart["goods_id"].ToString());
+                            partsStr = string.Join("|", partsList.ToArray());
                             newHoleList += "0|";
+                        }
+                        else
+                        {
+                            newHoleList += hole + "|";
                         }
                     }
                     else
