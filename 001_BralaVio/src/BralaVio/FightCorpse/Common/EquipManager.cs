@@ -324,8 +324,8 @@ namespace BralaVio.FightCorpse.Common
 		public List<EquipVO> GetEquipList()
 		{
 			EquipVO equipVO = null;
-			// Each call appends five blank entries to the shared list without clearing it, so two
-			// calls leave ten more entries.
+			// The shared list is cleared first, so each call returns five blank entries.
+			_equipList.Clear();
 			for (int i = 0; i < 5; i++)
 			{
 				equipVO = new EquipVO();
