@@ -122,6 +122,112 @@ public class BagTests
     }
 
     [Fact]
+    public void ABagOfMoreThanThreePagesShowsItsGoodsOnTheFourthPage()
+    {
+        using (Game first = new Game())
+        {
+            first.LogIn("Hoarder");
+        }
+        // 28 more rifles in the bag (30 cells, 9 a page): the guns tab holds 29, the last on page 4.
+        string path = Path.Combine(Game.DataDir, "goods.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        for (int id = 100; id < 128; id++)
+        {
+            JsonData rifle = JsonMapper.ToObject(Goods(1).ToJson());
+            rifle["id"] = id;
+            rifle["location"] = 4;
+            rows.Add(rifle);
+        }
+        File.WriteAllText(path, rows.ToJson());
+        GoodsListManage.Instance.GoodsList.Clear();
+        using (Game game = new Game(new Dictionary<string, string>(), true))
+        {
+            game.LogIn("Hoarder");
+            game.Do("tap shubao01");
+            Assert.StartsWith("clicked", game.Do("click weaponList3/0"));
+            Assert.Contains("label=\"Recruit Rifle\"", game.Do("show WeaponTip"));
+        }
+    }
+
+    [Fact]
+    public void CancelOfASaleGivesTheSortButtonBack()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Sorter");
+            game.Do("tap shubao01");
+            game.Do("click btnSell");
+            game.Do("click SelGoodsContent/btnCancel");
+            Assert.StartsWith("clicked", game.Do("click btnSort"));
+            Assert.StartsWith("clicked", game.Do("click btnSell"));
+        }
+    }
+
+    // A new player with the gold draw tickets (goods 10006, 5 make a diamond one) in stacks of
+    // the counts given, the first the new player's own (id 7), logged in again past the tutorial.
+    private static Game WithTickets(string name, params int[] stacks)
+    {
+        using (Game first = new Game())
+        {
+            first.LogIn(name);
+        }
+        string path = Path.Combine(Game.DataDir, "goods.txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        foreach (JsonData row in rows)
+        {
+            if ((int)row["id"] == 7)
+            {
+                row["num"] = stacks[0];
+            }
+        }
+        for (int i = 1; i < stacks.Length; i++)
+        {
+            JsonData stack = JsonMapper.ToObject(Goods(7).ToJson());
+            stack["id"] = 100 + i;
+            stack["num"] = stacks[i];
+            rows.Add(stack);
+        }
+        File.WriteAllText(path, rows.ToJson());
+        Game.SetPlayer(("level", 10), ("newstep", 9999));
+        GoodsListManage.Instance.GoodsList.Clear();
+        Game game = new Game(new Dictionary<string, string>(), true);
+        game.LogIn(name);
+        game.Do("click DialyCheckWindow/Anchor/btnClose");
+        return game;
+    }
+
+    [Fact]
+    public void ComposingAllOfAMaterialLeavesTheListWithoutIt()
+    {
+        using (Game game = WithTickets("Composer", 5))
+        {
+            game.Do("tap jiazi01");
+            game.Do("click btnEquip");
+            game.Do("click btnCompose");
+            Assert.Equal(0, (int)Goods(7)["num"]);
+            string screen = game.Do("show MaterialWindow");
+            Assert.DoesNotContain("ComposeContent", screen);
+            Assert.DoesNotContain("WeaponItem", screen);
+        }
+    }
+
+    [Fact]
+    public void ASecondComposeTakesTheSameStackAsTheFirst()
+    {
+        using (Game game = WithTickets("Stacker", 12, 10))
+        {
+            game.Do("tap jiazi01");
+            game.Do("click WeaponItem(Clone)#2");
+            game.Do("click btnEquip");
+            game.Do("click btnCompose");
+            Assert.Contains("labNum  label=\"5\"", game.Do("show ComposeContent/icons/goods"));
+            game.Do("click btnCompose");
+            Assert.Equal(12, (int)Goods(7)["num"]);
+            Assert.Equal(0, (int)Goods(101)["num"]);
+        }
+    }
+
+    [Fact]
     public void TheSaleCountMustBeANumberFromOneToTheCountOwned()
     {
         using (Game game = new Game())

@@ -133,6 +133,23 @@ public class FuBenTests
     }
 
     [Fact]
+    public void TheDungeonPanelShowsEachDropShownInASlotOfItsOwn()
+    {
+        using (Game game = PastTutorial("Drew", 60))
+        {
+            game.Do("tap ditu01");
+            game.Do("click cityList/1");
+            // Map 101's drop (1001) shows three goods: a slot each.
+            FuBenDetail detail = UnityEngine.Object.FindObjectOfType<FuBenDetail>();
+            Assert.Equal(101, detail.mapVO.id);
+            foreach (UITexture slot in detail.Drop)
+            {
+                Assert.True(slot.transform.parent.gameObject.activeInHierarchy);
+            }
+        }
+    }
+
+    [Fact]
     public void TooLittleEnergyTellsSoAndEntersNothing()
     {
         using (Game game = PastTutorial("Eve", 0))

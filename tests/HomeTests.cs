@@ -145,4 +145,21 @@ public class HomeTests
             Assert.Contains("HomeInfoWindow", screen);
         }
     }
+
+    [Fact]
+    public void TheEnergyGoesToTheTopBarSlotThatHoldsIt()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Titler");
+            game.Do("tap shubao01");
+            // The bag's values with the energy first.
+            BagWindow bag = UnityEngine.Object.FindObjectOfType<BagWindow>();
+            bag.mTitleInfo = new List<TitleType> { TitleType.Power, TitleType.Gold, TitleType.Cash };
+            UnityEngine.Object.FindObjectOfType<MainInfoWindow>().SetTitleInfo(bag);
+            string values = game.Do("show MainInfoWindow/Anchor/valueInfo");
+            Assert.Matches("value1  sprite=energy\n +labValue  label=\"60/60\"", values);
+            Assert.Matches("value3  sprite=cash\n +labValue  label=\"500\"", values);
+        }
+    }
 }

@@ -239,4 +239,21 @@ public class SkillBetTests
             Assert.Contains("labName  label=\"Sky\"", game.Do("show MainInfoWindow"));
         }
     }
+
+    [Fact]
+    public void AGoldPackBoughtBeforeABoxIsChosenIsGivenAndTheLotteryStaysOnTheBoxChoice()
+    {
+        using (Game game = Home(("level", 2), ("newstep", 9999)))
+        {
+            game.Do("tap zuozi02");
+            // The top bar's gold button offers the gold pack (30007 once paid).
+            game.Do("click MainInfoWindow/Anchor/valueInfo/value1/btnAdd");
+            StoreBilling.PayNext();
+            game.Do("click JinBiLiBao/Anchor/btnBuy");
+            string screen = game.Do("show");
+            Assert.Contains("GetGoodsWin", screen);
+            Assert.DoesNotContain("JinBiLiBao", screen);
+            Assert.Contains("SelContent", game.Do("show BetWindow"));
+        }
+    }
 }

@@ -302,12 +302,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 selGoodsList.Clear();
                 ShowSelGoodsList();
             }
-            else if (curMode == CURMODE.DECOM)
+            else if (curMode == CURMODE.DECOM && data is SCMD15307)
             {
                 selGoodsList.Clear();
                 ShowSelGoodsList();
-                // In DECOM mode the reply is cast to SCMD15307. A reply of any other type arriving
-                // in this mode would make the cast throw.
+                // Only the break-down reply (SCMD15307) is this mode's result; a compose reply
+                // (15307, SCMD15010) arriving in this mode is left alone.
                 DeComposeMaterialList((SCMD15307)data);
             }
         }
@@ -422,6 +422,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             bagInfo.showMaterialOnly = false;
             curMode = CURMODE.NORMAL;
             playerUI.SetActive(true);
+            btnSort.SetActive(true);
             btnDsty.SetActive(true);
             btnSell.SetActive(true);
             bagInfo.ShowGoodsList();
@@ -655,10 +656,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 {
                     SelGoodsVo tmp = selGoodsList[i];
                     EquipVO vo = tmp.equipVO;
-                    if (vo.isMedicinal())
-                    {
-                        goodsItem.showNum = true;
-                    }
+                    goodsItem.showNum = vo.isMedicinal();
                     goodsItem.SetData(vo, tmp.num);
                     // Running sale total is the sum of sell_price × count, e.g. 2 items at 50 plus
                     // 1 at 30 gives 130, which is added to the end of the sale tip text.

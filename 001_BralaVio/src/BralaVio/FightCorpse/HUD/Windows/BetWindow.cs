@@ -292,8 +292,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 case 30007:
                     {
                         // A 30007 message reruns the box setup for the last box chosen, so costs
-                        // and ticket counts update. It assumes a box button was already pressed.
-                        OnSelBetType(curButton);
+                        // and ticket counts update; before any box was chosen there is none to rerun.
+                        if (curButton != null)
+                        {
+                            OnSelBetType(curButton);
+                        }
                     }
                     break;
             }
@@ -692,13 +695,14 @@ namespace BralaVio.FightCorpse.HUD.Windows
         /// </summary>
         void ShowPropeties()
         {
-            // Type 1 shows five stat rows. Other items show two stat rows plus the skill panel.
+            // Type 1 shows five stat rows. Other items show two stat rows, plus the skill panel when
+            // they carry a skill of the player's.
             int arrCount = 2;
             if (goodsInfo.type == 1)
             {
                 arrCount = 5;
             }
-            else
+            else if (SkillManager.Instance.GetPlayerSkillById(goodsInfo.skillId) != null)
             {
                 skillInfo.SetActive(true);
             }

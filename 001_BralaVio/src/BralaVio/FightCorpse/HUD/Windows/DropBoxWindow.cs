@@ -161,8 +161,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         window.SetData(data.gotGoodsDic);
                     }
 
-                    // The window closes after a 30005 reply whether or not any goods came back.
-                    Close();
+                    // The window closes after a 30005 reply whether or not any goods came back,
+                    // through tClose, which lets the player move again.
+                    tClose();
                     break;
             }
         }

@@ -219,9 +219,13 @@ namespace BralaVio.FightCorpse.HUD.Windows
              }
 
              // The panel is reused, so the previous state is reset first: level label hidden,
-             // stars cleared, all buttons hidden and text at its default position. The branches
-             // below turn back on what applies.
+             // quality shown, price and count hidden, stars cleared, all buttons hidden and text at
+             // its default position. The branches below turn back on what applies.
              labQiangHuaLevel.gameObject.SetActive(false);
+             spQuality.gameObject.SetActive(true);
+             txtQuality.gameObject.SetActive(true);
+             txtPrice.gameObject.SetActive(false);
+             txtNum.gameObject.SetActive(false);
 
             // 强化星星显示
             EquipUtils.ShowStar(iconBg.transform, null);
@@ -386,6 +390,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     btn1.SetActive(true);
                     btn2.SetActive(true);
                     btn3.SetActive(true);
+                    btn1.transform.FindChild("Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABEL9");
+                    btn2.transform.FindChild("Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABEL7");
                     btn1.GetComponent<UIEventListener>().onClick = OnEquipGoods;
                     btn2.GetComponent<UIEventListener>().onClick = OnStrengthenGoods;
                     btn3.GetComponent<UIEventListener>().onClick = OnPartsGoods;

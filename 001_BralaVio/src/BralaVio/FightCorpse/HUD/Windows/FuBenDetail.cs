@@ -125,17 +125,19 @@ namespace BralaVio.FightCorpse.HUD.Windows
             MonsterVo vom = null;
             if (dropvo != null)
             {
-                // Every shown item writes into slot 0, so only the last visible item with a known
-                // goods entry stays on screen.
+                // Each shown item with a known goods entry takes the next slot, up to the slots
+                // there are.
+                int index = 0;
                 foreach (BralaVio.FightCorpse.VO.drop.ItemVO item in dropvo.items)
                 {
-                    if (item.isshow == 1)
+                    if (item.isshow == 1 && index < Drop.Length)
                     {
                             BrateLix.Scene.VO.BackPack.GoodsBasic goodbase = BrateLix.Scene.BackPack.GoodsListManage.Instance.getBasicGood(item.goods_id);
                             if (goodbase != null)
                             {
-                                Drop[0].mainTexture = goodbase.goodsIcon();
-                                Drop[0].transform.parent.gameObject.SetActive(true);
+                                Drop[index].mainTexture = goodbase.goodsIcon();
+                                Drop[index].transform.parent.gameObject.SetActive(true);
+                                index++;
                             }
                     }
                 }

@@ -106,8 +106,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		private void ClickHandler (GameObject go)
 		{
 			if (go.name == "btnInit") {
-				// OnClose already calls RunClose, so entering raises it twice.
-				OnClose (go);
+				// The base close only: RunClose is raised once, below, after the request.
+				base.OnClose (go);
 				SceneManager.Instance.RequestEnterScence (_cityVO.id, _map.id);
 				DelegateFuben.Instance.RunClose ();
 			} else if (go.name == "btnClean") {

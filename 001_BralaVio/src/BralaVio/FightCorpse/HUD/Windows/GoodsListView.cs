@@ -110,9 +110,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 								UISprite panelSprite = goodsListView.transform.FindChild ("dragbg").GetComponent<UISprite> ();
 								panelSprite.gameObject.GetComponent<BoxCollider> ().size = new Vector3 (WIDTH, HEIGTH + pageTitleHeight, 0);
 								panelSprite.width = WIDTH;
-								// PAGE_NUM / ROW_ITEM_NUM is integer division, so CeilToInt gets
-								// an already truncated value: 10 / 3 gives 3 rows, not 4.
-								int rowTotal = Mathf.CeilToInt (PAGE_NUM / ROW_ITEM_NUM);
+								// A part row counts as a row: 10 cells of 3 a row give 4 rows.
+								int rowTotal = Mathf.CeilToInt (PAGE_NUM / (float)ROW_ITEM_NUM);
 								// With 3 rows of 116 and a spacing of 7 the background is 3*116 +
 								// 2*7 = 362 high.
 								panelSprite.height = rowTotal * CELL_HEIGTH + (rowTotal - 1) * CELL_SPACE;
@@ -122,10 +121,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
 								GameObject weaponList = null;
 								Transform weaponListTransform = null;
 								GameObject pageButtonContent = null;
-								// totalPage is still its field value (3) when the cells are built,
-								// because ShowItemInfo recomputes it only after initUI. The number
-								// of pages and page buttons built here is therefore fixed at that
-								// first value.
+								// totalPage is the one ShowItemInfo computed before it calls
+								// initUI. The number of pages and page buttons built here is fixed
+								// at that first value.
 								for (int i = 0; i < totalPage; i++) {
 										if (totalPage > 1) {
 												if (pageButtonContent == null) {
@@ -513,7 +511,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 						if (this.isInit) {
 								ShowItemInfo ();
 						} else {
-								initUI ();
+								// ShowItemInfo builds the cells once it knows the page count.
 								ShowItemInfo ();
 						}
 				}

@@ -239,11 +239,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			}
 			if (powerValueIndex > -1) {
 				tStr = RoleManager.Instance.roleBaseInfo.energy.ToString () + "/" + RoleManager.Instance.roleBaseInfo.max_energy + tStr;
-				// The energy text is always written to slot 2, whatever powerValueIndex is.
-				SetValue (2, tStr);
+				// The energy text goes to the slot that holds Power.
+				SetValue (powerValueIndex, tStr);
 				if(tStr != string.Empty)
 				{
-				GameObject ValueObj = ValueArr [2];
+				GameObject ValueObj = ValueArr [powerValueIndex];
 				UILabel value = ValueObj.transform.FindChild ("labValue").GetComponent<UILabel> ();
 				value.fontSize = 20;
 				}

@@ -434,24 +434,28 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		}
 
 		/// <summary>
-		/// Reloads the item by id so its count reflects the server result. Afterwards the current
-		/// tab is rebuilt.
+		/// Reloads the item by id so its count reflects the server result, and rebuilds the current
+		/// tab. The item stays selected while any of it is left; else the tab's first item is shown.
 		/// </summary>
 		private void OnServerCallBack(BaseCommand data)
 		{
-			weaponVo = EquipManager.Instance.GetEquipById(weaponVo.id);
-			if (curMode == CURMODE.SALE)
+			EquipVO equipVO = EquipManager.Instance.GetEquipById(weaponVo.id);
+			// curSelTab is cleared so that OnTabClick does not return early on the same tab.
+			GameObject gameObject = curSelTab;
+			curSelTab = null;
+			OnTabClick(gameObject);
+			if (equipVO != null)
 			{
-				ClickItemDelegateEvent(weaponVo);
+				weaponVo = equipVO;
+			}
+			if (curMode == CURMODE.SALE || equipVO == null)
+			{
+				ShowSelectPanle(null);
 			}
 			else
 			{
 				ShowMaterialComposeDetail();
 			}
-			// curSelTab is cleared so that OnTabClick does not return early on the same tab.
-			GameObject gameObject = curSelTab;
-			curSelTab = null;
-			OnTabClick(gameObject);
 		}
 
 		/// <summary>

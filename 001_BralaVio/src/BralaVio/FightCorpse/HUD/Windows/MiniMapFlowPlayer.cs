@@ -146,11 +146,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				pos.y = pos.z * _scaleY;
 				pos.z = 0f;
 				playerPos = pos;
-				if (pos.x >= 79f || pos.x <= 221f)
+				if (pos.x >= 79f && pos.x <= 221f)
 				{
 					pos.x = 79f;
 				}
-				if (pos.y >= 79f || pos.y <= 221f)
+				if (pos.y >= 79f && pos.y <= 221f)
 				{
 					pos.y = 79f;
 				}
