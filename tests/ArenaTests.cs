@@ -4,7 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using BrateLix.Net.Command;
 using BrateLix.Scene.Arena;
+using BrateLix.Scene.Skill;
+using LitJson;
 using Xunit;
 
 public class ArenaTests : IDisposable
@@ -120,6 +123,25 @@ public class ArenaTests : IDisposable
             ann.Do("click btnStart");
             Assert.Contains("FontTip  label=\"No challenges left today.\"", ann.Do("show FontTip"));
             Assert.Equal(100, MainManager.Instance.CurentSenceId);
+        }
+    }
+
+    [Fact]
+    public void AnotherPlayersRecordLeavesTheSkillTableAlone()
+    {
+        using (Game ann = Ann())
+        {
+            // A record (49002, 15606) whose player has skill 20001 at level 3.
+            JsonData info = Game.Saved("player");
+            info["weapon"] = JsonMapper.ToObject("{\"gunbody\":0,\"parts\":\"\"}");
+            info["skills"] = JsonMapper.ToObject("[{\"id\":7,\"skill_id\":20001,\"level\":3,\"status\":1}]");
+            JsonData reply = new JsonData();
+            reply["userinfo"] = info;
+            int level = SkillManager.Instance.GetSkillVOByTypeId(20001).level;
+            SCMD49002 record = new SCMD49002();
+            record.PaseData(reply);
+            Assert.Equal(3, record.userInfo.skillList[0].level);
+            Assert.Equal(level, SkillManager.Instance.GetSkillVOByTypeId(20001).level);
         }
     }
 

@@ -9,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
 using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
+using BrateLix.Scene;
 using BrateLix.Scene.VO.Player;
 using Xunit;
 
@@ -197,6 +198,24 @@ public class GameServerTests : IDisposable
         }
         catch (IOException)
         {
+        }
+    }
+
+    [Fact]
+    public void DungeonWithAHelperKeepsTheHomeAsThePreviousScene()
+    {
+        using (Game ann = Game.LoggedIn("Ann", Settings(), Friends))
+        {
+            BecomeFriends(ann);
+            ann.Do("tap ditu01");
+            ann.Do("click cityList/1");
+            ann.Do("click filghtFriend");
+            ann.Do("click item_0");
+            ann.Do("click SelectFriendWindow/Anchor/btnClose");
+            ann.Do("click btnStart");
+            Assert.Equal(101, MainManager.Instance.CurentSenceId);
+            Assert.Equal(0, SceneManager.Instance.PreCityId);
+            Assert.Equal(100, SceneManager.Instance.PreMapId);
         }
     }
 }

@@ -534,12 +534,17 @@ namespace BrateLix.Scene
                 case 15606:
                     // Acts only while a friend fight is pending, which means this is the reply to
                     // the 15606 sent from RequestEnterScence. The friend is cleared first so the
-                    // repeated request below goes straight to 12005.
+                    // repeated request below goes straight to 12005; the previous ids it records
+                    // are put back, as the first request already moved them.
                     if (BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO != null)
                     {
                         BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO = null;
                         BrateLix.Scene.Friend.FriendManager.Instance.OtherPlayerBaseVO = ((SCMD15606)data).userInfo;
+                        int preCityId = _preCityId;
+                        int preMapId = _preMapId;
                         RequestEnterScence(_curCityId, _curMapId);
+                        _preCityId = preCityId;
+                        _preMapId = preMapId;
                     }
                     break;
                 default:
@@ -734,6 +739,7 @@ namespace BrateLix.Scene
                 return;
             }
 
+            monsterVo.id = this.GetAutoId();
             if (!monsterDic.ContainsKey(monsterVo.id))
                 monsterDic.Add(monsterVo.id, monsterVo);
             else

@@ -788,10 +788,10 @@ namespace BrateLix.Net.Command
 						for (int i = 0; i < skillList.Count; i++) {
 							SkillVo skillVo = PaseSkill(skillList[i]);
 							// Skills missing from SkillManager's table are dropped. Found ones are
-							// the shared table entries changed in place, so this player's id,
-							// level and status overwrite the values seen through SkillManager.
+							// copies of the table entries, so this player's id, level and status
+							// leave the values seen through SkillManager unchanged.
 							if(SkillManager.Instance.SkillDic.ContainsKey(skillVo.skill_id)){
-								SkillVo svo = SkillManager.Instance.SkillDic[skillVo.skill_id];
+								SkillVo svo = SkillManager.Instance.SkillDic[skillVo.skill_id].Clone();
 								svo.id = skillVo.id;
 								svo.level = skillVo.level;
 								svo.status = skillVo.status;

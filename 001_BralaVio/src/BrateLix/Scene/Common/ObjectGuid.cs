@@ -37,7 +37,7 @@ namespace BrateLix.Scene.Common {
         public ObjectGuid(byte type, int id, short subId) {
             // SubId goes to bits 40 to 55, and neither constructor sets bits 32 to 39. Type 1, id
             // 5, subId 2 gives 0x0100020000000005.
-            raw = ((long)type << 56) | ((long)(uint)subId << 40) | (uint)id;
+            raw = ((long)type << 56) | ((long)(ushort)subId << 40) | (uint)id;
 		}
 
         /// <summary>

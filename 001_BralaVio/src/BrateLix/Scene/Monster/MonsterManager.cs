@@ -115,9 +115,9 @@ namespace BrateLix.Scene.Monster
                     monsterVo.anti_6 = this.levelVo.anti_6;
                     // The two lists pair up by position: skillid "1001,1002" with skilllv "3,5"
                     // gives skill 1001 at level 3 and skill 1002 at level 5. An empty string
-                    // splits into one empty entry, which int.Parse rejects with a FormatException.
-                    this.skillIds = this.levelVo.skillid.Split(',');
-                    this.skillLvs = this.levelVo.skilllv.Split(',');
+                    // splits into no entries, so a row without skills gets no skill dictionary.
+                    this.skillIds = this.levelVo.skillid.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                    this.skillLvs = this.levelVo.skilllv.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     // Lists of different lengths produce no skill dictionary at all.
                     if (this.skillIds.Length > 0 && this.skillIds.Length == this.skillLvs.Length)
                     {

@@ -188,6 +188,10 @@ namespace BrateLix.Scene.Task
             {
                 resuslt= -1;
             }
+            else if (taskVO1.state == taskVO2.state && taskVO1.id == taskVO2.id)
+            {
+                resuslt = 0;
+            }
             return resuslt;
         }
         /// <summary>

@@ -199,11 +199,11 @@ namespace BrateLix.Scene.VO.BackPack
                 switch (color)
                 {
                     case 1:
-                        return "白色";
+                        return "绿色";
                     case 2:
-                        return "白色";
+                        return "蓝色";
                     case 3:
-                        return "白色";
+                        return "金色";
                     case 4:
                         return "白色";
                     case 5:
