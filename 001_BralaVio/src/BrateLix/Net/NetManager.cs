@@ -283,10 +283,10 @@ namespace BrateLix.Net
         /// </summary>
         public void DoHeartBeat()
         {
-            // Whole seconds since the last completed post. For example, a 30 second interval fires
+            // Seconds since the last completed post. For example, a 30 second interval fires
             // once 30 or more seconds have passed. If no post has completed yet, lastSendDataTime
             // is DateTime.MinValue and the heartbeat fires at once.
-            int sec = (int)(DateTime.Now.Subtract(lastSendDataTime).TotalSeconds);
+            double sec = DateTime.Now.Subtract(lastSendDataTime).TotalSeconds;
             if (sec >= HEART_BEAT_INTVAL)
             {
                 SendData(CMD.CMD_10060);
@@ -491,6 +491,7 @@ namespace BrateLix.Net
                 data.content = getData.text;
                 Debug.Log(getData.text);
             }
+            getData.Dispose();
         }
 
 

@@ -808,6 +808,7 @@ namespace BrateLix.Scene
             // the prompt appears.
             if (!isLogout && isLogin)
             {
+                isLogout = true;
                 NetManager.Instance.RunHeartBeat(false);
                 // DoLogout runs only when the OK button is pressed.
                 currentSence.AlertMessageBox(AlertMessageType.OK, LanguageManager.Instance.GetValueByKey("LOGOUT_MESSAGE"), DoLogout);

@@ -344,7 +344,13 @@ namespace BralaVio.FightCorpse.Scene
                 if (Physics.Raycast(rayCamera, out hit, Mathf.Infinity, mask2.value))
                 {
                     // The press is remembered with its finger id so that only the same finger
-                    // releasing it opens the window.
+                    // releasing it opens the window. An object another finger still holds is
+                    // restored first.
+                    if (clickObject != null)
+                    {
+                        TweenColor.Begin(clickObject, 0, Color.white);
+                        TweenScale.Begin(clickObject, 0, clickObjectScale);
+                    }
                     clickObject = hit.transform.gameObject;
                     fingerId = fingerIndex;
                     TweenColor.Begin(clickObject, showTimeIntval / 2, Color.red);

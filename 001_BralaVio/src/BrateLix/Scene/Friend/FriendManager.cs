@@ -162,9 +162,9 @@ namespace BrateLix.Scene.Friend
             // Not sorted afterwards, unlike friendList.
             foreach (FriendVO friend in list)
             {
-                // A new id is added whatever its state, even 1 or 2. Only ids already in the list
-                // are removed on those states.
-                if (!applyList.ContainsKey(friend.player_id))
+                // A new id is added unless its state is 1 or 2. Ids already in the list are
+                // removed on those states.
+                if (!applyList.ContainsKey(friend.player_id) && friend.state != 1 && friend.state != 2)
                 {
                     applyList.Add(friend.player_id, friend);
                 }
