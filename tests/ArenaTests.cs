@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
+using BralaVio.FightCorpse.Scene.State;
 using BrateLix.Net.Command;
 using BrateLix.Scene.Arena;
 using BrateLix.Scene.Skill;
@@ -142,6 +144,31 @@ public class ArenaTests : IDisposable
             record.PaseData(reply);
             Assert.Equal(3, record.userInfo.skillList[0].level);
             Assert.Equal(level, SkillManager.Instance.GetSkillVOByTypeId(20001).level);
+        }
+    }
+
+    [Fact]
+    public void TheOpponentRunsAgainAfterHeStopsToFire()
+    {
+        using (Game ann = Ann())
+        {
+            ann.Do("click btnArena");
+            ann.Do("click buttons/btnViewInfo");
+            // His AI held, he stops to fire and is then sent on.
+            BaseAIController.isStop = true;
+            try
+            {
+                OtherPlayerCharacter ben = UnityEngine.Object.FindObjectOfType<OtherPlayerCharacter>();
+                ben.DoAttack();
+                UnityEngine.Vector3 start = ben.transform.position;
+                ben.DoMove(start + new UnityEngine.Vector3(20, 0, 0));
+                ann.Do("wait 5");
+                Assert.NotEqual(start, ben.transform.position);
+            }
+            finally
+            {
+                BaseAIController.isStop = false;
+            }
         }
     }
 

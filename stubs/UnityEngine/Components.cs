@@ -107,7 +107,9 @@ namespace UnityEngine
         public float stoppingDistance;
         private Vector3 _destination;
         private bool _moving;
+        private bool _stopped;
 
+        // Stop holds the agent until Resume; a new destination alone does not move it again.
         public bool SetDestination(Vector3 target)
         {
             _destination = target;
@@ -115,11 +117,13 @@ namespace UnityEngine
             return true;
         }
 
-        public void Stop() { _moving = false; }
+        public void Stop() { _stopped = true; }
+
+        public void Resume() { _stopped = false; }
 
         private void Update()
         {
-            if (!_moving) return;
+            if (!_moving || _stopped) return;
             Vector3 pos = transform.position;
             Vector3 d = _destination - pos;
             d.y = 0f;

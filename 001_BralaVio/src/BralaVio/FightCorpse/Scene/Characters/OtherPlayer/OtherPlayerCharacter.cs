@@ -166,6 +166,7 @@ namespace BralaVio.FightCorpse.Scene.Characters.OtherPlayer
             StopAttack();
             isInFire = false;
             _animationContrl.Move(AnimationValue.MOVE_TYPE_RUN);
+            navMeshAgent.Resume();
             navMeshAgent.SetDestination(target);
         }
         public override void StopMove()
