@@ -18,6 +18,7 @@ using BrateLix.Scene.VO.map;
 using BralaVio.FightCorpse.Common;
 using BralaVio.FightCorpse.Configs;
 using BralaVio.FightCorpse.VO.Player;
+using BralaVio.FightCorpse.VO.DialyCheck;
 
 public class LocalServerTests
 {
@@ -59,6 +60,15 @@ public class LocalServerTests
     private static bool Has(JsonData data, string key)
     {
         return data != null && data.IsObject && data.ContainsKey(key);
+    }
+
+    // Changes a table of the save (rows, or the one row of player and player_fuben) for the next command.
+    private static void EditSave(string table, Action<JsonData> edit)
+    {
+        string path = Path.Combine(Game.DataDir, table + ".txt");
+        JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+        edit(rows);
+        File.WriteAllText(path, rows.ToJson());
     }
 
     // Account, role and login: the player row as the login reply sends it.
@@ -352,6 +362,33 @@ public class LocalServerTests
     }
 
     [Fact]
+    public void ATenDrawPaidWithTicketsTakesTenTickets()
+    {
+        NewPlayer();
+        Set("newstep", 9999);
+        // the gold box's ticket, of which the new player holds two
+        int id = I(Goods(10006)[0]["id"]);
+        int had = I(GoodsRow(id)["num"]);
+        Assert.True(had < 10);
+        Assert.Equal(Lan("MATERAIL_NOT_ENOUGH"), Do(15300, new CCMD15300 { type = 0, num = 2, costtype = 1 })["error"].ToString());
+        Assert.Equal(had, I(GoodsRow(id)["num"]));
+
+        EditSave("goods", rows =>
+        {
+            for (int i = 0; i < rows.Count; i++)
+            {
+                if (I(rows[i]["id"]) == id)
+                {
+                    rows[i]["num"] = 10;
+                }
+            }
+        });
+        JsonData reply = Do(15300, new CCMD15300 { type = 0, num = 2, costtype = 1 });
+        Assert.Empty(Goods(10006).FindAll(row => I(row["num"]) > 0));
+        Assert.True(reply["goods"].Count >= 10);
+    }
+
+    [Fact]
     public void SkillUpgradeNeedsThePlayerLevelAndGold()
     {
         NewPlayer();
@@ -423,6 +460,82 @@ public class LocalServerTests
         Assert.Null(Do(15608, new CCMD15608 { task_id = rowId }));
     }
 
+    // The state of the listed task of that config id, or -1.
+    private static int TaskState(JsonData tasks, int taskId)
+    {
+        for (int i = 0; i < tasks.Count; i++)
+        {
+            if (I(tasks[i]["task_id"]) == taskId)
+            {
+                return I(tasks[i]["state"]);
+            }
+        }
+        return -1;
+    }
+
+    [Fact]
+    public void APerfectClearTaskIsDoneOnlyWithThreeStarsOnEveryMapAndLevel()
+    {
+        NewPlayer();
+        // a perfect clear of city 1, offered once the recycler achievement (302) is paid
+        TaskVO perfect = new TaskVO { id = 901, task_id = 901, type = 3, beforetask = 302, title = "t", desc = "d", award = "gold|1", condition = "wanmeitongguan|1" };
+        TaskManager.Instance.TaskDic.Add(perfect.task_id, perfect);
+        try
+        {
+            EditSave("player_task", rows =>
+            {
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    if (I(rows[i]["task_id"]) == 302)
+                    {
+                        rows[i]["state"] = 3;
+                    }
+                }
+            });
+            // city 1 cleared with three stars on the normal level only
+            EditSave("player_map", rows =>
+            {
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    if (I(rows[i]["city_id"]) == 1)
+                    {
+                        rows[i]["status_1"] = 2;
+                        rows[i]["star_1"] = 3;
+                    }
+                }
+            });
+            Assert.Equal(0, TaskState(Do(10000, new CCMD10000())["task"], 901));
+
+            // every level with three stars: offered again, it is done at once
+            EditSave("player_task", rows =>
+            {
+                for (int i = rows.Count - 1; i >= 0; i--)
+                {
+                    if (I(rows[i]["task_id"]) == 901)
+                    {
+                        ((System.Collections.IList)rows).RemoveAt(i);
+                    }
+                }
+            });
+            EditSave("player_map", rows =>
+            {
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    if (I(rows[i]["city_id"]) == 1)
+                    {
+                        rows[i]["star_2"] = 3;
+                        rows[i]["star_3"] = 3;
+                    }
+                }
+            });
+            Assert.Equal(2, TaskState(Do(10000, new CCMD10000())["task"], 901));
+        }
+        finally
+        {
+            TaskManager.Instance.TaskDic.Remove(perfect.task_id);
+        }
+    }
+
     [Fact]
     public void MailAwardIsClaimedOnceAndNeedsBagRoom()
     {
@@ -445,6 +558,36 @@ public class LocalServerTests
     }
 
     [Fact]
+    public void ClaimAllStopsAtTheMailTheBagCannotHoldAndKeepsWhatItGave()
+    {
+        NewPlayer();
+        int armour = I(CareerGoods(b => b.type == 2 || b.type == 6 || b.type == 7 || b.type == 8)["goods_id"]);
+        int first = new BaseModle().PushGoodsInMail(2, "t", "c", armour + "|1", 1, string.Empty, string.Empty);
+        int second = new BaseModle().PushGoodsInMail(2, "t", "c", armour + "|1", 1, string.Empty, string.Empty);
+        int had = Goods(armour).Count;
+        // room for one more piece in the bag
+        int used = 0;
+        JsonData goods = Do(10000, new CCMD10000())["goods"];
+        for (int i = 0; i < goods.Count; i++)
+        {
+            used += I(goods[i]["location"]) == 4 && I(goods[i]["type"]) != 4 && I(goods[i]["num"]) > 0 ? 1 : 0;
+        }
+        Set("cell_num", used + 1);
+
+        JsonData reply = Do(61001, new CCMD61001 { id = -1 });
+        Assert.False(Has(reply, "error"));
+        Assert.Equal(had + 1, Goods(armour).Count);
+        JsonData mails = Do(10000, new CCMD10000())["mail"];
+        Assert.Equal(1, mails.Count);
+        Assert.Equal(second, I(mails[0]["id"]));
+
+        Set("cell_num", 100);
+        Do(61001, new CCMD61001 { id = -1 });
+        Assert.Equal(had + 2, Goods(armour).Count);
+        Assert.NotEqual(first, second);
+    }
+
+    [Fact]
     public void CheckInOncePerDay()
     {
         NewPlayer();
@@ -463,6 +606,41 @@ public class LocalServerTests
     }
 
     [Fact]
+    public void CheckInPaysTheDayClaimedNotADayOfAnotherMonth()
+    {
+        NewPlayer();
+        // a reward on a day of January whose date reads like this month's first day when the parts
+        // are run together (December 1 and January 21, November 1 and January 11); in other months
+        // no such day exists
+        int month = DateTime.Now.Month;
+        BasicDialyCheckVO other = new BasicDialyCheckVO { year = DateTime.Now.Year, month = 1, day = month == 12 ? 21 : 11, goods = "2|7" };
+        Dictionary<int, BasicDialyCheckVO> config = DialyCheckManager.Instance.DialyCheckDic;
+        config.Add(-1, other);
+        try
+        {
+            JsonData list = Do(10000, new CCMD10000())["dialycheck"]["list"];
+            JsonData open = null;
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (I(list[i]["status"]) == 1)
+                {
+                    open = list[i];
+                }
+            }
+            int gold = I(Player()["gold"]);
+            int cash = I(Player()["cash"]);
+            JsonData reply = Do(61000, new CCMD61000 { id = I(open["id"]) });
+            Assert.Equal(1, I(reply["dialycheck"]["totalday"]));
+            Assert.Equal(cash, I(reply["playerinfo"]["cash"]));
+            Assert.Equal(I(open["goods"]) == 1 ? gold + I(open["num"]) : gold, I(reply["playerinfo"]["gold"]));
+        }
+        finally
+        {
+            config.Remove(-1);
+        }
+    }
+
+    [Fact]
     public void EnterSceneFightResultAndBoxes()
     {
         NewPlayer();
@@ -476,6 +654,7 @@ public class LocalServerTests
         {
             string code = enter["tdrop"][0]["code"].ToString();
             Assert.True(Has(Do(30005, new CCMD30005 { code = code }), "gotGoods"));
+            Assert.Null(Do(30005, new CCMD30005 { code = code }));
         }
         Assert.Null(Do(30005, new CCMD30005 { code = "-1" }));
 
@@ -512,7 +691,20 @@ public class LocalServerTests
     public void StarCollectionAndReviveAwards()
     {
         NewPlayer();
-        // star award of a city: paid once
+        // star award of a city: not before the city's maps hold its stars, then paid once
+        int gold0 = I(Player()["gold"]);
+        Assert.Null(Do(30003, new CCMD30003 { cityId = 1, star = 3 }));
+        Assert.Equal(gold0, I(Player()["gold"]));
+        EditSave("player_map", rows =>
+        {
+            for (int i = 0; i < rows.Count; i++)
+            {
+                if (I(rows[i]["city_id"]) == 1)
+                {
+                    rows[i]["star_1"] = 3;
+                }
+            }
+        });
         foreach (string key in new string[] { "1_1", "1_2", "1_3" })
         {
             FuBenAwardVO award = MapManager.Instance.GetFuBenAwardVO(key);
@@ -533,9 +725,109 @@ public class LocalServerTests
         Assert.Equal(2, I(tujian["tujian"][0]["status"]));
         Assert.Equal(I(tujian["playerinfo"]["cash"]), I(Do(30004, new CCMD30004 { goods_id = gun })["playerinfo"]["cash"]));
 
+        // a revive in a map costs its diamonds; without them it is refused
+        Do(12005, new CCMD12005 { cityId = 1, mapId = MapManager.Instance.GetCityVOById(1).maps[0].id, model = 1 });
+        cash = I(Player()["cash"]);
         JsonData revive = Do(20004, null);
         Assert.Equal(6, I(revive["revivecost"]));
         Assert.True(revive["gotGoods"].Count > 0);
+        int got = 0;
+        for (int i = 0; i < revive["gotGoods"].Count; i++)
+        {
+            got += I(revive["gotGoods"][i]["goods_id"]) == 2 ? I(revive["gotGoods"][i]["num"]) : 0;
+        }
+        Assert.Equal(cash - 6 + got, I(revive["playerinfo"]["cash"]));
+        Assert.Equal(1, I(Player()["relive_times"]));
+        Set("cash", 5);
+        Assert.Equal(Lan("CASH_NOT_ENOUGH"), Do(20004, null)["error"].ToString());
+        Assert.Equal(5, I(Player()["cash"]));
+    }
+
+    [Fact]
+    public void APickedDropPaysAsOftenAsItDropped()
+    {
+        NewPlayer();
+        MapVO map = MapManager.Instance.GetCityVOById(1).maps[0];
+        Do(12005, new CCMD12005 { cityId = 1, mapId = map.id, model = 1 });
+        // two of the monsters dropped the drop list's material
+        BralaVio.FightCorpse.VO.drop.ItemVO drop = DropManager.Instance.GetDropVOById(map.dropid).items.Find(item => item.type == 6 && IsMaterial(GoodsListManage.Instance.getBasicGood(item.goods_id)));
+        EditSave("player_fuben", fuben => fuben["drop"] = drop.id + "|" + drop.id + "|");
+        int had = Goods(drop.goods_id).Count > 0 ? I(Goods(drop.goods_id)[0]["num"]) : 0;
+        string picked = drop.id + "|" + drop.id + "|" + drop.id;
+        Do(15305, new CCMD15305 { cityId = 1, mapId = map.id, score = 100, star = 3, level = 1, monster_num = 5, goods_str = picked });
+        Assert.Equal(had + 2 * drop.num, I(Goods(drop.goods_id)[0]["num"]));
+    }
+
+    [Fact]
+    public void TheLastMapOfACityPaysItsOwnGoldAndExp()
+    {
+        NewPlayer();
+        List<MapVO> maps = MapManager.Instance.GetCityVOById(1).maps;
+        JsonData result = null;
+        foreach (MapVO map in maps)
+        {
+            Do(12005, new CCMD12005 { cityId = 1, mapId = map.id, model = 1 });
+            result = Do(15305, new CCMD15305 { cityId = 1, mapId = map.id, score = 100, star = 3, level = 1, monster_num = 5, goods_str = string.Empty });
+        }
+        MapVO last = maps[maps.Count - 1];
+        Assert.Equal(last.gold, I(result["gold"]));
+        Assert.Equal(int.Parse(last.exp.Split(',')[0]), I(result["exp"]));
+    }
+
+    [Fact]
+    public void AMapWithoutChestsLeavesNoChestOfTheMapBefore()
+    {
+        NewPlayer();
+        JsonData enter = Do(12005, new CCMD12005 { cityId = 1, mapId = MapManager.Instance.GetCityVOById(1).maps[0].id, model = 1 });
+        string code = enter["tdrop"][0]["code"].ToString();
+        // the weekday trials have no chest monsters
+        MapVO trial = MapManager.Instance.GetCityVOById(9999).maps[0];
+        Assert.Equal(1, I(Do(12005, new CCMD12005 { cityId = 9999, mapId = trial.id, model = 1 })["result"]));
+        Assert.Null(Do(30005, new CCMD30005 { code = code }));
+    }
+
+    [Fact]
+    public void AChestGivesTheGearItShows()
+    {
+        NewPlayer();
+        JsonData enter = Do(12005, new CCMD12005 { cityId = 1, mapId = MapManager.Instance.GetCityVOById(1).maps[0].id, model = 1 });
+        string code = enter["tdrop"][0]["code"].ToString();
+        int dropId = I(enter["tdrop"][0]["drop_id"]);
+        // a chest whose list holds a piece of armour, and the armour is what it holds this time
+        BralaVio.FightCorpse.VO.drop.DropVO chest = DropManager.Instance.GetDropVOById(dropId);
+        BralaVio.FightCorpse.VO.drop.ItemVO gear = new BralaVio.FightCorpse.VO.drop.ItemVO { id = dropId * 100 + 99, type = 6, goods_id = 60001, num = 1, star = 2 };
+        chest.items.Add(gear);
+        try
+        {
+            EditSave("player_fuben2", rows =>
+            {
+                for (int i = 0; i < rows.Count; i++)
+                {
+                    if (rows[i]["id"].ToString() == code)
+                    {
+                        rows[i]["items_id"] = gear.id.ToString();
+                    }
+                }
+            });
+            int had = Goods(gear.goods_id).Count;
+            JsonData reply = Do(30005, new CCMD30005 { code = code });
+            Assert.Equal(gear.goods_id, I(reply["gotGoods"][0]["goods_id"]));
+            Assert.Equal(had + 1, Goods(gear.goods_id).Count);
+            Assert.Equal(gear.star, I(reply["goods"][0]["star"]));
+        }
+        finally
+        {
+            chest.items.Remove(gear);
+        }
+    }
+
+    [Fact]
+    public void AnOwnedItemRecordGoesThroughProtobuf()
+    {
+        MemoryStream stream = new MemoryStream();
+        ProtoBuf.Serializer.Serialize(stream, new BrateLix.Local.DB.MPlayerGoodsVO { attack = 7 });
+        stream.Position = 0;
+        Assert.Equal(7, ProtoBuf.Serializer.Deserialize<BrateLix.Local.DB.MPlayerGoodsVO>(stream).attack);
     }
 
     [Fact]

@@ -115,9 +115,8 @@ namespace BrateLix.Local
                             }
                             else
                             {
-                                // Material mode checks for one unit of the material regardless of
-                                // draw count, so a ten-draw also costs only one unit.
-                                int size = CheckMaterial(intval(C("BET_MATERIAL1")), 1);
+                                // Material mode takes one unit of the material a draw.
+                                int size = CheckMaterial(intval(C("BET_MATERIAL1")), num);
                                 if (size == 0)
                                 {
                                     RETURN_DATA["error"] = L("MATERAIL_NOT_ENOUGH");
@@ -142,7 +141,7 @@ namespace BrateLix.Local
                             }
                             else
                             {
-                                int size = CheckMaterial(intval(C("BET_MATERIAL2")), 1);
+                                int size = CheckMaterial(intval(C("BET_MATERIAL2")), num);
                                 if (size == 0)
                                 {
                                     RETURN_DATA["error"] = L("MATERAIL_NOT_ENOUGH");
@@ -166,7 +165,7 @@ namespace BrateLix.Local
                             {
                                 // Type 2 in material mode uses BET_MATERIAL1, the same material as
                                 // type 0.
-                                int size = CheckMaterial(intval(C("BET_MATERIAL1")), 1);
+                                int size = CheckMaterial(intval(C("BET_MATERIAL1")), num);
                                 if (size == 0)
                                 {
                                     RETURN_DATA["error"] = L("MATERAIL_NOT_ENOUGH");
@@ -201,7 +200,7 @@ namespace BrateLix.Local
                         }
                         else
                         {
-                            CostPlayerMaterial(intval(C("BET_MATERIAL1")), 1);
+                            CostPlayerMaterial(intval(C("BET_MATERIAL1")), num);
                         }
 
                     }
@@ -213,7 +212,7 @@ namespace BrateLix.Local
                         }
                         else
                         {
-                            CostPlayerMaterial(intval(C("BET_MATERIAL2")), 1);
+                            CostPlayerMaterial(intval(C("BET_MATERIAL2")), num);
                         }
                     }
                     else if (type == 2)  //亲密值
@@ -224,7 +223,7 @@ namespace BrateLix.Local
                         }
                         else
                         {
-                            CostPlayerMaterial(intval(C("BET_MATERIAL1")), 1);
+                            CostPlayerMaterial(intval(C("BET_MATERIAL1")), num);
                         }
                     }
 

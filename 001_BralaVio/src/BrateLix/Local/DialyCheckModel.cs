@@ -47,9 +47,9 @@ namespace BrateLix.Local
                     string[] rewards = explode("|", basicDialyCheckVO.goods);
                     obj["goods"] = rewards[0];
                     obj["num"] = rewards[1];
-                    // The id joins year, month and day with no separator, so it has to match the
-                    // id DoCheckIn builds the same way.
-                    obj["id"] = string.Empty + obj["year"] + obj["month"] + obj["day"];
+                    // The id is year, month and day as yyyymmdd, so it has to match the id DoCheckIn
+                    // builds the same way.
+                    obj["id"] = string.Empty + (year * 10000 + month * 100 + basicDialyCheckVO.day);
                     datas.Add(obj);
                 }
             }
@@ -114,9 +114,7 @@ namespace BrateLix.Local
             //获取签到信息
             foreach (BasicDialyCheckVO basicDialyCheckVO in BralaVio.FightCorpse.Common.DialyCheckManager.Instance.DialyCheckDic.Values)
             {
-                // Config entries whose year/month/day strings join to the same value (e.g.
-                // 2024,1,11 and 2024,11,1 both give "2024111") make the later one win.
-                string temp_id = basicDialyCheckVO.year.ToString() + basicDialyCheckVO.month.ToString() + basicDialyCheckVO.day.ToString();
+                string temp_id = (basicDialyCheckVO.year * 10000 + basicDialyCheckVO.month * 100 + basicDialyCheckVO.day).ToString();
 
                 if (temp_id == id)
                 {

@@ -210,9 +210,9 @@ namespace BrateLix.Local
             MData boxDropModle = M("player_fuben2");
             MData bxs = new MData();
             string items = string.Empty;
+            boxDropModle.Clear();
             if (!empty(boxDrop))
             {
-                boxDropModle.Clear();
                 string[] tdrops = explode("|", boxDrop);
                 rates.Clear();
                 ids.Clear();
@@ -442,7 +442,15 @@ namespace BrateLix.Local
             JsonData item = null;
 
             JsonData exist = M("player_fuben_award").where(cons).find();
-            if (exist == null)
+            JsonData where = new JsonData();
+            where["city_id"] = cityId;
+            MData cmaps = M("player_map").where(where).select();
+            int city_star = 0;
+            for (int i = 0; i < cmaps.Count; i++)
+            {
+                city_star += intval(cmaps[i]["star_1"]) + intval(cmaps[i]["star_2"]) + intval(cmaps[i]["star_3"]);
+            }
+            if (exist == null && city_star >= star)
             {
                 FuBenAwardVO fuben = MapManager.Instance.GetFuBenAwardVO(cityId + "_" + star);
                 if (!empty(fuben.goods))
@@ -672,6 +680,7 @@ namespace BrateLix.Local
                 if (in_array(g, goods))
                 {
                     array_push(goods_array, g);
+                    goods[Array.IndexOf(goods, g.ToString())] = string.Empty;
                 }
             }
             int drop_id = intval(fuben["drop_id"]);
@@ -823,7 +832,6 @@ namespace BrateLix.Local
                     JsonData m = cmaps[0];
                     if (m[key].ToJson() == "0")
                     {
-                        mapId = intval(m["map_id"]);
                         m[key] = 1;
                     }
                 }
@@ -1142,7 +1150,7 @@ namespace BrateLix.Local
                     }
                     else if (type == 6)
                     {
-                        array_push(boxes, item.goods_id + "|" + item.num);
+                        array_push(boxes, item.goods_id + "|" + item.num + "|" + item.star);
                         JsonData d = new JsonData();
                         d["goods_id"] = item.goods_id;
                         d["num"] = item.num;
@@ -1170,6 +1178,10 @@ namespace BrateLix.Local
                             d["num"] = num;
                             track.Add(d);
                         }
+                        else
+                        {
+                            array_push(data3, give_goods(goods_id + "|" + vo[2], C("IN_BACKPACK"), num));
+                        }
                     }
                 }
 
@@ -1183,6 +1195,8 @@ namespace BrateLix.Local
                 PLAYER_INFO["gold"] = intval(PLAYER_INFO["gold"]) + add;
                 PLAYER_INFO["cash"] = intval(PLAYER_INFO["cash"]) + cash;
                 M("player").save();
+                M("player_fuben2").Remove(exist);
+                M("player_fuben2").save();
                 RETURN_DATA["goods"] = getPlayerGoodsList(data3);
                 RETURN_DATA["gotGoods"] = items;
             }
@@ -1191,6 +1205,14 @@ namespace BrateLix.Local
         //复活
         public void OnPlayerReLife()
         {
+            int cost = intval(C("RELIVE_TIMES_BASE_COST"));
+            if (!CheckPlayerCash(cost))
+            {
+                RETURN_DATA["error"] = L("CASH_NOT_ENOUGH");
+                return;
+            }
+            CostPlayerCash(cost);
+            PLAYER_INFO["relive_times"] = intval(PLAYER_INFO["relive_times"]) + 1;
             MData items = new MData();
             JsonData item = null;
             int dropID = 10010;

@@ -104,6 +104,9 @@ namespace BrateLix.Local
 						GoodsBasic basicData = GoodsListManage.Instance.getBasicGood (intval (type));
 						if (!CheckIsMaterial (basicData.type, basicData.subtype)) {
 							if (!CheckPlayerBackPack (num)) {
+								if (gotGoods.IsArray) {
+									break;
+								}
 								RETURN_DATA ["error"] = L ("BACKPACK_IS_FULL");
 								return;	
 							}

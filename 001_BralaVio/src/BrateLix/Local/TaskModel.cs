@@ -257,7 +257,10 @@ namespace BrateLix.Local
                 isSaveTask = true;
             }
             if (isSaveTask)
+            {
                 this.CheckTaskBefore();
+                M("player_task").save();
+            }
         }
 
         /// <summary>
@@ -322,21 +325,26 @@ namespace BrateLix.Local
                         break;
                     case "wanmeitongguan":
                         goodData = M("player_map");
+                        bool isPerfect = false;
                         for (int i = 0; i < goodData.Count; i++)
                         {
                             JsonData gd = goodData[i];
                             if (this.intval(gd["city_id"]) == this.intval(condition[1]))
                             {
-                                if (this.intval(gd["star_1"]) < 3 ||
-                                    this.intval(gd["star_2"]) < 3 ||
-                                    this.intval(gd["star_3"]) < 3)
+                                isPerfect = this.intval(gd["star_1"]) >= 3 &&
+                                    this.intval(gd["star_2"]) >= 3 &&
+                                    this.intval(gd["star_3"]) >= 3;
+                                if (!isPerfect)
                                 {
-                                    dd["num"] = 1;
-                                    dd["state"] = C("TASK_FINISH");
-                                    isSave = true;
                                     break;
                                 }
                             }
+                        }
+                        if (isPerfect)
+                        {
+                            dd["num"] = 1;
+                            dd["state"] = C("TASK_FINISH");
+                            isSave = true;
                         }
                         break;
                     case "goods":
@@ -456,6 +464,7 @@ namespace BrateLix.Local
                         goodBack = new JsonData();
                         goodBack["goods_id"] = C("GOODS_EXP");
                         goodBack["num"] = prop[1];
+                        goods.Add(goodBack);
                         this.CheckPlayerLevelUp(PLAYER_INFO);
                         RETURN_DATA["new_level"] = PLAYER_INFO["level"];
                         RETURN_DATA["new_energy"] = PLAYER_INFO["energy"];

@@ -7,6 +7,7 @@ namespace BrateLix.Local.DB
 	/// Field-per-column record for one owned item, mirroring the player item table; the ProtoMember
 	/// tags fix each field's wire position, so renumbering breaks reading of data already written.
 	/// </summary>
+	[ProtoContract]
 	public class MPlayerGoodsVO
 	{
 		[ProtoMember(1)]
