@@ -278,4 +278,78 @@ public class ForgeTests
             Assert.Contains("label=\"Not enough materials.\"", game.Do("show FontTip"));
         }
     }
+
+    [Fact]
+    public void ADragShorterThanAFifthOfAPageKeepsThePolishGridOnItsPage()
+    {
+        using (Game game = Restart(() => { }))
+        {
+            game.Do("tap gongzuotai01");
+            UnityEngine.Transform box = UnityEngine.Object.FindObjectOfType<BralaVio.FightCorpse.HUD.Windows.PolishEquipListUI>().transform.Find("weaponBox");
+            // A long drag left turns to the second page, which lies 890 along (the pages' layout step).
+            game.Do("drag DragItembg -300 0");
+            game.Do("wait 200");
+            Assert.Equal(-890f, box.localPosition.x);
+
+            // The grid snaps at every other drag's end; the snapping one, a short drag right, stays on the page.
+            game.Do("drag DragItembg 10 0");
+            game.Do("drag DragItembg 40 0");
+            game.Do("wait 200");
+            Assert.Equal(-890f, box.localPosition.x);
+        }
+    }
+
+    [Fact]
+    public void AHoleLockedOnTheNextWeaponTakesNoClick()
+    {
+        // A second gun (id 99) at level 3, where the second hole opens; the worn one stays at level 1.
+        System.Action edit = () =>
+        {
+            AddGoodsCopy(40001, 99);
+            string path = Path.Combine(Game.DataDir, "goods.txt");
+            JsonData rows = JsonMapper.ToObject(File.ReadAllText(path));
+            rows[rows.Count - 1]["level"] = 3;
+            File.WriteAllText(path, rows.ToJson());
+        };
+        using (Game game = Restart(edit))
+        {
+            game.Do("tap wangge01");
+            game.Do("click btnSelWeapon");
+            // The list's rows in order (the worn gun first), each up to its id.
+            string[] rows = game.Do("show SelectPanle/offset/goodsList/scroll/table").Split("WeaponListItem(Clone)");
+            game.Do("click WeaponListItem(Clone)#" + System.Array.FindIndex(rows, row => row.Contains("labID  label=\"99\"")));
+            game.Do("click EquipInfoPanel/offset/buttons/btnStrengthen");
+            Assert.Contains("labLevel  label=\"Lv3\"", game.Do("show WeaponPartPanle/Weapon/topInfo"));
+            Assert.DoesNotContain("lock", game.Do("show Holes/1"));
+
+            // Back on the worn gun the second hole is locked: a click on it opens no part list.
+            game.Do("click btnSelWeapon");
+            game.Do("click WeaponListItem(Clone)#1");
+            game.Do("click EquipInfoPanel/offset/buttons/btnStrengthen");
+            Assert.Contains("Label  label=\"Opens at level 3\"", game.Do("show Holes/1"));
+            game.Do("click Holes/1");
+            Assert.Contains("pro1  label=\"Attack: 120\"", game.Do("show WeaponPartPanle/Weapon/property"));
+        }
+    }
+
+    [Fact]
+    public void AnIconDraggedOverSeveralFramesReportsOneRelease()
+    {
+        using (Game game = new Game())
+        {
+            // An item icon as its SetData wires it: the press goes to the icon.
+            UnityEngine.GameObject go = new UnityEngine.GameObject("DragIcon");
+            go.AddComponent<BralaVio.FightCorpse.HUD.Windows.WeaponItem>();
+            BralaVio.FightCorpse.HUD.Windows.IconItem icon = go.AddComponent<BralaVio.FightCorpse.HUD.Windows.IconItem>();
+            go.GetComponent<UIEventListener>().onPress = icon.OnPressItem;
+            int released = 0;
+            icon.UnLongPressItemDelegateEvent = vo => released++;
+
+            game.Do("press DragIcon");
+            game.Do("drag DragIcon 5 0");
+            game.Do("drag DragIcon 5 0");
+            game.Do("drag DragIcon 5 0");
+            Assert.Equal(1, released);
+        }
+    }
 }

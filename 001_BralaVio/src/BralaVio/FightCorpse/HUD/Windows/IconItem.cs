@@ -66,9 +66,13 @@ namespace BralaVio.FightCorpse.HUD.Windows {
         }
 
         /// <summary>
-        /// Dragging cancels a pending long press and counts as a release (type 2).
+        /// Dragging cancels a pending long press and counts as a release (type 2), once a press:
+        /// pressTime is 0 after the first movement.
         /// </summary>
         private void OnDrag(Vector2 delta) {
+            if (pressTime == 0f) {
+                return;
+            }
             isPress = false;
             pressTime = 0f;
             OnItemEvent(gameObject, 2);

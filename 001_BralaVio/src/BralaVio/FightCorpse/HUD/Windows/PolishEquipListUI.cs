@@ -19,7 +19,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 	{
 		private const int ITEMCOUNT = 18;
 		private const int ROW_NUM = 9;
-		private const int WIDTH = 855;
+		private const int WIDTH = 890;
 		
 		private static Dictionary<string,int> dr;
 		
@@ -177,18 +177,18 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				first = false;
 				float oY = boxTrans.localPosition.x;
 				// The page under the view is taken from its x offset divided by WIDTH. A drag left
-				// of more than WIDTH/5 (171 units) moves on to the next page.
+				// of more than WIDTH/5 (178 units) moves on to the next page, one right as far back
+				// to the page under the view; a shorter one stays on the page.
 				int nY = (int)(Mathf.Abs(oY) / WIDTH);
 				if((oldPX-oY)>(WIDTH/5)){
 					nowPage = nY+1;	
-				}else{
+				}else if((oY-oldPX)>(WIDTH/5)){
 					nowPage = nY;
 				}
 				updatePage();
 				
-				// The snap target uses a step of 885, not the WIDTH of 855 or the layout step of
-				// 890.
-				oldPX = -(885*nowPage);
+				// The snap target steps by WIDTH, the layout's step between pages.
+				oldPX = -(WIDTH*nowPage);
 				viewVet3.x = oldPX;
 				SpringPanel.Begin(boxTrans.gameObject, viewVet3, 3);
 				

@@ -186,7 +186,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 proper = strengthVO.properties[i];
                 // Fixed properties fill StrenProArr from slot 0, and random ones continue at
                 // proIndex. Their combined count must fit in the array.
-                Transform trans = StrenProArr[i].transform;
+                Transform trans = StrenProArr[proIndex].transform;
                 propretyVO = GoodsListManage.Instance.getEquipProperty(proper);
                 if (propretyVO != null)
                 {
@@ -215,6 +215,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     string[] idAndValue = randPro.Split('|');
                     Transform trans = StrenProArr[proIndex].transform;
                     EquipPropertyVo randVO = GoodsListManage.Instance.getEquipProperty(idAndValue[0]);
+                    if (randVO == null)
+                    {
+                        continue;
+                    }
                     float randValue = float.Parse(idAndValue[1]);
                     (trans.FindChild("labOPro").GetComponent<UILabel>()).text = randVO.CNName + " " + EquipUtils.MakeEquipPropertyValue(Mathf.CeilToInt(randValue), randVO.valueType == 1);
                     // A random property is matched to its bonus by Name. With no match, the new
@@ -312,6 +316,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             texture.parent.name = goods_id.ToString();
             BrateLix.Scene.VO.BackPack.GoodsInfo goodsinfo = GoodsListManage.Instance.getOneTypeGoods(goods_id);
 
+            label.color = Color.white;
             if (goodsinfo != null)
             {
                 materialsList.Add(goodsinfo.id);

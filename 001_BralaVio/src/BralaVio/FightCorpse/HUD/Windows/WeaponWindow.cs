@@ -406,6 +406,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
                 icon.mainTexture = null;
                 labStrenNum.text = string.Empty;
+                // A locked slot takes no click; an open one gets OnClickHole again below.
+                UIEventListener lockListener = holeItem.GetComponent<UIEventListener>();
+                if (lockListener != null)
+                {
+                    lockListener.onClick = null;
+                }
 
                 // A slot beyond the star's hole count stays locked with no text. A slot within
                 // that count but above the weapon's level shows the required level in place of
@@ -511,9 +517,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         proArr[i].text = LanguageManager.Instance.GetValueByKey("WEAPON_PART_PRO_NAME_5") + ((100*weaponVo.penetration)/10000f) + "%" + AppendPro((100*penetration)/10000f,true);
                         break;
                     case 5:
-                        // Crit damage shows the weapon's raw value but gives the part bonus as a
-                        // scaled percent. For example, 500 from parts is shown as +5%.
-                        proArr[i].text = LanguageManager.Instance.GetValueByKey("WEAPON_PART_PRO_NAME_6") + weaponVo.crit_hurt + AppendPro((100*crit_hurt)/10000f,true);
+                        // Crit damage is stored scaled like penetration, and the weapon's value
+                        // and the part bonus both show as percents. For example, 500 is +5%.
+                        proArr[i].text = LanguageManager.Instance.GetValueByKey("WEAPON_PART_PRO_NAME_6") + ((100*weaponVo.crit_hurt)/10000f) + "%" + AppendPro((100*crit_hurt)/10000f,true);
                         break;
                 }
             }
