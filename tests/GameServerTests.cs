@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using BralaVio.FightCorpse.Scene.Characters.OtherPlayer;
 using BrateLix.Scene.VO.Player;
@@ -118,6 +119,23 @@ public class GameServerTests : IDisposable
             ann.Do("type Input Nobody");
             ann.Do("click btnSearch");
             Assert.Contains("FontTip  label=\"No player found.\"", ann.Do("show FontTip"));
+        }
+    }
+
+    [Fact]
+    public void HelperListIsDrawnOnceWhenTheFriendListComesAgain()
+    {
+        using (Game ann = Game.LoggedIn("Ann", Settings(), Friends))
+        {
+            BecomeFriends(ann);
+            ann.Do("tap ditu01");
+            ann.Do("click cityList/1");
+            ann.Do("click filghtFriend");
+            // The friends, opened from the home's button, ask for the list again while the helpers are shown.
+            ann.Do("click btnFriend");
+            string helpers = ann.Do("show SelectFriendWindow");
+            Assert.Single(Regex.Matches(helpers, "labName  label=\"Ben\""));
+            Assert.Contains("item_0", helpers);
         }
     }
 

@@ -34,6 +34,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 
 		GameObject curSelTab;
 		GameObject selFriendItem;
+		int delFriendId;
 
 		public override void Initialize() {
 			transform.FindChild("Anchor_Content/offset/friendList/btnChallenge/labSel").GetComponent<UILabel>().text = Common.LanguageManager.Instance.GetValueByKey("LABLE_173");
@@ -184,10 +185,9 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 				}break;
 				case 15604:{
 
-					// Relies on selFriendItem still pointing at the row chosen for deletion; the
-					// local entry is dropped by player_id before the list is redrawn.
-					FriendItem friend = selFriendItem.GetComponent<FriendItem>();
-					FriendManager.Instance.friendList.Remove(friend.friendVO.player_id);
+					// The local entry of the friend whose deletion was sent is dropped by
+					// player_id before the list is redrawn, whatever is selected by now.
+					FriendManager.Instance.friendList.Remove(delFriendId);
 					selFriendItem = null;
 
 					ShowFriendList();
@@ -356,8 +356,11 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 		//提出申请添加好友//下面几个操作都对一个对象操作
 		void OnAddFriendClick (GameObject button) {		
 			// Row buttons sit two levels below the FriendItem root; the handlers below depend on
-			// that prefab hierarchy.
-			selFriendItem = button.transform.parent.parent.gameObject;
+			// that prefab hierarchy. The panel's own button acts on the row picked last, if any.
+			if(button != btnAddFriend.gameObject)
+				selFriendItem = button.transform.parent.parent.gameObject;
+			if(selFriendItem == null)
+				return;
 			FriendItem item = selFriendItem.GetComponent<FriendItem>();
 			int uid = item.friendVO.player_id;
 
@@ -366,7 +369,10 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 
 		//请求删除好友
 		void OnDeleteFriendClick (GameObject button) {		
-			selFriendItem = button.transform.parent.parent.gameObject;
+			if(button != btnDeleteFriend.gameObject)
+				selFriendItem = button.transform.parent.parent.gameObject;
+			if(selFriendItem == null)
+				return;
 
 			// The row is stored now because the confirm callback takes no argument and reads
 			// selFriendItem.
@@ -379,6 +385,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 			
 			CCMD15604 data = new CCMD15604();
 			data.uid = uid;
+			delFriendId = uid;
 			
 			SendDataToServer(15604 , data);
 		}

@@ -141,6 +141,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		
 		private void ShowFriendList()
 		{
+			// A later reply draws the list again: the old rows go, and the names start again at item_0.
+			for (int i = 0; i < listContent.transform.childCount; i++) {
+				Destroy(listContent.transform.GetChild(i).gameObject);
+			}
+			fIndex = 0;
 			foreach (FriendVO friendVO in FriendManager.Instance.friendList.Values) {
 				// Whole hours are truncated, so m > 23 means at least 24 full hours away. For
 				// example, 23.9 hours gives 23, which is left out.
