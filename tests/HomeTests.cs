@@ -145,4 +145,18 @@ public class HomeTests
             Assert.Contains("HomeInfoWindow", screen);
         }
     }
+
+    [Fact]
+    public void CollectionTabClickedAgainListsEachGunOnce()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Tia");
+            game.Do("tap yifugui01");
+            string rows = game.Do("show TuJianWindow");
+            Assert.Contains("TuJianGunItem_", rows);
+            game.Do("click TuJianWindow/tabs/btn1");
+            Assert.Equal(rows, game.Do("show TuJianWindow"));
+        }
+    }
 }

@@ -86,6 +86,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             playerInfo = PlayerMsg.AddComponent<PlayerInfoUI>();
             OnMainRoleInfoUpdate();
+            RoleManager.Instance.OnMainRoleInfoUpdateDelegateEvent += OnMainRoleInfoUpdate;
 
             ShowChallengeNum();
 

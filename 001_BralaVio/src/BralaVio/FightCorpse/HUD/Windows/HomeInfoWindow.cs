@@ -616,6 +616,7 @@ namespace BralaVio.FightCorpse.HUD.Windows {
             CancelInvoke("getNewMessage");
             CancelInvoke("showDanMuChat");
             CancelInvoke("ShowMessage");
+            CancelInvoke("hidenMessage");
             base.OnClose(button);
         }
     }

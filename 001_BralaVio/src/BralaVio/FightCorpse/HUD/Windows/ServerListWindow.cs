@@ -129,9 +129,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					sevState.text = "[2dab09]畅通[-]";
 				}
 				
-				// Color takes floats in the 0 to 1 range. These values go above 1 and clamp to
-				// white when rendered.
-				sevName.color = new UnityEngine.Color(34,45,56);
+				// Color takes floats in the 0 to 1 range, so the byte values are divided by 255.
+				sevName.color = new UnityEngine.Color(34f / 255f, 45f / 255f, 56f / 255f);
 				curItemList.Add(item);
 				item.AddComponent<UIEventListener>().onClick = OnItemSel;
 			}

@@ -191,10 +191,15 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     GameObject obj = skillObjArr[i];
                     if (obj != null)
                     {
-                        // Listeners and colliders are added again every time the slots are
-                        // redrawn, including after each upgrade reply.
-                        obj.AddComponent<UIEventListener>().onClick = this.OnSelSkill;
-                        obj.AddComponent<BoxCollider>().size = new Vector2(100, 100);
+                        // The listener and collider are added at the first draw only; later
+                        // redraws, as after each upgrade reply, keep them.
+                        UIEventListener listener = obj.GetComponent<UIEventListener>();
+                        if (listener == null)
+                        {
+                            listener = obj.AddComponent<UIEventListener>();
+                            obj.AddComponent<BoxCollider>().size = new Vector2(100, 100);
+                        }
+                        listener.onClick = this.OnSelSkill;
                         updateMsg(skillObjArr[i], skillList[i], false);
                     }
                 }

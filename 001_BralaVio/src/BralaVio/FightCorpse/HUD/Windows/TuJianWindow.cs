@@ -96,6 +96,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
             int index = 1;
             TuJianGunItem tuJianGunItem = null;
 
+            // The rows of an earlier draw go before the list is made again.
+            foreach (TuJianGunItem oldItem in tuJianGunItemList)
+            {
+                Destroy(oldItem.gameObject);
+            }
             tuJianGunItemList.Clear();
             foreach(TuJianVO vo in GoodsListManage.Instance.TuJianVODic.Values){
                 tmp_list.Add(vo);
