@@ -162,4 +162,18 @@ public class HomeTests
             Assert.Matches("value3  sprite=cash\n +labValue  label=\"500\"", values);
         }
     }
+
+    [Fact]
+    public void CollectionTabClickedAgainListsEachGunOnce()
+    {
+        using (Game game = new Game())
+        {
+            game.LogIn("Tia");
+            game.Do("tap yifugui01");
+            string rows = game.Do("show TuJianWindow");
+            Assert.Contains("TuJianGunItem_", rows);
+            game.Do("click TuJianWindow/tabs/btn1");
+            Assert.Equal(rows, game.Do("show TuJianWindow"));
+        }
+    }
 }
