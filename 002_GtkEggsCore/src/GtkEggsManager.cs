@@ -20,7 +20,7 @@ namespace GtkEggs.Core
         private bool isopened;
         private int q1 = 100;
         private int q2 = 200;
-        private int q3 = 100;
+        private int touchesToOpen = 100;
         private int q4 = 80;
         private int q5 = 60;
         private int q6 = 50;
@@ -60,9 +60,9 @@ namespace GtkEggs.Core
         {
             touched += 1;
 
-            // Unlocks on the q3-th press (100 by default) and stays unlocked on later presses
-            // until Clean resets it.
-            if (touched >= q3)
+            // Unlocks on the touchesToOpen-th press (100 by default) and stays unlocked on later
+            // presses until Clean resets it.
+            if (touched >= touchesToOpen)
             {
                 isopened = true;
             }
