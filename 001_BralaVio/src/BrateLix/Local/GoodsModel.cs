@@ -102,12 +102,12 @@ namespace BrateLix.Local
         {
             // Items whose location is at or below the DELETE value, and stacks with num 0, are
             // left out of the list.
-            JsonData goodsList = (JsonData)M("goods");
+            JsonData goodsList = M("goods");
 
             JsonData equipList = new JsonData();
             for (int i = 0; i < goodsList.Count; i++)
             {
-                JsonData goods = (JsonData)goodsList[i];
+                JsonData goods = goodsList[i];
                 if (goods != null)
                 {
                     if (intval(goods["location"]) > intval(C("DELETE")) &&
@@ -281,7 +281,7 @@ namespace BrateLix.Local
                             // CostPlayerMaterial are saved.
                             RETURN_DATA["result"] = (JsonData)"0";
                             array_push<int>(strenGoodList, gid);
-                            RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(strenGoodList);
+                            RETURN_DATA["goods"] = getPlayerGoodsList(strenGoodList);
                             CheckNewStep(C("NEWSTEP_TUJIAN"));
                             M("player").save();
                             M("goods").save();
@@ -343,7 +343,7 @@ namespace BrateLix.Local
                             {
                                 // Random stats grow by rand_values in units of 1/10000 and are
                                 // rounded up. For example, 50 with 1000 becomes ceil(55.0) = 55.
-                                provalue = (int)Mathf.CeilToInt((provalue * (1 + strengthVo.rand_values[findindex] / 10000f)));
+                                provalue = Mathf.CeilToInt((provalue * (1 + strengthVo.rand_values[findindex] / 10000f)));
 
                                 JsonData condition1 = new JsonData();
                                 condition1["type"] = (JsonData)C("GOODS_ATT_DROP");
@@ -398,11 +398,11 @@ namespace BrateLix.Local
                     // the new counts.
                     if (goodsList.Count > 0)
                     {
-                        JsonData costGoodsList = ((JsonData)M("goods"));
+                        JsonData costGoodsList = M("goods");
 
                         for (int i = 0; i < costGoodsList.Count; i++)
                         {
-                            JsonData goods = (JsonData)costGoodsList[i];
+                            JsonData goods = costGoodsList[i];
                             int goodsId = intval(goods["goods_id"]);
                             if (goodsList.Contains(goodsId))
                             {
@@ -411,7 +411,7 @@ namespace BrateLix.Local
                         }
                     }
                     array_push<int>(strenGoodList, gid);
-                    RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(strenGoodList);
+                    RETURN_DATA["goods"] = getPlayerGoodsList(strenGoodList);
                     CheckNewStep(C("NEWSTEP_TUJIAN"));
                     M("player").save();
                     SendPlayerInfo();
@@ -572,7 +572,7 @@ namespace BrateLix.Local
                     goodsInfo["polish_num"] = (JsonData)polishnum;
                     goodsInfo["quality"] = (JsonData)quality;
                     M("goods").save();
-                    RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(polishGoodList);
+                    RETURN_DATA["goods"] = getPlayerGoodsList(polishGoodList);
                     string[] task = { "damo", "damopinzhi|" + quality };
                     RETURN_DATA["task"] = CheckTask(task);
                 }
@@ -609,7 +609,7 @@ namespace BrateLix.Local
                     {
                         CalculatePlayer();
                     }
-                    RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(polishGoodList);
+                    RETURN_DATA["goods"] = getPlayerGoodsList(polishGoodList);
                 }
                 SendPlayerInfo();
             }
@@ -726,7 +726,7 @@ namespace BrateLix.Local
             JsonData newWeapon = getPlayerGoodsInfo(gid);
             JsonData condition = new JsonData();
             condition["id"] = (JsonData)pid;
-            JsonData part = (JsonData)M("goods").where(condition).find();
+            JsonData part = M("goods").where(condition).find();
             JsonData goodsList = new JsonData();
 
             if (!empty(newWeapon["id"]) && !empty(part["id"]))
@@ -830,7 +830,7 @@ namespace BrateLix.Local
             M("player").save();
             M("goods").save();
             RETURN_DATA["info"] = (JsonData)L("SALE_GOODS_SUCCESS");
-            RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(goodsList);
+            RETURN_DATA["goods"] = getPlayerGoodsList(goodsList);
             SendPlayerInfo();
 
         }
@@ -909,8 +909,8 @@ namespace BrateLix.Local
             if (goodsList.Count > 0)
             {
                 RETURN_DATA["info"] = (JsonData)L("DECOM_GOODS_SUCCESS");
-                RETURN_DATA["material"] = (JsonData)materialList;
-                RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(goodsList);
+                RETURN_DATA["material"] = materialList;
+                RETURN_DATA["goods"] = getPlayerGoodsList(goodsList);
                 MData goodsDB = M("goods");
                 // Spent stacks are removed only after the reply list is built, so the client still
                 // gets their final state.
@@ -974,7 +974,7 @@ namespace BrateLix.Local
             // The success text and the "hecheng" task are sent even when the item has no compose
             // row. That second task result replaces the "goods" one above.
             RETURN_DATA["info"] = (JsonData)L("COMPOSE_GOODS_SUCCESS");
-            RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(goodsList);
+            RETURN_DATA["goods"] = getPlayerGoodsList(goodsList);
             string[] task = { "hecheng" };
             RETURN_DATA["task"] = CheckTask(task);
             M("goods").save();
@@ -1029,7 +1029,7 @@ namespace BrateLix.Local
                     array_push<int>(resultList, gid);
 
                     RETURN_DATA["info"] = (JsonData)L("GOODS_UPSTAR_SUCCESS");
-                    RETURN_DATA["goods"] = (JsonData)getPlayerGoodsList(resultList);
+                    RETURN_DATA["goods"] = getPlayerGoodsList(resultList);
                 }
             }
         }
