@@ -136,8 +136,7 @@ namespace BrateLix.Local
             }
             if (!hashtable.IsArray)
             {
-                JsonData tmp = ReSetData(hashtable);
-                return tmp.ToJson();
+                return ReSetData(hashtable).ToJson();
             }
             return hashtable.ToJson();
         }

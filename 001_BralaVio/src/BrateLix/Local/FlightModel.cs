@@ -1191,8 +1191,7 @@ namespace BrateLix.Local
                     int gid = give_goods(b["goods_id"] + "", C("IN_BACKPACK"), intval(b["num"]));
                     array_push(data3, gid);
                 }
-                int add = gold;
-                PLAYER_INFO["gold"] = intval(PLAYER_INFO["gold"]) + add;
+                PLAYER_INFO["gold"] = intval(PLAYER_INFO["gold"]) + gold;
                 PLAYER_INFO["cash"] = intval(PLAYER_INFO["cash"]) + cash;
                 M("player").save();
                 M("player_fuben2").Remove(exist);
