@@ -8,6 +8,7 @@ using UnityEngine;
 using BrateLix.Local.DB;
 using BrateLix.Scene.Map;
 using BrateLix.Scene.VO.BackPack;
+using BrateLix.Scene.VO.TuJian;
 using GtkEggs.Core;
 
 namespace BrateLix.Local
@@ -918,7 +919,7 @@ namespace BrateLix.Local
                 tujian["player_id"] = PLAYER_ID;
                 tujian["goods_id"] = goods_id;
                 tujian["star"] = star;
-                tujian["status"] = 1;
+                tujian["status"] = TUJIAN_STATUS.OPEN;
                 M("player_tujian").@add(tujian);
             }
             M("player_tujian").save();

@@ -73,15 +73,15 @@ namespace BrateLix.Local
                         RestorePlayerEnergy(); //进入场景之前先修复玩家本身能量
 
                         int energy_to_lose = map_vo.energy1;
-                        if (model == 1)
+                        if (model == FUBEN_LEVEL.NORMAL)
                         {
                             energy_to_lose = map_vo.energy1;
                         }
-                        else if (model == 2)
+                        else if (model == FUBEN_LEVEL.MIDDLE)
                         {
                             energy_to_lose = map_vo.energy2;
                         }
-                        else if (model == 3)
+                        else if (model == FUBEN_LEVEL.DIFFICULT)
                         {
                             energy_to_lose = map_vo.energy3;
                         }
@@ -95,11 +95,11 @@ namespace BrateLix.Local
                     }
                     //生成掉落
                     int drop_id = map_vo.dropid;
-                    if (model == 2)
+                    if (model == FUBEN_LEVEL.MIDDLE)
                     {
                         drop_id = map_vo.dropid1;
                     }
-                    else if (model == 3)
+                    else if (model == FUBEN_LEVEL.DIFFICULT)
                     {
                         drop_id = map_vo.dropid2;
                     }
@@ -724,13 +724,13 @@ namespace BrateLix.Local
 
             string cf = "status_1";
             string sf = "star_1";
-            if (level == 3)
+            if (level == FUBEN_LEVEL.DIFFICULT)
             {
                 cf = "status_3";
                 sf = "star_3";
 
             }
-            else if (level == 2)
+            else if (level == FUBEN_LEVEL.MIDDLE)
             {
                 cf = "status_2";
                 sf = "star_2";
@@ -800,7 +800,7 @@ namespace BrateLix.Local
             String key = string.Empty;
             if (isok)
             {
-                if (level == 1)
+                if (level == FUBEN_LEVEL.NORMAL)
                 {
                     if (cityId != intval(C("LIMIT_FUBEN_CITYID")))
                     {
@@ -809,7 +809,7 @@ namespace BrateLix.Local
                     }
                     key = "status_2";
                 }
-                else if (level == 2)
+                else if (level == FUBEN_LEVEL.MIDDLE)
                 {
                     key = "status_3";
                 }
@@ -890,11 +890,11 @@ namespace BrateLix.Local
             JsonData g4 = null;
             int drop_id2 = intval(fuben["drop_id"]);
             fuben.Clear();
-            if (level == 2)
+            if (level == FUBEN_LEVEL.MIDDLE)
             {
                 drop_id2 = mvo.dropid1;
             }
-            else if (level == 3)
+            else if (level == FUBEN_LEVEL.DIFFICULT)
             {
                 drop_id2 = mvo.dropid2;
             }
@@ -1401,13 +1401,13 @@ namespace BrateLix.Local
             {
                 where["goods_id"] = goods_id;
                 where["star"] = i;
-                where["status"] = 1;
+                where["status"] = TUJIAN_STATUS.OPEN;
                 JsonData ee = M("player_tujian").where(where).find();
                 if (ee != null)
                 {
                     TuJianVO tuvo = GoodsListManage.Instance.GetTuJianVO(goods_id + "_" + i);
                     add += tuvo.cash;
-                    ee["status"] = 2;
+                    ee["status"] = TUJIAN_STATUS.AWARD;
                 }
             }
             if (add > 0)

@@ -72,7 +72,7 @@ namespace BrateLix.Local
             foreach (TaskVO vo in taskVos)
             {
                 JsonData dd = this.MakeNewTask(vo);
-                if (vo.type == 1)
+                if (vo.type == TaskType.DIALY)
                 {
                     dd["end_time"] = endLong;
                     dd["state"] = this.intval(C("TASK_READ"));
@@ -210,7 +210,7 @@ namespace BrateLix.Local
                 List<TaskVO> taskDay = new List<TaskVO>();
                 foreach (TaskVO vo in taskDic.Values)
                 {
-                    if (vo.type == 1)
+                    if (vo.type == TaskType.DIALY)
                         taskDay.Add(vo);
                 }
 
