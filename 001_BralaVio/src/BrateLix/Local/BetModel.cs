@@ -4,6 +4,7 @@ using BrateLix.Net.Command;
 using BrateLix.Local.DB;
 using BralaVio.FightCorpse.Configs;
 using BrateLix.Scene.Chat;
+using BralaVio.FightCorpse.HUD.Windows;
 
 namespace BrateLix.Local
 {
@@ -58,7 +59,7 @@ namespace BrateLix.Local
                 //先新手引导，如果是新手就直接发奖品
                 if (intval(PLAYER_INFO["newstep"]) < intval(C("NEW_STEP_END")))
                 {
-                    if (type == 1)
+                    if (type == BetType.CASH)
                     {
                         // The reward string is "goodsId|star", the same format the random path
                         // builds further down.
@@ -67,7 +68,7 @@ namespace BrateLix.Local
                         array_push(materialsId, goods_id);
                         AddNewStepLog(intval(C("NEW_STEP_GOLD_BET")), 0, goods_id.ToString());
                     }
-                    else if (type ==0)
+                    else if (type ==BetType.GOLD)
                     {
                         int newstep_skill_id = intval(C("NEW_STEP_SKILL"));
                         int id=addPlayerSkill(PLAYER_ID,newstep_skill_id,1,0);
@@ -104,7 +105,7 @@ namespace BrateLix.Local
                     }
                     else
                     {
-                        if (type == 0)  //金币
+                        if (type == BetType.GOLD)  //金币
                         {
                             if (costtype == 0)
                             {
@@ -130,7 +131,7 @@ namespace BrateLix.Local
                             }
 
                         }
-                        else if (type == 1)  //元宝
+                        else if (type == BetType.CASH)  //元宝
                         {
                             if (costtype == 0)
                             {
@@ -152,7 +153,7 @@ namespace BrateLix.Local
                                 }
                             }
                         }
-                        else if (type == 2)  //亲密值
+                        else if (type == BetType.LOVE)  //亲密值
                         {
                             if (costtype == 0)
                             {
@@ -192,7 +193,7 @@ namespace BrateLix.Local
                     string[] starProb = explode(',', botGoodsVo.starpro);
                     
                     //扣除花费
-                    if (type == 0)  //金币
+                    if (type == BetType.GOLD)  //金币
                     {
                         if (costtype == 0)
                         {
@@ -204,7 +205,7 @@ namespace BrateLix.Local
                         }
 
                     }
-                    else if (type == 1)  //元宝
+                    else if (type == BetType.CASH)  //元宝
                     {
                         if (costtype == 0)
                         {
@@ -215,7 +216,7 @@ namespace BrateLix.Local
                             CostPlayerMaterial(intval(C("BET_MATERIAL2")), num);
                         }
                     }
-                    else if (type == 2)  //亲密值
+                    else if (type == BetType.LOVE)  //亲密值
                     {
                         if (costtype == 0)
                         {
