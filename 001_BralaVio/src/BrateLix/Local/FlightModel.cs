@@ -42,7 +42,7 @@ namespace BrateLix.Local
                     GetFuBenAward((CCMD30003)data);
                     break;
                 case 30004:
-                    GetTuJIanAward((CCMD30004)data);
+                    GetTuJianAward((CCMD30004)data);
                     break;
                 case 30005:
                     GetTDrop((CCMD30005)data);
@@ -935,10 +935,10 @@ namespace BrateLix.Local
                                 int item_star = item.star;
 
                                 // 按照装备技能概率产生装备技能
-                                string[] skillpRO = explode(",", item.skillpro);
+                                string[] skillPro = explode(",", item.skillpro);
                                 string[] skill = explode(",", item.skill);
 
-                                index = get_rand(skillpRO);
+                                index = get_rand(skillPro);
                                 int skillId = (index < skill.Length) ? intval(skill[index]) : 0;
 
                                 JsonData ito = new JsonData();
@@ -1303,9 +1303,9 @@ namespace BrateLix.Local
                             int star = dv.star;
 
                             // 按照装备技能概率产生装备技能
-                            string[] skillpRO = explode(",", dv.skillpro);
+                            string[] skillPro = explode(",", dv.skillpro);
                             string[] skill = explode(",", dv.skill);
-                            index = get_rand(skillpRO);
+                            index = get_rand(skillPro);
                             int skillId = 0;
                             if (index < skill.Length)
                             {
@@ -1391,7 +1391,7 @@ namespace BrateLix.Local
             SendPlayerInfo();
         }
         //领取图鉴奖励
-        public void GetTuJIanAward(CCMD30004 data)
+        public void GetTuJianAward(CCMD30004 data)
         {
             int goods_id = data.goods_id;
             JsonData items = new JsonData();

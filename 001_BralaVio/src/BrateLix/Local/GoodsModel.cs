@@ -161,8 +161,8 @@ namespace BrateLix.Local
             // Stats and skills are worked out again after the location change so that the skill
             // list sent back matches the new gear.
             CalculatePlayer();
-            SkillModel sKillmodle = new SkillModel();
-            RETURN_DATA["skills"] = sKillmodle.GetPlayerAllSkill();
+            SkillModel skillModel = new SkillModel();
+            RETURN_DATA["skills"] = skillModel.GetPlayerAllSkill();
             RETURN_DATA["type"] = (JsonData)1;
             RETURN_DATA["id"] = (JsonData)gid;
             RETURN_DATA["oldId"] = (JsonData)oldid;
@@ -171,7 +171,7 @@ namespace BrateLix.Local
             // "jinengdengji|acttype|level".
             if (intval(goodsInfo["skillId"]) > 0)
             {
-                JsonData skill = sKillmodle.GetPlayerSkill(intval(goodsInfo["skillId"]));
+                JsonData skill = skillModel.GetPlayerSkill(intval(goodsInfo["skillId"]));
                 SkillVo skillVo = SkillManager.Instance.GetSkillVOByTypeId(intval(skill["skill_id"]));
                 string skillName = skillVo.acttype + "|" + skill["level"];
                 string[] tasks = { "jinengdengji|" + skillName };
