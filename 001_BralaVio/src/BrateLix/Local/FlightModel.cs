@@ -886,8 +886,8 @@ namespace BrateLix.Local
             List<int> gotGoods = new List<int>();
             List<JsonData> niu = new List<JsonData>();
             List<JsonData> gotGoods2 = new List<JsonData>();
-            MData g3 = new MData();
-            JsonData g4 = null;
+            MData gotItems = new MData();
+            JsonData gotItem = null;
             int drop_id2 = intval(fuben["drop_id"]);
             fuben.Clear();
             if (level == FUBEN_LEVEL.MIDDLE)
@@ -960,7 +960,7 @@ namespace BrateLix.Local
             }
 
             List<int> gslist = new List<int>();
-            List<int> glist2 = new List<int>();
+            List<int> skillsId = new List<int>();
             if (!CheckPlayerBackPack(size))
             {
                 foreach (JsonData g2 in niu)
@@ -977,31 +977,31 @@ namespace BrateLix.Local
                 foreach (JsonData g2 in niu)
                 {
                     int skillId = intval(g2["skillid"]);
-                    int skillID = 0;
+                    int goodsSkill = 0;
                     if (skillId > 0)
                     {
-                        skillID = addPlayerSkill(PLAYER_ID, skillId, 1, 0);
-                        array_push(glist2, skillID);
+                        goodsSkill = addPlayerSkill(PLAYER_ID, skillId, 1, 0);
+                        array_push(skillsId, goodsSkill);
                     }
                     skills = skills + "," + skillId;
-                    int fd = give_goods(g2["goods_id"] + "|" + g2["star"], C("IN_BACKPACK"), 1, skillID);
+                    int fd = give_goods(g2["goods_id"] + "|" + g2["star"], C("IN_BACKPACK"), 1, goodsSkill);
                     array_push(gotGoods, fd);
-                    g4 = new JsonData();
-                    g4["goods_id"] = g2["goods_id"];
-                    g4["num"] = 1;
-                    g3.Add(g4);
+                    gotItem = new JsonData();
+                    gotItem["goods_id"] = g2["goods_id"];
+                    gotItem["num"] = 1;
+                    gotItems.Add(gotItem);
                 }
             }
             foreach (JsonData g2 in gotGoods2)
             {
                 int fd = give_goods(g2["goods_id"] + "", C("IN_BACKPACK"), intval(g2["num"]));
                 array_push(gotGoods, fd);
-                g4 = new JsonData();
-                g4["goods_id"] = g2["goods_id"];
-                g4["num"] = intval(g2["num"]);
-                g3.Add(g4);
+                gotItem = new JsonData();
+                gotItem["goods_id"] = g2["goods_id"];
+                gotItem["num"] = intval(g2["num"]);
+                gotItems.Add(gotItem);
             }
-            if (glist2.Count > 0)
+            if (skillsId.Count > 0)
             {
                 M("skill").save();
             }
@@ -1013,14 +1013,14 @@ namespace BrateLix.Local
             RETURN_DATA["star"] = star;
             RETURN_DATA["level"] = level;
             RETURN_DATA["goods"] = getPlayerGoodsList(gotGoods);
-            RETURN_DATA["gotGoods"] = g3;
+            RETURN_DATA["gotGoods"] = gotItems;
             if (gslist.Count > 0)
             {
                 RETURN_DATA["mail"] = getListByIds("mail", "id", gslist);
             }
-            if (glist2.Count > 0)
+            if (skillsId.Count > 0)
             {
-                RETURN_DATA["skills"] = getPlayerSkillList(glist2);
+                RETURN_DATA["skills"] = getPlayerSkillList(skillsId);
             }
 
             //新手任务
@@ -1158,7 +1158,7 @@ namespace BrateLix.Local
                     }
                 }
 
-                List<int> data3 = new List<int>();
+                List<int> gotGoods = new List<int>();
 
                 MData track = new MData();
                 foreach (string s in boxes)
@@ -1180,7 +1180,7 @@ namespace BrateLix.Local
                         }
                         else
                         {
-                            array_push(data3, give_goods(goods_id + "|" + vo[2], C("IN_BACKPACK"), num));
+                            array_push(gotGoods, give_goods(goods_id + "|" + vo[2], C("IN_BACKPACK"), num));
                         }
                     }
                 }
@@ -1189,14 +1189,14 @@ namespace BrateLix.Local
                 {
                     JsonData b = track[i];
                     int gid = give_goods(b["goods_id"] + "", C("IN_BACKPACK"), intval(b["num"]));
-                    array_push(data3, gid);
+                    array_push(gotGoods, gid);
                 }
                 PLAYER_INFO["gold"] = intval(PLAYER_INFO["gold"]) + gold;
                 PLAYER_INFO["cash"] = intval(PLAYER_INFO["cash"]) + cash;
                 M("player").save();
                 M("player_fuben2").Remove(exist);
                 M("player_fuben2").save();
-                RETURN_DATA["goods"] = getPlayerGoodsList(data3);
+                RETURN_DATA["goods"] = getPlayerGoodsList(gotGoods);
                 RETURN_DATA["gotGoods"] = items;
             }
 
@@ -1271,7 +1271,7 @@ namespace BrateLix.Local
             PLAYER_INFO["gold"] = intval(PLAYER_INFO["gold"]) + gold;
             PLAYER_INFO["cash"] = intval(PLAYER_INFO["cash"]) + cash;
             int track = 0;
-            List<int> data3 = new List<int>();
+            List<int> gotGoods = new List<int>();
             List<JsonData> niu = new List<JsonData>();
             List<JsonData> gotGoods2 = new List<JsonData>();
             foreach (string s in b)
@@ -1330,7 +1330,7 @@ namespace BrateLix.Local
             }
 
             List<int> gslist = new List<int>();
-            List<int> glist2 = new List<int>();
+            List<int> skillsId = new List<int>();
 
             if (!CheckPlayerBackPack(track))
             {
@@ -1347,15 +1347,15 @@ namespace BrateLix.Local
                 foreach (JsonData g2 in niu)
                 {
                     int skillId = intval(g2["skillid"]);
-                    int skillID = 0;
+                    int goodsSkill = 0;
                     if (skillId > 0)
                     {
-                        skillID = addPlayerSkill(PLAYER_ID, skillId, 1, 0);
-                        array_push(glist2, skillID);
+                        goodsSkill = addPlayerSkill(PLAYER_ID, skillId, 1, 0);
+                        array_push(skillsId, goodsSkill);
                     }
                     skills = skills + "," + skillId;
-                    int fd = give_goods(g2["goods_id"] + "|" + g2["star"], C("IN_BACKPACK"), 1, skillID);
-                    array_push(data3, fd);
+                    int fd = give_goods(g2["goods_id"] + "|" + g2["star"], C("IN_BACKPACK"), 1, goodsSkill);
+                    array_push(gotGoods, fd);
                     item = new JsonData();
                     item["goods_id"] = g2["goods_id"];
                     item["num"] = 1;
@@ -1365,26 +1365,26 @@ namespace BrateLix.Local
             foreach (JsonData g2 in gotGoods2)
             {
                 int fd = give_goods(g2["goods_id"] + "", C("IN_BACKPACK"), intval(g2["num"]));
-                array_push(data3, fd);
+                array_push(gotGoods, fd);
                 item = new JsonData();
                 item["goods_id"] = g2["goods_id"];
                 item["num"] = intval(g2["num"]);
                 items.Add(item);
             }
-            if (glist2.Count > 0)
+            if (skillsId.Count > 0)
             {
                 M("skill").save();
             }
 
-            RETURN_DATA["goods"] = getPlayerGoodsList(data3);
+            RETURN_DATA["goods"] = getPlayerGoodsList(gotGoods);
             RETURN_DATA["gotGoods"] = items;
             if (gslist.Count > 0)
             {
                 RETURN_DATA["mail"] = getListByIds("mail", "id", gslist);
             }
-            if (glist2.Count > 0)
+            if (skillsId.Count > 0)
             {
-                RETURN_DATA["skills"] = getPlayerSkillList(glist2);
+                RETURN_DATA["skills"] = getPlayerSkillList(skillsId);
             }
             RETURN_DATA["revivecost"] = intval(C("RELIVE_TIMES_BASE_COST"));
             M("player").save();
