@@ -479,20 +479,20 @@ namespace BrateLix.Local
                     }else if (prop[0] == "goods")
                     {
                         string goods_id;
-                        string playerId;
+                        string goods_star;
                         string num;
                         // A goods award has the form "goods|id|n" or "goods|id|x|n". In the
-                        // four-field form the middle value is used as the playerId part of the
+                        // four-field form the middle value is used as the goods_star part of the
                         // give_goods key.
                         if (prop.Length > 3)
                         {
                             goods_id = prop[1];
-                            playerId = prop[2];
+                            goods_star = prop[2];
                             num = prop[3];
                         }else
                         {
                             goods_id = prop[1];
-                            playerId = "0";
+                            goods_star = "0";
                             num = prop[2];
                         }
 
@@ -514,7 +514,7 @@ namespace BrateLix.Local
                         goodBack["num"] = num;
                         goods.Add(goodBack);
 
-                        int id = this.give_goods(goods_id + "|" + playerId, this.C("IN_BACKPACK"), this.intval(num),0);
+                        int id = this.give_goods(goods_id + "|" + goods_star, this.C("IN_BACKPACK"), this.intval(num),0);
                         List<int> goodsIdList = new List<int>();
                         this.array_push(goodsIdList, id);
                         this.RETURN_DATA["goods"] = this.getPlayerGoodsList(goodsIdList);
