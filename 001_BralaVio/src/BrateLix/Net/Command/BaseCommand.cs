@@ -501,15 +501,15 @@ namespace BrateLix.Net.Command
 				}
 			}
 			if(((IDictionary)data).Contains("friend_apply")){
-				JsonData recommondList = data["friend_apply"];
-				if(recommondList != null && recommondList.IsArray){
-					for (int i = 0; i < recommondList.Count; i++) {
+				JsonData applyList = data["friend_apply"];
+				if(applyList != null && applyList.IsArray){
+					for (int i = 0; i < applyList.Count; i++) {
 						FriendVO friendVO = new FriendVO();
-						friendVO.player_id = ReadInt(recommondList[i]["player_id"]);
-						friendVO.nickname = ReadString(recommondList[i]["nickname"]);
-						friendVO.level = ReadInt(recommondList[i]["level"]);
-						friendVO.arena_score = ReadInt(recommondList[i]["arena_score"]);
-						friendVO.state = ReadInt(recommondList[i]["state"]);
+						friendVO.player_id = ReadInt(applyList[i]["player_id"]);
+						friendVO.nickname = ReadString(applyList[i]["nickname"]);
+						friendVO.level = ReadInt(applyList[i]["level"]);
+						friendVO.arena_score = ReadInt(applyList[i]["arena_score"]);
+						friendVO.state = ReadInt(applyList[i]["state"]);
 						friendApplyList.Add(friendVO);
 					}
 				}
@@ -844,14 +844,14 @@ namespace BrateLix.Net.Command
 		
 		public void PaseTuJianList(JsonData data){
 			if(((IDictionary)data).Contains("tujian")){
-				JsonData fubenaward = data["tujian"];
-				if(fubenaward != null && fubenaward.IsArray){
-					for (int i = 0; i < fubenaward.Count; i++) {
-						TuJianVO faward = new TuJianVO();
-						faward.goods_id = ReadInt(fubenaward[i]["goods_id"]);
-						faward.star = ReadInt(fubenaward[i]["star"]);
-						faward.status = ReadInt(fubenaward[i]["status"]);
-						tuJianVOList.Add(faward);
+				JsonData tujian = data["tujian"];
+				if(tujian != null && tujian.IsArray){
+					for (int i = 0; i < tujian.Count; i++) {
+						TuJianVO tuJianVO = new TuJianVO();
+						tuJianVO.goods_id = ReadInt(tujian[i]["goods_id"]);
+						tuJianVO.star = ReadInt(tujian[i]["star"]);
+						tuJianVO.status = ReadInt(tujian[i]["status"]);
+						tuJianVOList.Add(tuJianVO);
 					}
 				}
 			}
