@@ -324,27 +324,27 @@ namespace BrateLix.Net.Command
 				string[] goodStrs = goodStr.Split('|');
 				foreach(string s in goodStrs){
 					if(s != string.Empty){
-						int i = int.Parse(s);
-						GoodsBasic basic = GoodsListManage.Instance.getBasicGood(i);
+						int goodId = int.Parse(s);
+						GoodsBasic basic = GoodsListManage.Instance.getBasicGood(goodId);
 						if(basic != null){
 							switch(basic.subtype){
 							case 0:
-								playerInfo.buttstockId = i;
+								playerInfo.buttstockId = goodId;
 								break;
 							case 1:
-								playerInfo.finderAdapterId = i;
+								playerInfo.finderAdapterId = goodId;
 								break;
 							case 2:
-								playerInfo.saggingId = i;
+								playerInfo.saggingId = goodId;
 								break;
 							case 3:
-								playerInfo.cartridgeId = i;
+								playerInfo.cartridgeId = goodId;
 								break;
 							case 4:
-								playerInfo.mufflerId = i;
+								playerInfo.mufflerId = goodId;
 								break;
 							case 5:
-								playerInfo.guardTimberId = i;
+								playerInfo.guardTimberId = goodId;
 								break;
 							}
 						}
@@ -704,27 +704,27 @@ namespace BrateLix.Net.Command
 				string[] goodStrs = goodStr.Split('|');
 				foreach(string s in goodStrs){
 					if(s != string.Empty){
-						int i = int.Parse(s);
-						GoodsBasic basic = GoodsListManage.Instance.getBasicGood(i);
+						int goodId = int.Parse(s);
+						GoodsBasic basic = GoodsListManage.Instance.getBasicGood(goodId);
 						if(basic != null){
 							switch(basic.subtype){
 							case 0:
-								playerVO.buttstockId = i;
+								playerVO.buttstockId = goodId;
 								break;
 							case 1:
-								playerVO.finderAdapterId = i;
+								playerVO.finderAdapterId = goodId;
 								break;
 							case 2:
-								playerVO.saggingId = i;
+								playerVO.saggingId = goodId;
 								break;
 							case 3:
-								playerVO.cartridgeId = i;
+								playerVO.cartridgeId = goodId;
 								break;
 							case 4:
-								playerVO.mufflerId = i;
+								playerVO.mufflerId = goodId;
 								break;
 							case 5:
-								playerVO.guardTimberId = i;
+								playerVO.guardTimberId = goodId;
 								break;
 							}
 						}
