@@ -152,9 +152,7 @@ namespace BrateLix.Resources
         public GameObject LoadPrefab(string path)
         {
 
-            GameObject go = ResLoad(path) as GameObject;
-
-            return go;
+            return ResLoad(path) as GameObject;
         }
 
 
