@@ -111,7 +111,7 @@ namespace BrateLix.Resources
 
         public GameObject InstantiateGameObject(string path)
         {
-            return InstantiateGameObject(path, Vector3.zero, Vector3.zero, new Vector3(1F, 1F, 1F));
+            return InstantiateGameObject(path, Vector3.zero, Vector3.zero, Vector3.one);
         }
 
         public GameObject InstantiateGameObject(string path, Vector3 position, Vector3 rotation, Vector3 scale)
