@@ -624,7 +624,7 @@ namespace BrateLix.Scene
                 clearData();
                 reviveCost = data.reviveCost;
                 BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO = null;
-                this._currentId = (int)data.result;
+                this._currentId = data.result;
                 this._curSceneInfoVo.cityId = _curCityId;
                 this._curSceneInfoVo.id = data.sceneid;
                 if (_curSceneInfoVo.id == 100)

@@ -184,7 +184,7 @@ namespace BrateLix.Scene.Friend
             CCMD15600 cmd = new CCMD15600();
             cmd.type = type;
             // type takes a FriendDataType value.
-            SendDataToServer((ushort)CMD.CMD_15600, cmd);
+            SendDataToServer(CMD.CMD_15600, cmd);
         }
         
         /// <summary>
@@ -196,7 +196,7 @@ namespace BrateLix.Scene.Friend
             CCMD15602 cmd = new CCMD15602();
             cmd.uid = uid;
             // Only sends the request; the lists here are left unchanged.
-            SendDataToServer((ushort)CMD.CMD_15602, cmd);
+            SendDataToServer(CMD.CMD_15602, cmd);
         }
     }
 }
