@@ -61,9 +61,9 @@ namespace BrateLix.Scene.Friend
             // Other commands are ignored.
             switch (cmd)
             {
-                case (int)CMD.CMD_15600:
-                case (int)CMD.CMD_15601:
-                case (int)CMD.CMD_15602:
+                case CMD.CMD_15600:
+                case CMD.CMD_15601:
+                case CMD.CMD_15602:
                     OnServerCallBack((SCMD15600)data);
                     break;
             }
