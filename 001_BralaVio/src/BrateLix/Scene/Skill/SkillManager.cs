@@ -92,8 +92,7 @@ namespace BrateLix.Scene.Skill
 
         public LevelVo GetLevelVo(int typeid, int level)
 		{
-			SkillVo lv = GetSkillVOByTypeId(typeid);
-			return GetLevelVo(lv,level);
+			return GetLevelVo(GetSkillVOByTypeId(typeid),level);
 		}	
 
         /// <summary>
