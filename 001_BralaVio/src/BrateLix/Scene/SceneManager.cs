@@ -630,7 +630,7 @@ namespace BrateLix.Scene
                 if (_curSceneInfoVo.id == 100)
                 {
                     _curSceneInfoVo.resId = "100";
-                    _curSceneInfoVo.type = 0;
+                    _curSceneInfoVo.type = GameSenceType.CITY_SENCE;
 
                 }
                 else

@@ -144,7 +144,7 @@ namespace BrateLix.Scene.BackPack
             List<GoodsInfo> list = new List<GoodsInfo>();
             foreach (GoodsInfo goodsInfo in _goodsList.Values)
             {
-                if (goodsInfo.type == 1)
+                if (goodsInfo.type == (int)GOODS_TYPE.WEAPON)
                 {
                     list.Add(goodsInfo);
                 }

@@ -159,7 +159,7 @@ namespace BrateLix.Scene.Map
 						// maps give totalStar 36.
 						vo.totalStar += 9;
 
-						curLevel = 1;
+						curLevel = FUBEN_LEVEL.NORMAL;
 						if (mvo.status_1 > 0)
 						{
 							curLevel = FUBEN_LEVEL.NORMAL;
