@@ -624,13 +624,13 @@ namespace BrateLix.Scene
                 clearData();
                 reviveCost = data.reviveCost;
                 BrateLix.Scene.Friend.FriendManager.Instance.fightFriendVO = null;
-                this._currentId = (int)data.result;
+                this._currentId = data.result;
                 this._curSceneInfoVo.cityId = _curCityId;
                 this._curSceneInfoVo.id = data.sceneid;
                 if (_curSceneInfoVo.id == 100)
                 {
                     _curSceneInfoVo.resId = "100";
-                    _curSceneInfoVo.type = 0;
+                    _curSceneInfoVo.type = GameSenceType.CITY_SENCE;
 
                 }
                 else

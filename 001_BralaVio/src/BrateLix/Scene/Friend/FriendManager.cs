@@ -61,9 +61,9 @@ namespace BrateLix.Scene.Friend
             // Other commands are ignored.
             switch (cmd)
             {
-                case (int)CMD.CMD_15600:
-                case (int)CMD.CMD_15601:
-                case (int)CMD.CMD_15602:
+                case CMD.CMD_15600:
+                case CMD.CMD_15601:
+                case CMD.CMD_15602:
                     OnServerCallBack((SCMD15600)data);
                     break;
             }
@@ -184,7 +184,7 @@ namespace BrateLix.Scene.Friend
             CCMD15600 cmd = new CCMD15600();
             cmd.type = type;
             // type takes a FriendDataType value.
-            SendDataToServer((ushort)CMD.CMD_15600, cmd);
+            SendDataToServer(CMD.CMD_15600, cmd);
         }
         
         /// <summary>
@@ -196,7 +196,7 @@ namespace BrateLix.Scene.Friend
             CCMD15602 cmd = new CCMD15602();
             cmd.uid = uid;
             // Only sends the request; the lists here are left unchanged.
-            SendDataToServer((ushort)CMD.CMD_15602, cmd);
+            SendDataToServer(CMD.CMD_15602, cmd);
         }
     }
 }
