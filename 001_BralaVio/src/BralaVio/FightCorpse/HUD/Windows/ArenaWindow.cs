@@ -288,7 +288,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 if (lastTime >= 0)
                 {
                     TimerManager.Instance.Stop(challengeNumTimeId);
-                    SendDataToServer((ushort)CMD.CMD_49007);
+                    SendDataToServer(CMD.CMD_49007);
                 }
             }
             else
@@ -556,7 +556,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // The click lands on buttons/btnViewInfo, so two levels up is the item whose name
             // holds the player id.
             req49002.uid =  int.Parse(button.transform.parent.parent.name);
-            SendDataToServer((ushort)CMD.CMD_49002, req49002);
+            SendDataToServer(CMD.CMD_49002, req49002);
         }
         //复仇
         public void OnFuVhouChallengePlayer(GameObject button)
@@ -567,7 +567,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             int fightID = int.Parse(button.transform.parent.FindChild("fid").GetComponent<UILabel>().text);
             req49002.fid = fightID;
             req49002.uid = int.Parse(button.transform.parent.parent.name);
-            SendDataToServer((ushort)CMD.CMD_49002, req49002);
+            SendDataToServer(CMD.CMD_49002, req49002);
         }
 
         //刷新挑战列表

@@ -93,7 +93,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             curDialyCheckItem = go.GetComponent<DialyCheckItem>();
             CCMD61000 info = new CCMD61000();
             info.id = curDialyCheckItem.dialyCheckVO.id;
-            SendDataToServer((ushort)CMD.CMD_61000, info);
+            SendDataToServer(CMD.CMD_61000, info);
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case (int)CMD.CMD_61000://操作
+                case CMD.CMD_61000://操作
                     // The tip is rebuilt from DialyCheckManager, so any change to month or
                     // totalDay shows up.
                     string str = LanguageManager.Instance.GetValueByKey("DILAY_CHECKIN_TIP");

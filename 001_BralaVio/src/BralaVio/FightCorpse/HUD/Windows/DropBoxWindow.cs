@@ -142,7 +142,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             CCMD30005 info = new CCMD30005();
             info.code = code;
-            SendDataToServer((ushort)CMD.CMD_30005, info);
+            SendDataToServer(CMD.CMD_30005, info);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case (int)CMD.CMD_30005:
+                case CMD.CMD_30005:
                     if (data.gotGoodsDic.Values.Count > 0)
                     {
                         GetGoodsWin window = ShowWindow("GetGoodsWin").GetComponent<GetGoodsWin>();
