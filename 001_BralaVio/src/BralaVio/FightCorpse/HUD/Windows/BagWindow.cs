@@ -65,7 +65,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         private Vector3 vet3 = new Vector3 (10000,10000,0);
         private DelegateBagWindow delegayeBag;
         private PlayerInfoWindow playerInfoWindow;
-        public int beginShowType = 0;
+        public int beginShowType = SHOW_BAG;
 		#endregion
 		
 		#region 构造
@@ -244,11 +244,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
             showType = type;
             switch (showType)
             {
-                case 0:
+                case SHOW_BAG:
                     bagInfo.gameObject.SetActive(true);
                     playerInfo.ShowBtnTxt(LanguageManager.Instance.GetValueByKey("BACKPACK_BTN_TITLE1"));
                     break;
-                case 1:
+                case SHOW_PLAYERINFO:
                     playerInfoWindow = ShowWindow("PlayerInfoWindow").GetComponent<PlayerInfoWindow>();
                     playerInfoWindow.OnCloseEvent = PlayerInfoWindowClose;
                     playerInfoWindow.transform.localPosition = new Vector3(235, -19, 0);
@@ -260,7 +260,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     break;
                 // Break-down entry point: moves OK to x = 200, hides Cancel, then enters
                 // break-down mode as if btnDsty had been pressed.
-                case 2:
+                case SHOW_DECOMPOSE:
                     UnityEngine.Vector3 pos = btnOK.transform.localPosition;
                     pos.x = 200f;
                     btnOK.transform.localPosition = pos;
@@ -279,7 +279,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         /// </summary>
         private void PlayerInfoWindowClose()
         {
-            Show(0);
+            Show(SHOW_BAG);
         }
 
         private void OnReceiveServerData(int cmd, BaseCommand data)
@@ -704,7 +704,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             // Toggles between view 0 and view 1 only. Any other PlayerInfoWindow is closed first
             // so repeated toggles do not pile up windows.
-            showType = showType == 0 ? 1 : 0;
+            showType = showType == SHOW_BAG ? SHOW_PLAYERINFO : SHOW_BAG;
             if(playerInfoWindow!=null)
             {
                 playerInfoWindow.Close();
