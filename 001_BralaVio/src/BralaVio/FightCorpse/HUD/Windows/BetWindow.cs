@@ -144,11 +144,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
         public override void OnStart()
         {
             // Box ids 0, 1 and 2 match betType, and each label shows that box's single draw cost.
-            BralaVio.FightCorpse.VO.BetGoodsConfigVo config = BralaVio.FightCorpse.Configs.BetGoodsConfig.Instance.GetBetGoodsConfig(0);
+            BralaVio.FightCorpse.VO.BetGoodsConfigVo config = BralaVio.FightCorpse.Configs.BetGoodsConfig.Instance.GetBetGoodsConfig(BetType.GOLD);
             labGold.text = config.cost1.ToString();
-            config = BralaVio.FightCorpse.Configs.BetGoodsConfig.Instance.GetBetGoodsConfig(1);
+            config = BralaVio.FightCorpse.Configs.BetGoodsConfig.Instance.GetBetGoodsConfig(BetType.CASH);
             labCash.text = config.cost1.ToString();
-            config = BralaVio.FightCorpse.Configs.BetGoodsConfig.Instance.GetBetGoodsConfig(2);
+            config = BralaVio.FightCorpse.Configs.BetGoodsConfig.Instance.GetBetGoodsConfig(BetType.LOVE);
             labLove.text = config.cost1.ToString();
             NewStepManager.Instance.CheckNewStep();
             base.OnStart();
@@ -176,7 +176,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					costIcon1.height = 50;
 					costIcon2.width = 50;
 					costIcon2.height = 50;
-                    betType = 0;
+                    betType = BetType.GOLD;
                     break;
                 case "btnCash":
                     typeIcon.spriteName = "labbox02";
@@ -186,7 +186,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					costIcon1.height = 44;
 					costIcon2.width = 57;
 					costIcon2.height = 44;
-                    betType = 1;
+                    betType = BetType.CASH;
                     break;
                 case "btnLove":
                     typeIcon.spriteName = "labbox03";
@@ -196,12 +196,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					costIcon1.height = 45;
 					costIcon2.width = 45;
 					costIcon2.height = 45;
-                    betType = 2;
+                    betType = BetType.LOVE;
                     break;
             }
 
             // The cash box uses ticket item 10007, and the gold and love boxes share 10006.
-            if (betType == 1)
+            if (betType == BetType.CASH)
             {
                 material_id = 10007;
             }
@@ -307,13 +307,13 @@ namespace BralaVio.FightCorpse.HUD.Windows
             homeScene.ShowMainInfoWindow(false);
             switch (betType)
             {
-                case 0:
+                case BetType.GOLD:
                     typeIcon.spriteName = "labbox01";
                     break;
-                case 1:
+                case BetType.CASH:
                     typeIcon.spriteName = "labbox02";
                     break;
-                case 2:
+                case BetType.LOVE:
                     typeIcon.spriteName = "labbox03";
                     break;
             }
@@ -405,10 +405,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 ShowBet();
                 switch (betType)
                 {
-                    case 0:
+                    case BetType.GOLD:
                         typeIcon.spriteName = "labbox01";
                         break;
-                    case 1:
+                    case BetType.CASH:
                         typeIcon.spriteName = "labbox02";
                         if (NewStepManager.Instance.IsNewStep())
                         {
@@ -417,7 +417,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                             gunInfo.gameObject.SetActive(false);                          
                         }
                         break;
-                    case 2:
+                    case BetType.LOVE:
                         typeIcon.spriteName = "labbox03";
                         break;
                 }
