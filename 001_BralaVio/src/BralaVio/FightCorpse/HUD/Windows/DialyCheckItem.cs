@@ -47,7 +47,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
 			//默认可以点木有效果,不能点
 			GetComponent<UIButton>().enabled = false;
-			if (dialyCheckVO.status == 1)
+			if (dialyCheckVO.status == DialyCheckStatus.可检查)
 			{
 				bgSprite.spriteName = "registeritk02";
 				GetComponent<UIButton>().tweenTarget = icon.gameObject;
