@@ -227,8 +227,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			// Totals are rebuilt from the whole DropList on every drop, not incremented. Gold
 			// drops of 50 and 30 show "80". A null list shows "0" for both.
 			var arr = DropManager.Instance.DropList;
-			var num1 = 0;
-			var num2 = 0;
+			var goldNum = 0;
+			var goodsNum = 0;
 			if (arr != null)
 			{
 				var tmp = 0;
@@ -238,16 +238,16 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					switch (item.type)
 					{
 						case 1:
-							num1 += tmp;
+							goldNum += tmp;
 							break;
 						case 6:
-							num2 += tmp;
+							goodsNum += tmp;
 							break;
 					}
 				}
 			}
-			labGold.text = num1.ToString();
-			labGoodsNum.text = num2.ToString();
+			labGold.text = goldNum.ToString();
+			labGoodsNum.text = goodsNum.ToString();
 
             // Only types 1 and 6 get a fly-to popup. It targets the world position of the matching
             // icon.
