@@ -484,7 +484,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 if (friendVO.win == 1 || friendVO.win == 2)
                 {
 
-                    // The fight id is kept in a hidden label so OnFuVhouChallengePlayer can read
+                    // The fight id is kept in a hidden label so OnFuChouChallengePlayer can read
                     // it back from the row.
                     trans.FindChild("buttons/fid").GetComponent<UILabel>().text = friendVO.id.ToString();
                     win.GetComponent<UISprite>().spriteName = "arenawd11";
@@ -502,7 +502,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     }
                     else
                     {
-                        child.gameObject.AddComponent<UIEventListener>().onClick = OnFuVhouChallengePlayer;
+                        child.gameObject.AddComponent<UIEventListener>().onClick = OnFuChouChallengePlayer;
                     }
                 }
                 else
@@ -559,7 +559,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             SendDataToServer(CMD.CMD_49002, req49002);
         }
         //复仇
-        public void OnFuVhouChallengePlayer(GameObject button)
+        public void OnFuChouChallengePlayer(GameObject button)
         {
             CCMD49002 req49002 = new CCMD49002();
             // Revenge sends both the fight id and the opponent uid in the same request as a normal
