@@ -288,7 +288,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 if (lastTime >= 0)
                 {
                     TimerManager.Instance.Stop(challengeNumTimeId);
-                    SendDataToServer((ushort)CMD.CMD_49007);
+                    SendDataToServer(CMD.CMD_49007);
                 }
             }
             else
@@ -484,7 +484,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 if (friendVO.win == 1 || friendVO.win == 2)
                 {
 
-                    // The fight id is kept in a hidden label so OnFuVhouChallengePlayer can read
+                    // The fight id is kept in a hidden label so OnFuChouChallengePlayer can read
                     // it back from the row.
                     trans.FindChild("buttons/fid").GetComponent<UILabel>().text = friendVO.id.ToString();
                     win.GetComponent<UISprite>().spriteName = "arenawd11";
@@ -502,7 +502,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                     }
                     else
                     {
-                        child.gameObject.AddComponent<UIEventListener>().onClick = OnFuVhouChallengePlayer;
+                        child.gameObject.AddComponent<UIEventListener>().onClick = OnFuChouChallengePlayer;
                     }
                 }
                 else
@@ -556,10 +556,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // The click lands on buttons/btnViewInfo, so two levels up is the item whose name
             // holds the player id.
             req49002.uid =  int.Parse(button.transform.parent.parent.name);
-            SendDataToServer((ushort)CMD.CMD_49002, req49002);
+            SendDataToServer(CMD.CMD_49002, req49002);
         }
         //复仇
-        public void OnFuVhouChallengePlayer(GameObject button)
+        public void OnFuChouChallengePlayer(GameObject button)
         {
             CCMD49002 req49002 = new CCMD49002();
             // Revenge sends both the fight id and the opponent uid in the same request as a normal
@@ -567,7 +567,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             int fightID = int.Parse(button.transform.parent.FindChild("fid").GetComponent<UILabel>().text);
             req49002.fid = fightID;
             req49002.uid = int.Parse(button.transform.parent.parent.name);
-            SendDataToServer((ushort)CMD.CMD_49002, req49002);
+            SendDataToServer(CMD.CMD_49002, req49002);
         }
 
         //刷新挑战列表
