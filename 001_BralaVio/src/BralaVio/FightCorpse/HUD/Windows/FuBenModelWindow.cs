@@ -65,13 +65,13 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 btn = modelList[1];
                 btn.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "wtsmb03_dis";
                 btn.transform.GetComponent<UIButton>().enabled = false;
-                ((Behaviour)btn).enabled = false;
+                btn.enabled = false;
                 // The [898989]...[-] wrapper is NGUI color markup that greys out the locked label.
                 btn.transform.FindChild("Label").GetComponent<UILabel>().text = "[898989]" + LanguageManager.Instance.GetValueByKey("LABEL17") + "[-]";
                 btn = modelList[2];
                 btn.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "wtsmb03_dis";
                 btn.transform.GetComponent<UIButton>().enabled = false;
-                ((Behaviour)btn).enabled = false;
+                btn.enabled = false;
                 btn.transform.FindChild("Label").GetComponent<UILabel>().text = "[898989]" + LanguageManager.Instance.GetValueByKey("LABEL18") + "[-]";
             }
             else if (openLevel == 2)
@@ -85,7 +85,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 btn = modelList[2];
                 btn.transform.FindChild("Background").GetComponent<UISprite>().spriteName = "wtsmb03_dis";
                 btn.transform.GetComponent<UIButton>().enabled = false;
-                ((Behaviour)btn).enabled = false;
+                btn.enabled = false;
                 btn.transform.FindChild("Label").GetComponent<UILabel>().text = "[898989]" + LanguageManager.Instance.GetValueByKey("LABEL18") + "[-]";
             }
             else if (openLevel == 3)

@@ -123,7 +123,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			// Destroy is deferred to the end of the frame, so childCount and GetChild stay valid
 			// while looping. The old items stay in the hierarchy until then.
-			for(int i = 0, imax = (int)listContent.transform.childCount; i < imax; i++) 
+			for(int i = 0, imax = listContent.transform.childCount; i < imax; i++) 
 			{
 				Transform child = listContent.transform.GetChild(i);
 				GameObject.Destroy(child.gameObject);
@@ -198,7 +198,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			CCMD61001 comm = new CCMD61001 ();
 			// An id of -1 requests a claim of all attachments rather than a single mail.
 			comm.id = -1;
-			SendDataToServer ((ushort)61001, comm);
+			SendDataToServer (61001, comm);
 		}
 		
 		public override void OnClose (GameObject button)
