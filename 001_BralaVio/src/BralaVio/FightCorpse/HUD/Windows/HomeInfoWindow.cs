@@ -567,8 +567,7 @@ namespace BralaVio.FightCorpse.HUD.Windows {
             UISprite bagroundImg = tempButton.transform.FindChild("Background").GetComponent<UISprite>();
             // Removing "dis_" shows the clone with the unlocked sprite even while the real button
             // still looks locked.
-            string s = bagroundImg.spriteName.Replace("dis_", string.Empty);
-            bagroundImg.spriteName = s;
+            bagroundImg.spriteName = bagroundImg.spriteName.Replace("dis_", string.Empty);
 
             // The clone starts at world origin with zero scale, grows to 1.2 in 0.5s, and is held
             // there until the 1.5s mark.

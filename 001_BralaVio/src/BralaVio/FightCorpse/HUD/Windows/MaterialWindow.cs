@@ -129,8 +129,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			weaponVo = null;
 			clearList();
 			curSelTab = button;
-			GameObject[] array = tabsArr;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject gameObject in tabsArr)
 			{
 				gameObject.transform.Find("selbg").gameObject.SetActive(false);
 				gameObject.transform.Find("labSel").gameObject.SetActive(false);
