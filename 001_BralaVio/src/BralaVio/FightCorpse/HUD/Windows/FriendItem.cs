@@ -1,5 +1,6 @@
 using UnityEngine;
 using BrateLix.Scene.VO.Friend;
+using BrateLix.Scene.Friend;
 
 namespace BralaVio.FightCorpse.HUD.Windows{
 	/// <summary>
@@ -47,25 +48,25 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 			labName.text =  friendVO.nickname;
 			labJingJi.text = friendVO.arena_score.ToString();
 
-			if(type == 0)	//好友
+			if(type == FriendDataType.FRIEND_LIST)	//好友
 			{
 				btnViewInfo.FindChild("labSel").GetComponent<UILabel>().text = Common.LanguageManager.Instance.GetValueByKey("FRIEND_DELETE");
 			}
-			else if(type == 1)	//陌生人
+			else if(type == FriendDataType.SEARCH_LIST)	//陌生人
 			{
 				// Type 1 hides the gift button and shows the add button; nothing here shows them
 				// again, so a fresh prefab instance is needed per row.
 				btnGive.gameObject.SetActive(false);
 				btnAdd.gameObject.SetActive(true);
 			}
-			else if(type == 2)	//申请列表
+			else if(type == FriendDataType.APPLY_LIST)	//申请列表
 			{
 				// In the request list the first two buttons are reused as accept and refuse rather
 				// than adding new buttons.
 				btnViewInfo.FindChild("labSel").GetComponent<UILabel>().text = Common.LanguageManager.Instance.GetValueByKey("FRIEND_WINDOW_AGREE");
 				btnGive.FindChild("labSel").GetComponent<UILabel>().text = Common.LanguageManager.Instance.GetValueByKey("FRIEND_WINDOW_REFUSE");
 			}
-			else if(type == 3)	//推荐好友
+			else if(type == FriendDataType.RECOMM_LIST)	//推荐好友
 			{
 				btnViewInfo.gameObject.SetActive(false);
 				btnGive.gameObject.SetActive(false);

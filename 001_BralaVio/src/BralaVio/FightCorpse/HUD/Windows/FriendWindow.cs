@@ -84,7 +84,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 
 		void getFriendList()
 		{
-			FriendManager.Instance.GetUserList(0);
+			FriendManager.Instance.GetUserList(FriendDataType.FRIEND_LIST);
 		}
 
 		public override void OnTabClick(GameObject button) {
@@ -220,11 +220,11 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 
 		void OnServerCallBack(SCMD15600 data)
 		{
-			if(data.type == 1)	//搜索返回
+			if(data.type == FriendDataType.SEARCH_LIST)	//搜索返回
 			{
 				ShowSearchList(data.userList);
 			}
-			else if(data.type == 0)
+			else if(data.type == FriendDataType.FRIEND_LIST)
 			{
 				// Redraws from FriendManager's cached friendList, not from data.userList.
 				ShowFriendList();
@@ -251,7 +251,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 			ClearList();
 			foreach(FriendVO friendVo in FriendManager.Instance.friendList.Values)
 			{
-				AddFriendItem(0,friendVo);
+				AddFriendItem(FriendDataType.FRIEND_LIST,friendVo);
 			}
 		}
 
@@ -261,7 +261,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 			ClearList();
 			foreach(FriendVO friendVo in userList)
 			{
-				AddFriendItem(1,friendVo);
+				AddFriendItem(FriendDataType.SEARCH_LIST,friendVo);
 			}
 		}
 
@@ -279,7 +279,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 				{
 					isLookNotice = true;
 				}
-				AddFriendItem(2,friendVo);
+				AddFriendItem(FriendDataType.APPLY_LIST,friendVo);
 			}
 			
 			if(isLookNotice)
@@ -299,7 +299,7 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 			listContent = recommList.transform.FindChild("ListView/ListContent").GetComponent<UITable>();
 			foreach(FriendVO friendVo in FriendManager.Instance.recommList)
 			{
-				AddFriendItem(3,friendVo);
+				AddFriendItem(FriendDataType.RECOMM_LIST,friendVo);
 			}
 		}
 
@@ -312,23 +312,23 @@ namespace BralaVio.FightCorpse.HUD.Windows{
 			FriendItem item = obj.GetComponent<FriendItem>();
 			item.SetDate(friendVO,type);
 			//判断状态，是好友还是陌生人好友列表更多的选项，陌生人，申请同意还是回绝，等等
-			if(type == 0)	//好友
+			if(type == FriendDataType.FRIEND_LIST)	//好友
 			{
 				item.btnViewInfo.gameObject.AddComponent<UIEventListener>().onClick = OnDeleteFriendClick;
 				item.btnGive.gameObject.AddComponent<UIEventListener>().onClick = OnGiveFriendLove;
 			}
-			else if(type == 1)		//陌生人好友跳转，所有按钮都是发请求
+			else if(type == FriendDataType.SEARCH_LIST)		//陌生人好友跳转，所有按钮都是发请求
 			{
 				item.btnViewInfo.gameObject.AddComponent<UIEventListener>().onClick = OnShowUserInfo;
 				item.btnGive.gameObject.AddComponent<UIEventListener>().onClick = OnAddFriendClick;
 				item.btnAdd.gameObject.AddComponent<UIEventListener>().onClick = OnAddFriendClick;
 			}
-			else if(type == 2)		//申请列表
+			else if(type == FriendDataType.APPLY_LIST)		//申请列表
 			{
 				item.btnViewInfo.gameObject.AddComponent<UIEventListener>().onClick = OnAgreedAddClick;
 				item.btnGive.gameObject.AddComponent<UIEventListener>().onClick = OnRefuseAddClick;
 			}
-			else if(type == 3)	//好友推荐		
+			else if(type == FriendDataType.RECOMM_LIST)	//好友推荐		
 			{
 				item.btnAdd.gameObject.AddComponent<UIEventListener>().onClick = OnAddFriendClick;
 			}
