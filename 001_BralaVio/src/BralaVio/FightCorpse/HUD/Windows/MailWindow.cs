@@ -134,7 +134,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			foreach(MailVO m in MailManager.Instance.mailList.Values)
 			{
-				if(m.type == 2)
+				if(m.type == MailType.FRIEND)
 				{
 					AddMailItem(m);
 				}
@@ -145,7 +145,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			foreach(MailVO m in MailManager.Instance.mailList.Values)
 			{
-				if(m.type == 1)
+				if(m.type == MailType.SYSTEM)
 				{
 					AddMailItem(m);
 				}
