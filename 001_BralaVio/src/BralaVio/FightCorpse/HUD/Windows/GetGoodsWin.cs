@@ -49,7 +49,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			clickBg.gameObject.AddComponent<UIEventListener> ().onClick = OnClose;
 			
 			AudioManager.Instance.PlaySound(SoundsManager.Instance.GetAudioVoById(1139),gameObject);
-			if (BrateLix.Scene.SceneManager.Instance.CurrentSence.SceneType == 0
+			if (BrateLix.Scene.SceneManager.Instance.CurrentSence.SceneType == BrateLix.Scene.GameSenceType.CITY_SENCE
 			    && NewStepManager.Instance.CurStep > NewStepManager.NEWSTEP_BEGIN_BET) {
 				NewStepManager.Instance.CheckNewStep ();
 			} 
