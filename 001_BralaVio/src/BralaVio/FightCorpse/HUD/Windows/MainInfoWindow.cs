@@ -192,7 +192,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 						break;
 					case TitleType.FriendNum:
                         icon.spriteName = "frisx01";
-						value.text = FriendManager.Instance.friendList.Values.Count + "/" + 50;
+						value.text = FriendManager.Instance.friendList.Values.Count + "/" + FriendManager.FRIEND_MAX_COUNT;
 						btnAddObj.SetActive(false);
 						break;
 					}
