@@ -115,7 +115,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			item.gameObject.AddComponent<UIDragScrollView> ().scrollView = listView;
 			
 			// type is compared with the enum's zero value, so this branch is ItemType.OTHER.
-			if (type == 0) {
+			if (type == ItemType.OTHER) {
 				item.SetData (null);
 				item.icon.mainTexture = ResourcesManager.Instance.LoadGoodsIcon ("icon_" + id.ToString ());
 				item.labCount.transform.localPosition = new Vector3 (33, -27, 0);
