@@ -148,7 +148,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					QiangXieGoods();
 					break;
 				case "btn2":
-					FnagJuGoods();
+					FangJuGoods();
 					break;
 				case "btn3":
 					PeiJianGoods();
@@ -188,7 +188,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			}
 		}
 
-		private void FnagJuGoods()
+		private void FangJuGoods()
 		{
 			foreach (GoodsInfo value in GoodsListManage.Instance.BackPackGoodsList.Values)
 			{
@@ -303,8 +303,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			if (materialComposeVO != null)
 			{
 				labNUm.text = num.ToString();
-				int num2 = materialComposeVO.gold * int.Parse(labNUm.text);
-				composeContent.transform.FindChild("gold/labGold").GetComponent<UILabel>().text = num2.ToString();
+				int gold = materialComposeVO.gold * int.Parse(labNUm.text);
+				composeContent.transform.FindChild("gold/labGold").GetComponent<UILabel>().text = gold.ToString();
 			}
 		}
 
