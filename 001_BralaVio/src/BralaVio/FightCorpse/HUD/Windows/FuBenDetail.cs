@@ -95,24 +95,24 @@ namespace BralaVio.FightCorpse.HUD.Windows
             mapVO = vO;
             labName.text = vO.name;
             labPower.text = RoleManager.Instance.roleBaseInfo.energy + "/" + RoleManager.Instance.roleBaseInfo.max_energy;
-            int tag = 1;
+            int rcLevel = 1;
             DropVO dropvo = null;
             switch (model)
             {
                 case 1:
-                    tag = vO.bastLevel;
+                    rcLevel = vO.bastLevel;
                     dropvo = DropManager.Instance.GetDropVOById(mapVO.dropid);
                     break;
                 case 2:
-                    tag = vO.middle;
+                    rcLevel = vO.middle;
                     dropvo = DropManager.Instance.GetDropVOById(mapVO.dropid1);
                     break;
                 case 3:
-                    tag = vO.difficult;
+                    rcLevel = vO.difficult;
                     dropvo = DropManager.Instance.GetDropVOById(mapVO.dropid2);
                     break;
             }
-            labRCLevel.text = LanguageManager.Instance.GetValueByKey("FUBEN_WINDOW_RE_LEVEL") + tag;
+            labRCLevel.text = LanguageManager.Instance.GetValueByKey("FUBEN_WINDOW_RE_LEVEL") + rcLevel;
             labInfo.text = vO.msg;
             // All slots are hidden first so slots left over from a previously shown dungeon do not
             // stay visible.
