@@ -105,7 +105,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 OnSelFuBenModel(selModel);
                 titleTxt.text = cityVo.name;
                 mapArr = cityVo.maps;
-                int s = 0;
+                int openCount = 0;
                 UITable mapTable = FubenListScrollView.transform.FindChild("content").GetComponent<UITable>();
                 FuBenListItem curItem = null;
                 foreach (MapVO map in mapArr)
@@ -124,11 +124,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                         curItem.SetData(map, selModel);
                         go.name = map.id.ToString();
                         curItem.OnClickFuBenListItem = ClickFuBenListItem;
-                        // The last open row ends up selected, and s counts open rows.
+                        // The last open row ends up selected, and openCount counts open rows.
                         if (curItem.isOpened || curItem.isPass)
                         {
                             selectItem = curItem;
-                            s++;
+                            openCount++;
                         }
                     }
                 }
@@ -140,11 +140,11 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 }
                 // With more than three open rows the list scrolls by 88 units per extra row, for
                 // example 5 open rows move it 2 * 88 = 176 so the newest stays in view.
-                if (s > 3)
+                if (openCount > 3)
                 {
-                    s -= 3;
+                    openCount -= 3;
 
-                    FubenListScrollView.MoveRelative(new Vector3(0, s * 88, 0));
+                    FubenListScrollView.MoveRelative(new Vector3(0, openCount * 88, 0));
                 }
             }
             mapList.transform.localPosition = new Vector3(-2 * Screen.width, 0, 0);
@@ -184,16 +184,16 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // Difficulty labels are LABEL16 to LABEL18, so difficulty 1 maps to LABEL16.
             modle = modle + 15;
             btnModel.transform.FindChild("Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABEL" + modle);
-            int s = 0;
+            int index = 0;
             foreach (FuBenListItem item in fuBenListItemList)
             {
                 item.OnChangeModel(selModel);
                 // Always selects the first row, even when it is locked, after changing difficulty.
-                if (s == 0)
+                if (index == 0)
                 {
                     ClickFuBenListItem(item, item.mapVO);
                 }
-                s++;
+                index++;
             }
             FubenListScrollView.ResetPosition();
         }
