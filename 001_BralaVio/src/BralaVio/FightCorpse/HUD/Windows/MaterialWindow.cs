@@ -129,8 +129,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			weaponVo = null;
 			clearList();
 			curSelTab = button;
-			GameObject[] array = tabsArr;
-			foreach (GameObject gameObject in array)
+			foreach (GameObject gameObject in tabsArr)
 			{
 				gameObject.transform.Find("selbg").gameObject.SetActive(false);
 				gameObject.transform.Find("labSel").gameObject.SetActive(false);
@@ -149,7 +148,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					QiangXieGoods();
 					break;
 				case "btn2":
-					FnagJuGoods();
+					FangJuGoods();
 					break;
 				case "btn3":
 					PeiJianGoods();
@@ -189,7 +188,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			}
 		}
 
-		private void FnagJuGoods()
+		private void FangJuGoods()
 		{
 			foreach (GoodsInfo value in GoodsListManage.Instance.BackPackGoodsList.Values)
 			{
@@ -304,8 +303,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			if (materialComposeVO != null)
 			{
 				labNUm.text = num.ToString();
-				int num2 = materialComposeVO.gold * int.Parse(labNUm.text);
-				composeContent.transform.FindChild("gold/labGold").GetComponent<UILabel>().text = num2.ToString();
+				int gold = materialComposeVO.gold * int.Parse(labNUm.text);
+				composeContent.transform.FindChild("gold/labGold").GetComponent<UILabel>().text = gold.ToString();
 			}
 		}
 
