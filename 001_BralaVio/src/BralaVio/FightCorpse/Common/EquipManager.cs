@@ -308,7 +308,7 @@ namespace BralaVio.FightCorpse.Common
 			{
 				for (int i = 0,n = _levelVOs.Count; i < n; i++)
 				{
-					EquipLevelVO _el = _levelVOs[i] as EquipLevelVO;
+					EquipLevelVO _el = _levelVOs[i];
 					if (_el.id == level)
 					{
 						return _el;
@@ -430,7 +430,7 @@ namespace BralaVio.FightCorpse.Common
 				// Looked up again on every read and stored in _basic. When the gun body has no
 				// GoodsBasic entry, the result falls back to 100, the lowest type isweapon
 				// accepts.
-				this._basic = GoodsListManage.Instance.getBasicGood(RoleManager.Instance.roleBaseInfo.gunBodyId) as GoodsBasic;
+				this._basic = GoodsListManage.Instance.getBasicGood(RoleManager.Instance.roleBaseInfo.gunBodyId);
 				if (_basic != null)
 				{
 					return this._basic.subtype;

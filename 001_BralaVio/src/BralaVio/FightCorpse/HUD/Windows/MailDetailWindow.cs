@@ -44,7 +44,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			CCMD61001 comm = new CCMD61001 ();
 			comm.id = mailVO.id;
-			SendDataToServer ((ushort)CMD.CMD_61001, comm);
+			SendDataToServer (CMD.CMD_61001, comm);
 		}
 
 		private void OnReceiveServerData (int cmd, BaseCommand data)
