@@ -662,8 +662,7 @@ namespace BralaVio.FightCorpse.Common
 			};
 			// LanguageManager.InitData must have run first, because its table is null until then.
 			// The value is a comma-separated list ordered by quality, starting at quality 1.
-			string tempStr = LanguageManager.Instance.GetValueByKey("QUALITY_NAME");
-			qualityNameList = tempStr.Split(',');
+			qualityNameList = LanguageManager.Instance.GetValueByKey("QUALITY_NAME").Split(',');
 		}
 
 	}

@@ -158,8 +158,7 @@ namespace BralaVio.FightCorpse.Scene
             int curLevel = RoleManager.Instance.roleBaseInfo.level;
             String title = string.Empty;
             UILabel titleUILabel = null;
-            Dictionary<int,FuncitonLockVO> lockDic=  OpenFunctionManager.Instance.FuncitonLockVODic;
-            foreach (FuncitonLockVO fvo in lockDic.Values)
+            foreach (FuncitonLockVO fvo in OpenFunctionManager.Instance.FuncitonLockVODic.Values)
             {
                 // Reset on each entry, so ids without a 3D title, such as 9 to 15, leave no label
                 // to update.
