@@ -71,7 +71,7 @@ namespace BralaVio.FightCorpse.Common
 				// Type 3 backpack goods are parts. One fits when no filled socket holds the same
 				// subtype and its goods_id is among the weapon's basic parts.
 				if(goodsInfo.type == 3){
-					bool b = false;
+					bool hasSameSubtype = false;
 					for(int i = 0; i < weaponVo.holes.Length;i++)
 					{
 						GoodsInfo holePartInfo = weaponVo.holes[i];
@@ -79,13 +79,13 @@ namespace BralaVio.FightCorpse.Common
 						{
 							if(holePartInfo.subtype == goodsInfo.subtype)
 							{
-								b = true;
+								hasSameSubtype = true;
 								break;
 							}
 						}
 					}
 
-					if(!b){
+					if(!hasSameSubtype){
 						foreach(var part in weaponVo.basic.parts)
 						{
 							if(part.goods_id == goodsInfo.goods_id){
