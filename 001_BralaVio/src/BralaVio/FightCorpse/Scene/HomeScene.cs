@@ -166,43 +166,43 @@ namespace BralaVio.FightCorpse.Scene
                 switch (fvo.id)
                 {
                         //武器
-                    case 1:
+                    case (int)OpenFunctionID.HOME_WEAPON_PART:
                         titleUILabel = titleList["HOME_TILE_WEAPON_PART"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_WEAPON_PART");
 
                         break;
                         //装备
-                    case 2:
+                    case (int)OpenFunctionID.HOME_POLISH:
                         titleUILabel = titleList["HOME_TILE_EQUIP_POLISH"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_EQUIP_POLISH");
                         break;
                         //背包
-                    case 16:
+                    case (int)OpenFunctionID.HOME_BACKPACK:
                         titleUILabel = titleList["HOME_TILE_BACKPACK"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_BACKPACK");
                         break;
                         //世界地图
-                    case 3:
+                    case (int)OpenFunctionID.HOME_MAP:
                         titleUILabel = titleList["HOME_TILE_MAP"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_MAP");
                         break;
                         //下注
-                    case 4:
+                    case (int)OpenFunctionID.HOME_BET:
                         titleUILabel = titleList["HOME_TILE_BET"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_BET");
                         break;
                         //学习技能
-                    case 5:
+                    case (int)OpenFunctionID.HOME_SKILL:
                         titleUILabel = titleList["HOME_TILE_SKILL"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_SKILL");
                         break;
                         //升级
-                    case 6:
+                    case (int)OpenFunctionID.HOME_COMBAT:
                         titleUILabel = titleList["HOME_TILE_UPPOWER"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_UPPOWER");
                         break;
                         //好友界面
-                    case 7:
+                    case (int)OpenFunctionID.HOME_FRIEND:
                         // Id 7 updates both the friend button in the info window and the friend
                         // title on the 3D object.
                         homeInfoWindow.CheckFunctionLock(fvo,curLevel);
@@ -210,22 +210,22 @@ namespace BralaVio.FightCorpse.Scene
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_FRIEND");
                         break;
                         //材料
-                    case 8:
+                    case (int)OpenFunctionID.HOME_MATERIALS:
                         titleUILabel = titleList["HOME_TILE_MATERIAL"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_MATERIAL");
                         break;
                         //强化界面
-                    case 17:
+                    case (int)OpenFunctionID.HOME_STREN:
                         titleUILabel = titleList["HOME_TILE_STREN"].GetComponent<HomeObjectTitle>().txtTitle;
                         title = LanguageManager.Instance.GetValueByKey("HOME_TILE_STREN");
                         break;
-                    case 9:
-                    case 10:
-                    case 11:
-                    case 12:
-                    case 13:
-                    case 14:
-                    case 15:
+                    case (int)OpenFunctionID.HOME_TASK:
+                    case (int)OpenFunctionID.HOME_MAIL:
+                    case (int)OpenFunctionID.HOME_DIALY:
+                    case (int)OpenFunctionID.HOME_ARENA:
+                    case (int)OpenFunctionID.HOME_CHALLENGE:
+                    case (int)OpenFunctionID.HOME_SHOP:
+                    case (int)OpenFunctionID.HOME_MAGIC:
                         
                         homeInfoWindow.CheckFunctionLock(fvo, curLevel);
                         break;
@@ -579,7 +579,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowWorldMap()
         {
-            if (CheckCanOpen(3))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_MAP))
             {
                 winTran = ShowWindow("WorldMap").transform;
                 HideBack(false);
@@ -591,7 +591,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowStrenWindow()
         {
-            if (CheckCanOpen(17))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_STREN))
             {
                 winTran = ShowWindow("SelEquipStrenWindow").transform;
                 HideBack();
@@ -607,7 +607,7 @@ namespace BralaVio.FightCorpse.Scene
         }
         public void OnShowBagBgWindow(int type)
         {
-            if (CheckCanOpen(16))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_BACKPACK))
             {
                 winTran = ShowWindow("BagBgWindow").transform;
                 BagWindow bagWindow = winTran.GetComponent<BagWindow>();
@@ -620,7 +620,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowBetWindow()
         {
-            if (CheckCanOpen(4))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_BET))
             {
                 winTran = ShowWindow("BetWindow").transform;
                 HideBack();
@@ -631,7 +631,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowEquipPolishWindow()
         {
-            if (CheckCanOpen(2))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_POLISH))
             {
                 winTran = ShowWindow("EquipPolishWindow").transform;
                 HideBack();
@@ -642,7 +642,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowMaterialWindow()
         {
-            if (CheckCanOpen(8))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_MATERIALS))
             {
                 winTran = ShowWindow("MaterialWindow").transform;
                 HideBack();
@@ -653,7 +653,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowWeaponWindow()
         {
-            if (CheckCanOpen(1))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_WEAPON_PART))
             {
                 winTran = ShowWindow("WeaponWindow").transform;
                 HideBack();
@@ -665,7 +665,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowSkillWindow()
         {
-            if (CheckCanOpen(5))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_SKILL))
             {
                 winTran = ShowWindow("SkillWindow").transform;
                 HideBack();
@@ -678,7 +678,7 @@ namespace BralaVio.FightCorpse.Scene
         /// </summary>
         public void OnShowFriendWindow()
         {
-            if (CheckCanOpen(7))
+            if (CheckCanOpen((int)OpenFunctionID.HOME_FRIEND))
             {
                 winTran = ShowWindow("FriendWindow").transform;
                 HideBack();
