@@ -70,7 +70,7 @@ namespace BralaVio.FightCorpse.Common
 			{
 				// Type 3 backpack goods are parts. One fits when no filled socket holds the same
 				// subtype and its goods_id is among the weapon's basic parts.
-				if(goodsInfo.type == 3){
+				if(goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.XPART){
 					bool hasSameSubtype = false;
 					for(int i = 0; i < weaponVo.holes.Length;i++)
 					{

@@ -150,7 +150,7 @@ namespace BralaVio.FightCorpse.VO.Equip
 
         public bool isWeapon()
         {
-            return type == 1;
+            return type == (int)GoodsListManage.GOODS_TYPE.WEAPON;
         }
 
         // 穿戴的: guns, armour and fashion
@@ -161,13 +161,13 @@ namespace BralaVio.FightCorpse.VO.Equip
 
         public bool isMaterial()
         {
-            return type == 4;
+            return type == (int)GoodsListManage.GOODS_TYPE.NORMAL;
         }
 
         // 药品 (the energy pack's subtype of the materials)
         public bool isMedicinal()
         {
-            return type == 4 && subtype == 8;
+            return type == (int)GoodsListManage.GOODS_TYPE.NORMAL && subtype == 8;
         }
 
         // 防具: head, cloth, pants and shoes
@@ -185,7 +185,7 @@ namespace BralaVio.FightCorpse.VO.Equip
         // 枪的配件
         public bool isPart()
         {
-            return type == 3;
+            return type == (int)GoodsListManage.GOODS_TYPE.XPART;
         }
 
         /// <summary>
