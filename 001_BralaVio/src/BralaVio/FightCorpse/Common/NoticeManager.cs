@@ -132,7 +132,7 @@ namespace BralaVio.FightCorpse.Common
 			{
 				// Mail in state 2 raises nothing. Type 2 sets the claimable flag, type 1 sets the
 				// readable flag, and other types are ignored.
-				if(mailVO.state != 2)
+				if(mailVO.state != MailState.AWARD)
 				{
 					if(mailVO.type == 2)
 					{
