@@ -100,7 +100,7 @@ public class SelEquipStrenWindow : BaseWindow {
 				
 			GameObject goTabItem = ResourcesManager.Instance.InstantiateHUDObject("WeaponListItem");
 			Transform trans = goTabItem.transform;
-			UIDragScrollView dragScrollView = goTabItem.AddComponent< UIDragScrollView > () as UIDragScrollView;
+			UIDragScrollView dragScrollView = goTabItem.AddComponent< UIDragScrollView > ();
 			dragScrollView.scrollView = WeaponScroll;
 			trans.parent = ListContent.transform;
 			trans.localPosition = new Vector3(0, 0, 0);

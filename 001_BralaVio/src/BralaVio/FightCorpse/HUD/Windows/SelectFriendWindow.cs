@@ -77,7 +77,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			trans.FindChild("labLevel").GetComponent<UILabel>().text = "Lv" + friendVO.level;
 			trans.FindChild("labName").GetComponent<UILabel>().text = friendVO.nickname;
 			
-			UIDragScrollView dragScrollView = friendItem.AddComponent< UIDragScrollView > () as UIDragScrollView;
+			UIDragScrollView dragScrollView = friendItem.AddComponent< UIDragScrollView > ();
 			dragScrollView.scrollView = listView;
 			trans.parent = listContent.transform;
 			trans.localPosition = Vector3.zero;

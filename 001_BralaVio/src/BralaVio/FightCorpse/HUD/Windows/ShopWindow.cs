@@ -257,7 +257,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 itemTrans = shopItemObj.transform;
 
                 // 装备需要添加试穿功能
-                if (shopGoodsVO.basic.type == (int)GoodsConst.CTYPE_EUIP)
+                if (shopGoodsVO.basic.type == GoodsConst.CTYPE_EUIP)
                 {
                     // Only equipment gets a try-on handler. For other goods the button is hidden
                     // and has no listener.

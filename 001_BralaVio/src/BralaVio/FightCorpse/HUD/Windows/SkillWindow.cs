@@ -137,7 +137,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // The upgrade reply comes back under the same command id that was used for the
                 // request.
-                case (int)CMD.CMD_15303:
+                case CMD.CMD_15303:
                     {
                         // The slots are redrawn first so their levels are current. Then the
                         // details panel is refreshed for curSelId.

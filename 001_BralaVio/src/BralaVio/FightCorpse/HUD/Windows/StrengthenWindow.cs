@@ -59,12 +59,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
         //0：从背包打开1：从个人信息打开
         public override void Initialize()
         {
-            ((UILabel)transform.FindChild("Anchor/btnStreng1/Label").GetComponent<UILabel>()).text = LanguageManager.Instance.GetValueByKey("LABLE_98");
-            ((UILabel)transform.FindChild("Anchor/btnStreng2/Label").GetComponent<UILabel>()).text = LanguageManager.Instance.GetValueByKey("LABLE_98");
-            ((UILabel)transform.FindChild("Anchor/txtTitle").GetComponent<UILabel>()).text = LanguageManager.Instance.GetValueByKey("LABLE_99");
-            ((UILabel)transform.FindChild("Anchor/bg/leftBg/Label").GetComponent<UILabel>()).text = LanguageManager.Instance.GetValueByKey("LABLE_101");
-            ((UILabel)transform.FindChild("Anchor/bg/rightBg/Label").GetComponent<UILabel>()).text = LanguageManager.Instance.GetValueByKey("LABLE_102");
-            ((UILabel)btnGetMaterial.transform.FindChild("Label").GetComponent<UILabel>()).text = LanguageManager.Instance.GetValueByKey("GET_MATERIAL");
+            transform.FindChild("Anchor/btnStreng1/Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_98");
+            transform.FindChild("Anchor/btnStreng2/Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_98");
+            transform.FindChild("Anchor/txtTitle").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_99");
+            transform.FindChild("Anchor/bg/leftBg/Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_101");
+            transform.FindChild("Anchor/bg/rightBg/Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("LABLE_102");
+            btnGetMaterial.transform.FindChild("Label").GetComponent<UILabel>().text = LanguageManager.Instance.GetValueByKey("GET_MATERIAL");
 
             // The effect render queue is set while both effects still exist under the same parent,
             // before they are hidden.
