@@ -63,8 +63,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			_mapName = mapName;
 			_bgName = bgName;
-			_scaleX = 158f / mapW;
-			_scaleY = 158f / mapH;
+			_scaleX = W / mapW;
+			_scaleY = H / mapH;
 			ResetMap();
 		}
 
@@ -134,8 +134,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 					pos = item.transform.position;
 					// World x and z map to map x and y, measured back from 158. For example, x =
 					// 100 at scale 0.2 gives 158 − 20 = 138.
-					pos.x = 158f - pos.x * _scaleX;
-					pos.y = 158f - pos.z * _scaleY;
+					pos.x = W - pos.x * _scaleX;
+					pos.y = H - pos.z * _scaleY;
 					pos.z = 0f;
 					obj.transform.localPosition = pos;
 					obj.transform.localScale = Vector3.one;

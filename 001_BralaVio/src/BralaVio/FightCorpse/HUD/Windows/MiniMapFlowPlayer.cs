@@ -70,8 +70,8 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			_mapName = mapName;
 			_bgName = bgName;
-			_scaleX = 300f / mapW;
-			_scaleY = 300f / mapH;
+			_scaleX = W / mapW;
+			_scaleY = H / mapH;
 			ResetMap();
 		}
 
