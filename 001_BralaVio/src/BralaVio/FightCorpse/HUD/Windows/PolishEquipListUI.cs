@@ -131,7 +131,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				lotf.parent = boxTrans;
 				// Pages are laid side by side 890 units apart. For example, page 2 sits at x =
 				// 2*890-290 = 1490.
-				lotf.localPosition =  new Vector3(i*890-290 , 0,0);
+				lotf.localPosition =  new Vector3(i*WIDTH-290 , 0,0);
 			
 			for (int e = 0; e < ITEMCOUNT; ++e) {
 				obj = ResourcesManager.Instance.InstantiateHUDObject("WeaponItem");
