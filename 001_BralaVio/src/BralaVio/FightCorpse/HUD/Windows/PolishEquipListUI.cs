@@ -164,7 +164,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				break;
 			case "btnDsty":
 				// 分解: the bag in its decompose mode
-				HUDManager.Instance.ShowModelWindow("BagBgWindow").GetComponent<BagWindow>().beginShowType = 2;
+				HUDManager.Instance.ShowModelWindow("BagBgWindow").GetComponent<BagWindow>().beginShowType = BagWindow.SHOW_DECOMPOSE;
 				break;
 			}
 		}

@@ -370,7 +370,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         private void OnGetMaterial(GameObject go)
         {
             HomeScene homeScence = (HomeScene)SceneManager.Instance.CurrentSence;
-            homeScence.OnShowBagBgWindow(2);
+            homeScence.OnShowBagBgWindow(BagWindow.SHOW_DECOMPOSE);
         }
 
         private void OnReceiveServerData(int cmd, BaseCommand data)
