@@ -207,7 +207,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // Only goods of types 1, 2, 6, 7 and 8 are listed. Every other type is left out of
                 // the grid.
-                if (goodsInfo.type == 1 || goodsInfo.type == 2 || goodsInfo.type == 6 || goodsInfo.type == 7 || goodsInfo.type == 8)
+                if (goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.EQUIP || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.RING || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WING)
                 {
                     goodsTemp.Add(goodsInfo);
                 }
