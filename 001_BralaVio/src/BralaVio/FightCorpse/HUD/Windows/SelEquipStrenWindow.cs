@@ -160,7 +160,7 @@ public class SelEquipStrenWindow : BaseWindow {
 			labID.text = item.id.ToString();
 			icon.mainTexture = item.basic.goodsIcon();
 			labName.text = item.basic.goods_name;
-			if (item.location == 1) {
+			if (item.location == GoodsLocation.Equiping) {
 				labEquip.text = "E";
 			}
 			// The upgrade count shows only for items that can be upgraded and already have at
