@@ -3,6 +3,8 @@ using BralaVio.FightCorpse.Utils;
 using BralaVio.FightCorpse.VO.Equip;
 using BrateLix.Scene.BackPack;
 using BrateLix.Scene.VO.BackPack;
+using BrateLix.Scene.Shop;
+using BrateLix.Net.Command;
 namespace BralaVio.FightCorpse.HUD.Windows
 {
 	public class ShopItem : MonoBehaviour {
@@ -31,12 +33,12 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			if(shopGoodsVO.basic == null){
 				return;
 			}
-			if(type==0){
+			if(type==(int)ShopConst.SHOP_TYPE.Xianshi){
 				
 				labPrice.text =shopGoodsVO.xs_price.ToString();
 				
 			}else{
-				if(type==1){
+				if(type==(int)ShopConst.SHOP_TYPE.Rongyu){
 					labPrice.text=shopGoodsVO.honour.ToString();
 					price_icon.spriteName="honour";
 					price_icon.width = 50;
@@ -46,7 +48,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				}
 				// Type 5 goods, outside type 0, get a try button, and the buy button moves aside
 				// to make room.
-				if(shopGoodsVO.basic.type==5){
+				if(shopGoodsVO.basic.type==GoodsConst.CTYPE_EUIP){
 					btnBuy.transform.localPosition=new Vector3(71,-99,0);
 					btnTry.gameObject.SetActive(true);
 

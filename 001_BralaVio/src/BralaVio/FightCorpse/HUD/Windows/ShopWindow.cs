@@ -238,7 +238,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 return;
             }
             // itemObj
-            if (type == 0)
+            if (type == (int)ShopConst.SHOP_TYPE.Xianshi)
             {
                 shopItemObj = ResourcesManager.Instance.InstantiateHUDObject("XianShiShopItem");
                 btnTrans = shopItemObj.transform.FindChild("btnBuy");
