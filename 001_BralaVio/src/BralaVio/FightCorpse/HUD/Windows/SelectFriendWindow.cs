@@ -133,7 +133,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			switch (cmd)
 			{ 
-				case 15600:
+				case CMD.CMD_15600:
 					ShowFriendList();
 					break;
 			}

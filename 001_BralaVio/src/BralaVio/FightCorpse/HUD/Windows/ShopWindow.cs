@@ -145,7 +145,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case 15018:
+                case CMD.CMD_15018:
                 {
                     break;
                 }

@@ -259,7 +259,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // Clearing curSelTab first gets past the same-tab guard in OnTabClick, so the
                 // current tab is rebuilt with fresh task data.
-                case 15608:
+                case CMD.CMD_15608:
                     GameObject node = curSelTab;
                     curSelTab = null;
                     OnTabClick(node);

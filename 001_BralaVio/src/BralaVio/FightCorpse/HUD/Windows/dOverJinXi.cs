@@ -142,14 +142,14 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			CCMD30005 data = new CCMD30005();
 			data.code = code;
-			SendDataToServer(30005, data);
+			SendDataToServer(CMD.CMD_30005, data);
 		}
 		
 		private void OnReceiveServerData(int cmd, BaseCommand data)
 		{
 			switch (cmd)
 			{
-			case 30005:
+			case CMD.CMD_30005:
 				if(data.gotGoodsDic.Values.Count>0){
 					GetGoodsWin win  =	ShowWindow("GetGoodsWin").GetComponent<GetGoodsWin>();
 					win.SetData(data.gotGoodsDic,isSubmit);
