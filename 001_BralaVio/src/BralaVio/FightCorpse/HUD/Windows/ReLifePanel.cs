@@ -87,7 +87,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
         void DoReLive()
         {
-            SendDataToServer((ushort)20004);
+            SendDataToServer(CMD.CMD_20004);
         }
 		void CancleHandler(GameObject go)
 		{
@@ -99,7 +99,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case 20004:
+                case CMD.CMD_20004:
                     // Any goods that came with the revive reply are shown in a separate window
                     // before this one closes.
                     if (data.gotGoodsDic.Values.Count>0)

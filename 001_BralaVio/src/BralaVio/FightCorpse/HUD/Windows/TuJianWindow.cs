@@ -130,7 +130,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case 30004:
+                case CMD.CMD_30004:
                     ReFreshList();
                     if (data.gotGoodsDic.Values.Count > 0)
                     {
@@ -174,7 +174,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // triggers ReFreshList.
             CCMD30004 cmd = new CCMD30004();
             cmd.goods_id = goods_id;
-            SendDataToServer((ushort)30004, cmd);
+            SendDataToServer(CMD.CMD_30004, cmd);
         }
 
         public override void OnClose(GameObject button)
