@@ -49,7 +49,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			}
 			NetManager.Instance.OnReceiveServerData += OnReceiveServerData;
 			Show();
-			DOverDelegate.Instance.Add(setA);
+			DOverDelegate.Instance.Add(RestoreScale);
 			DropBoxDelegate.Instance.Add (tClose);
 			
 			base.OnStart ();
@@ -120,7 +120,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				this.Close();
 			}
 		}
-		void setA()
+		void RestoreScale()
 		{
 			transform.localScale = Vector3.one;
 		}
@@ -161,7 +161,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				}else{
 					Show();
 				}
-				// Hidden by scale rather than closed. setA, run through DOverDelegate, restores
+				// Hidden by scale rather than closed. RestoreScale, run through DOverDelegate, restores
 				// it.
 				this.transform.localScale = Vector3.zero;
 				break;
@@ -176,7 +176,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			// These removals mirror the registrations in OnStart.
 			DropBoxDelegate.Instance.Remove (tClose);
-			DOverDelegate.Instance.Remove(setA);
+			DOverDelegate.Instance.Remove(RestoreScale);
 			BaseAIController.isStop = false;
 			NetManager.Instance.OnReceiveServerData -= OnReceiveServerData;
 			base.OnClose (button);
