@@ -147,10 +147,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			}
 			fIndex = 0;
 			foreach (FriendVO friendVO in FriendManager.Instance.friendList.Values) {
-				// Whole hours are truncated, so m > 23 means at least 24 full hours away. For
+				// Whole hours are truncated, so hours > 23 means at least 24 full hours away. For
 				// example, 23.9 hours gives 23, which is left out.
-				int m = (int)DateTime.Now.Subtract(friendVO.flight_time).TotalHours;
-				if (m > 23) {
+				int hours = (int)DateTime.Now.Subtract(friendVO.flight_time).TotalHours;
+				if (hours > 23) {
 					AddFriendItem(0, friendVO);
 				}
 			} 
