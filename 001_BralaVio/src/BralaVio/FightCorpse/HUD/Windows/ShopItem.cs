@@ -24,8 +24,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		/// </summary>
 		public void SetData(int type, BrateLix.Scene.Shop.Vo.ShopGoodsVo vO){
 			shopGoodsVO=vO;
-			GoodsInfo tmp = GoodsListManage.Instance.MakeGoodsInfoByTypeId(shopGoodsVO.goods_id);
-			EquipVO equipvo = Common.EquipManager.Instance.GetEquipByGoodsInfo (tmp);
+			EquipVO equipvo = Common.EquipManager.Instance.GetEquipByGoodsInfo (GoodsListManage.Instance.MakeGoodsInfoByTypeId(shopGoodsVO.goods_id));
 				
 				// Stars are drawn before the null check on basic, so they appear even when the
 				// rest of the entry is left blank.
