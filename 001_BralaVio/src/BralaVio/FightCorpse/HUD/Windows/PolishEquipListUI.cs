@@ -131,7 +131,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				lotf.parent = boxTrans;
 				// Pages are laid side by side 890 units apart. For example, page 2 sits at x =
 				// 2*890-290 = 1490.
-				lotf.localPosition =  new Vector3(i*890-290 , 0,0);
+				lotf.localPosition =  new Vector3(i*WIDTH-290 , 0,0);
 			
 			for (int e = 0; e < ITEMCOUNT; ++e) {
 				obj = ResourcesManager.Instance.InstantiateHUDObject("WeaponItem");
@@ -164,7 +164,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 				break;
 			case "btnDsty":
 				// 分解: the bag in its decompose mode
-				HUDManager.Instance.ShowModelWindow("BagBgWindow").GetComponent<BagWindow>().beginShowType = 2;
+				HUDManager.Instance.ShowModelWindow("BagBgWindow").GetComponent<BagWindow>().beginShowType = BagWindow.SHOW_DECOMPOSE;
 				break;
 			}
 		}
@@ -207,7 +207,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // Only goods of types 1, 2, 6, 7 and 8 are listed. Every other type is left out of
                 // the grid.
-                if (goodsInfo.type == 1 || goodsInfo.type == 2 || goodsInfo.type == 6 || goodsInfo.type == 7 || goodsInfo.type == 8)
+                if (goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.EQUIP || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.RING || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WING)
                 {
                     goodsTemp.Add(goodsInfo);
                 }

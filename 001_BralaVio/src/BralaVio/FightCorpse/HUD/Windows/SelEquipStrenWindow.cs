@@ -64,14 +64,14 @@ public class SelEquipStrenWindow : BaseWindow {
 		foreach(GoodsInfo info in GoodsList.Values)
 		{
 			// Worn items pass on types 1, 2, 6, 7 and 8; backpack items also pass on type 3.
-			if(info.type == 1 || info.type == 2 ||info.type == 6 || info.type == 7 || info.type == 8){
+			if(info.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || info.type == (int)GoodsListManage.GOODS_TYPE.EQUIP ||info.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || info.type == (int)GoodsListManage.GOODS_TYPE.RING || info.type == (int)GoodsListManage.GOODS_TYPE.WING){
 				cur_goods_list.Add(info);
 			}
 		}
 		GoodsList = GoodsListManage.Instance.BackPackGoodsList;
 		foreach(GoodsInfo info in GoodsList.Values)
 		{
-			if(info.type == 1 || info.type == 3 || info.type == 2 ||info.type == 6 || info.type == 7 || info.type == 8){
+			if(info.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || info.type == (int)GoodsListManage.GOODS_TYPE.XPART || info.type == (int)GoodsListManage.GOODS_TYPE.EQUIP ||info.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || info.type == (int)GoodsListManage.GOODS_TYPE.RING || info.type == (int)GoodsListManage.GOODS_TYPE.WING){
 				cur_goods_list.Add(info);
 			}
 		}
@@ -100,7 +100,7 @@ public class SelEquipStrenWindow : BaseWindow {
 				
 			GameObject goTabItem = ResourcesManager.Instance.InstantiateHUDObject("WeaponListItem");
 			Transform trans = goTabItem.transform;
-			UIDragScrollView dragScrollView = goTabItem.AddComponent< UIDragScrollView > () as UIDragScrollView;
+			UIDragScrollView dragScrollView = goTabItem.AddComponent< UIDragScrollView > ();
 			dragScrollView.scrollView = WeaponScroll;
 			trans.parent = ListContent.transform;
 			trans.localPosition = new Vector3(0, 0, 0);
@@ -160,7 +160,7 @@ public class SelEquipStrenWindow : BaseWindow {
 			labID.text = item.id.ToString();
 			icon.mainTexture = item.basic.goodsIcon();
 			labName.text = item.basic.goods_name;
-			if (item.location == 1) {
+			if (item.location == GoodsLocation.Equiping) {
 				labEquip.text = "E";
 			}
 			// The upgrade count shows only for items that can be upgraded and already have at

@@ -77,7 +77,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			trans.FindChild("labLevel").GetComponent<UILabel>().text = "Lv" + friendVO.level;
 			trans.FindChild("labName").GetComponent<UILabel>().text = friendVO.nickname;
 			
-			UIDragScrollView dragScrollView = friendItem.AddComponent< UIDragScrollView > () as UIDragScrollView;
+			UIDragScrollView dragScrollView = friendItem.AddComponent< UIDragScrollView > ();
 			dragScrollView.scrollView = listView;
 			trans.parent = listContent.transform;
 			trans.localPosition = Vector3.zero;
@@ -133,7 +133,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 		{
 			switch (cmd)
 			{ 
-				case 15600:
+				case CMD.CMD_15600:
 					ShowFriendList();
 					break;
 			}
@@ -147,10 +147,10 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			}
 			fIndex = 0;
 			foreach (FriendVO friendVO in FriendManager.Instance.friendList.Values) {
-				// Whole hours are truncated, so m > 23 means at least 24 full hours away. For
+				// Whole hours are truncated, so hours > 23 means at least 24 full hours away. For
 				// example, 23.9 hours gives 23, which is left out.
-				int m = (int)DateTime.Now.Subtract(friendVO.flight_time).TotalHours;
-				if (m > 23) {
+				int hours = (int)DateTime.Now.Subtract(friendVO.flight_time).TotalHours;
+				if (hours > 23) {
 					AddFriendItem(0, friendVO);
 				}
 			} 

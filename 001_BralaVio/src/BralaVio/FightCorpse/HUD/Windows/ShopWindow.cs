@@ -145,7 +145,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
         {
             switch (cmd)
             {
-                case 15018:
+                case CMD.CMD_15018:
                 {
                     break;
                 }
@@ -238,7 +238,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 return;
             }
             // itemObj
-            if (type == 0)
+            if (type == (int)ShopConst.SHOP_TYPE.Xianshi)
             {
                 shopItemObj = ResourcesManager.Instance.InstantiateHUDObject("XianShiShopItem");
                 btnTrans = shopItemObj.transform.FindChild("btnBuy");
@@ -257,7 +257,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
                 itemTrans = shopItemObj.transform;
 
                 // 装备需要添加试穿功能
-                if (shopGoodsVO.basic.type == (int)GoodsConst.CTYPE_EUIP)
+                if (shopGoodsVO.basic.type == GoodsConst.CTYPE_EUIP)
                 {
                     // Only equipment gets a try-on handler. For other goods the button is hidden
                     // and has no listener.
