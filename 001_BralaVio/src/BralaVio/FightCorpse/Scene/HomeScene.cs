@@ -44,7 +44,7 @@ namespace BralaVio.FightCorpse.Scene
             // finishes.
             SceneManager.Instance.openId = 0; 
 
-            _sceneType = 0;
+            _sceneType = GameSenceType.CITY_SENCE;
             ResourcesManager.Instance.InstantiateGameObject("Prefab/FingerGestures");
             if (Camera.main == null)
             {

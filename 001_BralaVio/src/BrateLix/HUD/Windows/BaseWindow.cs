@@ -187,7 +187,7 @@ namespace BrateLix.HUD.Windows
             GameObject effect = ResourcesManager.AddChild(gameObject, ResourcesManager.Instance.InstantiateEffect(name, Vector3.zero));
             if (effect != null)
             {
-                SetEeffctRenderQueue(effect);
+                SetEffectRenderQueue(effect);
             }
             return effect;
         }
@@ -195,7 +195,7 @@ namespace BrateLix.HUD.Windows
         /// <summary>
         /// Draws the renderers under go after the NGUI panels (render queue 3000 and up).
         /// </summary>
-        public void SetEeffctRenderQueue(GameObject go)
+        public void SetEffectRenderQueue(GameObject go)
         {
             foreach (Renderer item in go.GetComponentsInChildren<Renderer>(true))
             {

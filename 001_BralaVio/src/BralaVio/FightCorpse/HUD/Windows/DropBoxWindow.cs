@@ -77,7 +77,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
             // parent.
             if (qinahuacg_cg != null)
             {
-                SetEeffctRenderQueue(qinahuacg_cg.transform.parent.gameObject);
+                SetEffectRenderQueue(qinahuacg_cg.transform.parent.gameObject);
             }
         }
 

@@ -207,7 +207,9 @@ namespace BralaVio.FightCorpse.HUD.Windows
             {
                 // Only goods of types 1, 2, 6, 7 and 8 are listed. Every other type is left out of
                 // the grid.
-                if (goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.EQUIP || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.RING || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WING)
+                if (goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.EQUIP
+                    || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.RING
+                    || goodsInfo.type == (int)GoodsListManage.GOODS_TYPE.WING)
                 {
                     goodsTemp.Add(goodsInfo);
                 }

@@ -64,14 +64,16 @@ public class SelEquipStrenWindow : BaseWindow {
 		foreach(GoodsInfo info in GoodsList.Values)
 		{
 			// Worn items pass on types 1, 2, 6, 7 and 8; backpack items also pass on type 3.
-			if(info.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || info.type == (int)GoodsListManage.GOODS_TYPE.EQUIP ||info.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || info.type == (int)GoodsListManage.GOODS_TYPE.RING || info.type == (int)GoodsListManage.GOODS_TYPE.WING){
+			if(info.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || info.type == (int)GoodsListManage.GOODS_TYPE.EQUIP
+				||info.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || info.type == (int)GoodsListManage.GOODS_TYPE.RING || info.type == (int)GoodsListManage.GOODS_TYPE.WING){
 				cur_goods_list.Add(info);
 			}
 		}
 		GoodsList = GoodsListManage.Instance.BackPackGoodsList;
 		foreach(GoodsInfo info in GoodsList.Values)
 		{
-			if(info.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || info.type == (int)GoodsListManage.GOODS_TYPE.XPART || info.type == (int)GoodsListManage.GOODS_TYPE.EQUIP ||info.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || info.type == (int)GoodsListManage.GOODS_TYPE.RING || info.type == (int)GoodsListManage.GOODS_TYPE.WING){
+			if(info.type == (int)GoodsListManage.GOODS_TYPE.WEAPON || info.type == (int)GoodsListManage.GOODS_TYPE.XPART || info.type == (int)GoodsListManage.GOODS_TYPE.EQUIP
+				||info.type == (int)GoodsListManage.GOODS_TYPE.CHARIOT || info.type == (int)GoodsListManage.GOODS_TYPE.RING || info.type == (int)GoodsListManage.GOODS_TYPE.WING){
 				cur_goods_list.Add(info);
 			}
 		}

@@ -53,7 +53,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			
 			// Only asks for the list. Rows are built when command 15600 arrives through
 			// OnReceiveServerData.
-			FriendManager.Instance.GetUserList(0);
+			FriendManager.Instance.GetUserList(FriendDataType.FRIEND_LIST);
 			base.OnStart ();
 			NGUITools.BringForward(this.gameObject);
 			NewStepManager.Instance.CheckNewStep();

@@ -68,7 +68,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 
             // The effect render queue is set while both effects still exist under the same parent,
             // before they are hidden.
-            SetEeffctRenderQueue(qinahuacg_cg.transform.parent.gameObject);
+            SetEffectRenderQueue(qinahuacg_cg.transform.parent.gameObject);
 
             qinahuacg_cg.SetActive(false);
             qinahuacg_sb.SetActive(false);

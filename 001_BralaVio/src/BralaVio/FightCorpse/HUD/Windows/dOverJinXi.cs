@@ -55,7 +55,7 @@ namespace BralaVio.FightCorpse.HUD.Windows
 			base.OnStart ();
 			if(qinahuacg_cg != null)
 			{
-				this.SetEeffctRenderQueue(qinahuacg_cg.transform.parent.gameObject);
+				this.SetEffectRenderQueue(qinahuacg_cg.transform.parent.gameObject);
 			}
 		}
 		
